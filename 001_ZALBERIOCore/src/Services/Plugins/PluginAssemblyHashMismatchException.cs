@@ -1,0 +1,6 @@
+namespace ZALBERIO.Core.Services.Plugins;
+
+public class PluginAssemblyHashMismatchException : Exception
+{
+    public string PluginName { get; }
+}

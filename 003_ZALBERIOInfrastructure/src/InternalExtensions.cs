@@ -1,0 +1,17 @@
+using System.IO;
+using System.Threading.Tasks;
+
+namespace ZALBERIO.Infrastructure;
+
+internal static class InternalExtensions
+{
+    /// <summary>
+    /// Produces lowercase hex with no separators, for example {0xAB, 0x01} gives "ab01".
+    /// </summary>
+    public static string ToChecksumString(this byte[] bytes) => BitConverter.ToString(bytes).Replace("-", "").ToLower();
+    /// <summary>
+    /// Reads the whole file into memory.
+    /// </summary>
+    public static byte[] ReadAllBytes(this FileInfo f) => File.ReadAllBytes(f.FullName);
+    public static Task<byte[]> ReadAllBytesAsync(this FileInfo f) => File.ReadAllBytesAsync(f.FullName);
+}

@@ -1,0 +1,11 @@
+namespace ZALBERIO.Abstractions.Models.Configuration;
+
+/// <summary>
+/// Dev is value 0, so an unset AppEnvironment reads as Dev.
+/// </summary>
+public enum AppEnvironment
+{
+    Dev,
+    Test,
+    Prod
+}

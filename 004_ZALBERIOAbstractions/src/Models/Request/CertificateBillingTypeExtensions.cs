@@ -1,0 +1,20 @@
+namespace ZALBERIO.Abstractions.Models.Request;
+
+public class CertificateBillingTypeExtensions
+{
+    /// <summary>
+    /// Turns ':' into "__" and '-' into '_' before a case-insensitive parse; for example
+    /// "Q-ES:PSD2-CZ" becomes Q_ES__PSD2_CZ. Null or unknown text gives null.
+    /// </summary>
+    public static CertificateBillingType? ParseBillingType(string? raw)
+    {
+        if (raw == null)
+        {
+            return null;
+        }
+
+        return Enum.TryParse(raw.Replace(":", "__").Replace("-", "_"), true, out CertificateBillingType result)
+            ? result
+            : null;
+    }
+}

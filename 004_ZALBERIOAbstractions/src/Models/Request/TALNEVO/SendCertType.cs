@@ -1,0 +1,9 @@
+namespace ZALBERIO.Abstractions.Models.Request.TALNEVO;
+
+/// <summary>
+/// Same order as V12.SendCertType, whose XML text "0", "1" and "2" equals these numeric values.
+/// </summary>
+public enum SendCertType
+{
+    DONT_SEND, SEND_OPEN, SEND_ZIP
+}

@@ -1,0 +1,38 @@
+using System.CodeDom.Compiler;
+
+namespace NewCertCreateRequestPlugin.Resources
+{
+	[GeneratedCode("ResXResourceManager", "1.0.0.0")]
+	public enum StringResourceKey
+	{
+		BtnCancel,
+		BtnChoose,
+		ClientCertificateRenewalPlugin_OnExecutingAsync_DoYouWantToChangeCardOnRenewal,
+		ClientCertificateRenewalPlugin_OnExecutingAsync_ChangeCard,
+		ClientCertificateRenewalPlugin_UiActionText,
+		CreateRenewalRequestPlugin_ClientCertificateRenewal,
+		CreateRenewalRequestPluginBase_ExecuteAsync_ErrorWhileCreatingRequest,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_ErrorWhileCreatingRenewalRequest,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_GeneratingRenewalRequest,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_LoadingSmartCards,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_NoCardInOpraReader,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_SelectSmartCardWithCertificateToRenew,
+		CreateRenewalRequestPluginBase_ExecuteUnsafeAsync_SelectSmartCardWithCertificateToRenew_Operator,
+		CreateRenewalRequestPluginBase_FilterCardsWithoutCertificate_CheckingSmartCardNo,
+		CreateRenewalRequestPluginBase_SelectSmartCardAsync_NoSmartCardFoundForRenewal,
+		CreateRenewalRequestPluginBase_SelectSmartCardAsync_SelectSmartCardForRenewal,
+		CreateRequestCommonPlugin_ExecuteAsync_NewCertIsRunning,
+		CreateRequestCommonPlugin_ExecuteAsync_PleaseWait,
+		CreateRequestCommonPlugin_PluginUiText,
+		Dialog_No,
+		Dialog_Yes,
+		ErrTitle,
+		FIndSmartCard_NoSmartCardFound,
+		TORTARIOCreateQualifiedRequestPlugin_PluginNameText,
+		OperatorCertificateRenewalPlugin_UiActionText,
+		SelectCard_Message,
+		SelectCard_Title,
+		WaitDlg_LoadingSmartCard,
+		Yes,
+	}
+}

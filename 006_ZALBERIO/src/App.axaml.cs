@@ -1,0 +1,102 @@
+using System;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Markup.Xaml;
+using ZALBERIO.Abstractions.Models.Configuration;
+using ZALBERIO.Core;
+using ZALBERIO.Extensions;
+using ZALBERIO.Infrastructure;
+using ZALBERIO.Models.Factories;
+using ZALBERIO.Resx;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+using NLog;
+using NLog.Extensions.Logging;
+using Microsoft.Extensions.Caching.Memory;
+
+namespace ZALBERIO;
+
+public class App : Application
+{
+	public App()
+	{
+		AppHost = Host.CreateDefaultBuilder()
+			.ConfigureAppConfiguration(x =>
+			{
+				// In the designer the default sources are kept and none of the layers below are
+				// loaded.
+				if (Design.IsDesignMode)
+				{
+					return;
+				}
+
+				// Drop the host's default sources so only the layers below apply; each later
+				// source overrides keys from earlier ones.
+				x.Sources.Clear();
+				x.AddJsonFile("appsettings.json")
+					.AddDynamicConfiguration()
+					.AddUserSettings()
+					.AddGlobalSettings()
+					.AddDebugSettings();
+
+				// Development overrides are added last, so they win over every other layer. They
+				// load only when DOTNET_ENVIRONMENT is exactly "Development".
+				if (Environment.GetEnvironmentVariable("DOTNET_ENVIRONMENT") == AppEnvironment.Development.ToString())
+				{
+					x.AddJsonFile($"appsettings.{AppEnvironment.Development.ToString()}.json", optional: true, reloadOnChange: true);
+				}
+			})
+			.ConfigureLogging((context, logBuilder) =>
+			{
+				LogManager.Configuration = new NLogLoggingConfiguration(context.Configuration.GetSection("NLog"));
+				// Exposes AppOptions:Environment to NLog layouts as the Environment variable.
+				LogManager.Configuration.Variables["Environment"] = context.Configuration.GetValue<AppEnvironment>("AppOptions:Environment").ToString();
+
+				logBuilder.ClearProviders()
+					.AddNLog(new NLogProviderOptions { RemoveLoggerFactoryFilter = false })
+					.AddDebug()
+					.SetMinimumLevel(LogLevel.Debug);
+			})
+			.ConfigureServices((builder, services) =>
+			{
+				services.AddHttpClient() //Фабрика клиентов для запросов
+					.AddNavigation()
+					.AddCustomizedDialogs() //Кастомные диалоги сообщений
+					.AddStringLocalizer(typeof(Strings).FullName!, typeof(Strings).Assembly) //Локализация
+					.AddStringLocalizerFactory<StringLocalizerFactory>() //Кастомная фабрика Localizer
+					.AddScreens() //Страницы
+					.AddViews() //Построение страниц
+					.AddUiStateContainers() //Все UiStateContainers
+					.AddConfigurations(builder.Configuration.GetValue<AppEnvironment>("AppOptions:Environment")) //Конфигурации для страниц
+					.AddInfrastructure(builder.Configuration.GetValue<AppEnvironment>("AppOptions:Environment").ToString()) //Сервисы слоя Infrastructure
+					.AddPlugins("Plugins") //Плагины
+					.AddServices() //Сервисы слоя Services
+					.AddRequestParsing() //Синтаксические анализаторы файлов запросов
+					.AddICAPKI2() //Методы ICAPKI2
+					.AddCoreServices(); //Сервисы слоя Core
+			})
+			.UseDefaultServiceProvider(x =>
+			{
+				// Build throws if any registered service cannot be constructed, rather than
+				// failing on first resolve.
+				x.ValidateOnBuild = true;
+			})
+			.Build();
+
+		// Subscribed after Build so AppHost is set. A non-Exception ExceptionObject is logged with
+		// a null exception.
+		AppDomain.CurrentDomain.UnhandledException += (_, args) =>
+		{
+			AppHost.Services.GetRequiredService<ILogger<App>>().LogCritical(args.ExceptionObject as Exception, "Unhandled exception");
+		};
+	}
+
+	public IHost AppHost { get; set; }
+
+	public override void Initialize()
+	{
+		AvaloniaXamlLoader.Load(this);
+	}
+}

@@ -1,0 +1,20 @@
+using ZALBERIO.Abstractions.Models.Plugins;
+using ZALBERIO.Abstractions.Models.Request;
+
+namespace ZALBERIO.ViewModels.Request.Save;
+
+/// <summary>
+/// Id and UiActionResxKey are fixed literals here.
+/// </summary>
+internal class SavePlugin : RaOutPlugin
+{
+    public override string Id => "plugínek";
+    public override string UiActionResxKey => "Uložit certifikát třeba do pr...";
+
+    /// <summary>
+    /// These three are get-only with no initializer, so they stay null.
+    /// </summary>
+    public override string ResxAssemblyName { get; }
+    public override string ResxDictionaryName { get; }
+    public override string UiDescriptionResxKey { get; }
+}
