@@ -59,7 +59,9 @@ public static class InfrastructureExtensions
         try
         {
             // MigrateAsync runs only when a migration is pending. A missing file reports every
-            // migration as pending, so it gets created.
+            // migration as pending, so it gets created. SQLite creates no folders, so the
+            // environment's folder is made first.
+            Directory.CreateDirectory(Path.GetDirectoryName(dbContext.Database.GetDbConnection().DataSource)!);
             if ((await dbContext.Database.GetPendingMigrationsAsync()).Any())
             {
                 await dbContext.Database.MigrateAsync();

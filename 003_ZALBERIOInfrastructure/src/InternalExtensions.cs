@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Threading.Tasks;
 
@@ -14,4 +15,26 @@ internal static class InternalExtensions
     /// </summary>
     public static byte[] ReadAllBytes(this FileInfo f) => File.ReadAllBytes(f.FullName);
     public static Task<byte[]> ReadAllBytesAsync(this FileInfo f) => File.ReadAllBytesAsync(f.FullName);
+
+    public static bool IsNullOrEmpty([NotNullWhen(false)] this string? s) => string.IsNullOrEmpty(s);
+
+    /// <summary>
+    /// Waits on the semaphore and returns a token whose Dispose releases it.
+    /// </summary>
+    public static IDisposable WaitScope(this SemaphoreSlim semaphore)
+    {
+        semaphore.Wait();
+        return new SemaphoreScope(semaphore);
+    }
+
+    public static async Task<IDisposable> WaitScopeAsync(this SemaphoreSlim semaphore)
+    {
+        await semaphore.WaitAsync();
+        return new SemaphoreScope(semaphore);
+    }
+
+    private sealed class SemaphoreScope(SemaphoreSlim semaphore) : IDisposable
+    {
+        public void Dispose() => semaphore.Release();
+    }
 }

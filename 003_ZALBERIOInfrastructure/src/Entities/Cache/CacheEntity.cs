@@ -11,7 +11,7 @@ public class CacheEntity
     /// Id is the primary key, so each key holds at most one entry. Value is non-null on this path,
     /// although the property itself accepts null.
     /// </summary>
-    public CacheEntity(string id, string value, DateTime? validUntil)
+    public CacheEntity(string id, string value, DateTime? validUntil = null)
     {
         Id = id;
         Value = value;

@@ -39,7 +39,7 @@ internal static class CertificateFilterExtensions
         // the query unsorted.
         switch(f.Order)
         {
-            case Filters.OrderDirection.Ascending:
+            case Filters.Order.Ascending:
                 switch(f.OrderBy)
                 {
                     case Filters.CertificateFilter.OrderByProperty.Subject:
@@ -133,7 +133,7 @@ internal static class CertificateFilterExtensions
         // choice leaves the result unsorted.
         switch (f.Order)
         {
-            case Filters.OrderDirection.Ascending:
+            case Filters.Order.Ascending:
                 switch (f.OrderBy)
                 {
                     case Filters.CertificateFilter.OrderByProperty.Subject:

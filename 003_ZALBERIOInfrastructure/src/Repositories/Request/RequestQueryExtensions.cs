@@ -36,8 +36,8 @@ internal static class RequestQueryExtensions
             query = query.Where(x => x.State >= filter.RequestProcessStateRange.Value.Start.Value && x.State < filter.RequestProcessStateRange.Value.End.Value);
         }
 
-        // Any order value other than Asc sorts descending.
-        if (filter.Order == GetRequestsFilter.OrderByType.Asc)
+        // Any order value other than Ascending sorts descending.
+        if (filter.Order == Order.Ascending)
         {
             // An unknown OrderBy leaves the query unsorted.
             query = filter.OrderBy switch

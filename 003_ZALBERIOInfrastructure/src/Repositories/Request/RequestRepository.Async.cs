@@ -189,10 +189,15 @@ public partial class RequestRepository
 
         await using TalnevoDbContext talnevoDbContext = _talnevoDbContextFactory.CreateDbContext();
 
-        // Attach marks the passed graph Unchanged, so Remove can mark the request Deleted without
-        // loading it first.
+        // Attach marks the passed graph Unchanged, so every entity of it can be marked Deleted
+        // without loading it first. The parts' keys are NoAction, so they are deleted together with
+        // the request, and cascading waits for SaveChanges, when all of them are marked.
+        talnevoDbContext.ChangeTracker.CascadeDeleteTiming = CascadeTiming.OnSaveChanges;
         talnevoDbContext.Attach(request);
-        talnevoDbContext.Remove(request);
+        foreach (EntityEntry entry in talnevoDbContext.ChangeTracker.Entries().ToList())
+        {
+            entry.State = EntityState.Deleted;
+        }
 
         await talnevoDbContext.SaveChangesAsync();
     }
