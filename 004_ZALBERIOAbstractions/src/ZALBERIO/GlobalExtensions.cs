@@ -96,8 +96,8 @@ public static partial class GlobalExtensions
 	public static string ToBillingTypeString(this CertificateBillingType billingType)
 	{
 		ThrowHelper.ThrowIfBillingTypeNotSet(billingType);
-		// Double underscores must be replaced before single ones, e.g. S__EPH gives "S:EPH" and
-		// S_TW_QC gives "S-TW-QC".
+		// Double underscores must be replaced before single ones, e.g. Q_ES__PSD2_CZ gives
+		// "Q-ES:PSD2-CZ" and S_SSL_DV gives "S-SSL-DV".
 		return billingType.ToString().Replace("__", ":").Replace("_", "-");
 	}
 
@@ -111,29 +111,29 @@ public static partial class GlobalExtensions
 	}
 
 	/// <summary>
-	/// These checks depend on enum declaration order: members at or after IC are Kc and members
+	/// These checks depend on enum declaration order: members at or after S_AN are Kc and members
 	/// before it are Qc, so reordering the enum changes the result.
 	/// </summary>
-	public static bool IsKc(this CertificateBillingType billingType) => billingType >= CertificateBillingType.IC;
-	public static bool IsQc(this CertificateBillingType billingType) => billingType < CertificateBillingType.IC;
+	public static bool IsKc(this CertificateBillingType billingType) => billingType >= CertificateBillingType.S_AN;
+	public static bool IsQc(this CertificateBillingType billingType) => billingType < CertificateBillingType.S_AN;
 	/// <summary>
 	/// Comparing a null value gives false, so a null billing type is neither Kc nor Qc.
 	/// </summary>
-	public static bool IsKc(this CertificateBillingType? billingType) => billingType >= CertificateBillingType.IC;
-	public static bool IsQc(this CertificateBillingType? billingType) => billingType < CertificateBillingType.IC;
-	public static bool IsQcTwins(this CertificateBillingType? billingType) => billingType is CertificateBillingType.S_TW_QCIC or CertificateBillingType.S_TW_QC;
+	public static bool IsKc(this CertificateBillingType? billingType) => billingType >= CertificateBillingType.S_AN;
+	public static bool IsQc(this CertificateBillingType? billingType) => billingType < CertificateBillingType.S_AN;
+	public static bool IsQcTwins(this CertificateBillingType? billingType) => billingType is CertificateBillingType.Q_TW_CZ or CertificateBillingType.Q_TW_SK;
 	public static bool IsKcTwins(this CertificateBillingType? billingType) => billingType is CertificateBillingType.S_TW;
 
 	public static bool IsQcOrTwinsQc(this CertificateBillingType type) => IsQc(type) || IsQcTwins(type);
-	public static bool IsMandate(this CertificateBillingType type) => type is CertificateBillingType.S_PICA or CertificateBillingType.S_MPM;
-	public static bool IsWebCertificate(this CertificateBillingType type) => type is CertificateBillingType.S_QCWEB or CertificateBillingType.S_QCWEB_EV or CertificateBillingType.S_WEB or CertificateBillingType.S_WEB_EV;
+	public static bool IsMandate(this CertificateBillingType type) => type is CertificateBillingType.Q_MA_SK or CertificateBillingType.Q_MA__RS_SK;
+	public static bool IsWebCertificate(this CertificateBillingType type) => type is CertificateBillingType.Q_WEBL_CZ or CertificateBillingType.Q_WEBL__PSD2_CZ or CertificateBillingType.S_SSL_DV or CertificateBillingType.S_SSL_SV;
 
-	public static bool IsQcSeal(this CertificateBillingType type) => type is <= CertificateBillingType.S__QSB or <= CertificateBillingType._QSB;
+	public static bool IsQcSeal(this CertificateBillingType type) => type is <= CertificateBillingType.Q_ES__RS_CZ;
 	/// <summary>
-	/// The range check also depends on declaration order from S__EPH to S__UDV; the two twin types
+	/// The range check also depends on declaration order from Q_PE_CZ to Q_PE__RS_SK; the two twin types
 	/// are added explicitly.
 	/// </summary>
-	public static bool IsQcSign(this CertificateBillingType type) => type is >= CertificateBillingType.S__EPH and <= CertificateBillingType.S__UDV or CertificateBillingType.S_TW_QCIC or CertificateBillingType.S_TW_QC;
+	public static bool IsQcSign(this CertificateBillingType type) => type is >= CertificateBillingType.Q_PE_CZ and <= CertificateBillingType.Q_PE__RS_SK or CertificateBillingType.Q_TW_CZ or CertificateBillingType.Q_TW_SK;
 
 	public static bool IsEid(this CertificateBillingType? type) => type is CertificateBillingType.S_EID;
 	public static bool IsEid(this CertificateBillingType type) => IsEid((CertificateBillingType?)type);

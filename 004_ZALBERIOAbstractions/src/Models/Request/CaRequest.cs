@@ -1,5 +1,3 @@
-using ZALBERIO.Abstractions.Extensions;
-
 namespace ZALBERIO.Abstractions.Models.Request
 {
     /// <summary>

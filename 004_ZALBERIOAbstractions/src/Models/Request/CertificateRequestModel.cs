@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
-using ZALBERIO.Abstractions.Extensions;
 
 namespace ZALBERIO.Abstractions.Models.Request
 {

@@ -2,9 +2,7 @@ using System.Collections.Immutable;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using ValleTra.Abstractions.Configuration;
 using ZALBERIO.Abstractions.Models.Attachments;
-using ZALBERIO.Abstractions.Models.IdentityProvider;
 using ZALBERIO.Abstractions.Models.PayParent;
 using ZALBERIO.Abstractions.Services.CA;
 
@@ -86,8 +84,7 @@ public class RequestModel
     {
         var issued = State switch
         {
-            RequestStep.WaitForCa_CertIssued or RequestStep.CertificateIssued or RequestStep.CertificateRevoked
-                or RequestStep.CertificateUndelivered or RequestStep.CertificateExpired
+            RequestStep.WaitForCa_CertIssued or >= RequestStep.SaveCert
                 => true,
             _ => false
         };
@@ -117,10 +114,10 @@ public class RequestModel
     }
 
     /// <summary>
-    /// Relies on RequestStep declaration order: every step at or after AwaitingAcceptance counts as
+    /// Relies on RequestStep declaration order: every step at or after WaitForCa counts as
     /// sent, so reordering the enum changes this.
     /// </summary>
-    public bool IsSent => State >= RequestStep.AwaitingAcceptance;
+    public bool IsSent => State >= RequestStep.WaitForCa;
     public bool IsNotSent => !IsSent;
 
 

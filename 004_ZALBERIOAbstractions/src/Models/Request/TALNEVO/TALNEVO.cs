@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZALBERIO.Abstractions.Models.ZALBERIO;
 
 namespace ZALBERIO.Abstractions.Models.Request.TALNEVO
 {
