@@ -59,6 +59,7 @@ public interface DorteLorConnector : IConnector
 public interface IBicaConnector : IConnector
 {
     Task<GetQscdResp> GetQscdAsync();
+    Task TestConAsync(CA.TestCon.TestConReq request);
     Task<QscdObject> GetQscdIdAsync(string pkcs10, string url);
     Task ControlOperatorAsync();
     Task<GetRaOperatorInfoResp> GetRaOperatorInfoAsync();
@@ -81,5 +82,6 @@ public interface IIdPConnector : IConnector
 public interface IStorageConnector : IConnector
 {
     Task PutCertificateRequestAsync(PutCertificateRequestReq request);
+    Task TestConAsync(CA.TestCon.TestConReq request);
     Task PutCertificateAgreementAsync(PutCertAgreementReq request);
 }

@@ -25,6 +25,8 @@ public class BicaConnector : ConnectorBase, IBicaConnector
 
     public Task<GetQscdResp> GetQscdAsync() => CallAsync<GetQscdResp>("GetQscd", null);
 
+    public Task TestConAsync(CA.TestCon.TestConReq request) => CallAsync("TestCon", request, signed: false);
+
     /// <summary>Asks the QSCD service at url which device holds the request's key; null when none does.</summary>
     public Task<QscdObject> GetQscdIdAsync(string pkcs10, string url) => SendAsync<QscdObject>(Message("GetQscdId", pkcs10, true), url);
 

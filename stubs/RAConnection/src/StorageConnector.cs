@@ -15,5 +15,7 @@ public class StorageConnector : ConnectorBase, IStorageConnector
 
     public Task PutCertificateRequestAsync(PutCertificateRequestReq request) => CallAsync("PutCertificateRequest", request);
 
+    public Task TestConAsync(CA.TestCon.TestConReq request) => CallAsync("TestCon", request, signed: false);
+
     public Task PutCertificateAgreementAsync(PutCertAgreementReq request) => CallAsync("PutCertificateAgreement", request);
 }
