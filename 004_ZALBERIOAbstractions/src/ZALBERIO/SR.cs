@@ -18,4 +18,8 @@ public static class SR
 	{
 		return StringLocalizer?[key] ?? key;
 	}
+
+	public static string ThrowIfInvalidCaRequestId_RequestWithIdHasNoCaRequestId => Get(nameof(ThrowIfInvalidCaRequestId_RequestWithIdHasNoCaRequestId));
+	public static string ThrowIfInvalidCaRequestId_RequestWithIdHasCaRequestIdWhichIsInvalid => Get(nameof(ThrowIfInvalidCaRequestId_RequestWithIdHasCaRequestIdWhichIsInvalid));
+	public static string WebLinkHelper_OpenWebLink_UnknownError => Get(nameof(WebLinkHelper_OpenWebLink_UnknownError));
 }

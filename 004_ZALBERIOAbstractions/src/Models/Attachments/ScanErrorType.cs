@@ -12,5 +12,13 @@ public enum ScanErrorType
     WIA_EXCEPTION_IN_DRIVER,
     WIA_GENERAL_ERROR,
     WIA_NO_DEVICE_AVAILABLE,
-    OPERATION_CANCELED
+    OPERATION_CANCELED,
+    UnexpectedError = UNEXPECTED_ERROR,
+    ScanningInProgress = SCANNER_IS_BUSY,
+    NoPaper = PAPER_EMPTY,
+    CannotCommunicate = ERROR_DEVICE_COMMUNICATION,
+    ConnectionFailed = WIA_GENERAL_ERROR,
+    DeviceOffline = WIA_NO_DEVICE_AVAILABLE,
+    PaperJam = 8,
+    ColorProblem = 9
 }

@@ -7,5 +7,9 @@ public enum AppEnvironment
 {
     Dev,
     Test,
-    Prod
+    Prod,
+    Development = Dev,
+    Develop = Dev,
+    FutureProduction = Test,
+    Production = Prod
 }

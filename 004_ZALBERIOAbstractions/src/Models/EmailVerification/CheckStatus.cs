@@ -18,4 +18,8 @@ public enum CheckStatus
 
     [XmlEnum("checked")]
     Checked,
+    None = NotFound,
+    Expired = NotChecked,
+    Confirmed = Checked,
+    Canceled = 4,
 }

@@ -10,5 +10,15 @@ public enum CertSend
 {
     No,
     Yes,
-    Zip
+    Zip,
+    Dont = No,
+    BySms = No,
+    Email = Yes,
+    AsPlain = Yes,
+    Do = Zip,
+    Download = Zip,
+    AsZip = Zip,
+    ZipFileToEmail = Zip,
+    AsZipEncrypted = 3,
+    Unknown = 4
 }

@@ -21,6 +21,17 @@ public enum CertificateBillingType
     Q_WEBL_CZ,
     Q_WEBL__PSD2_CZ,
     QS_SE_CZ,
+    QPE_CZ_Unknown,
+    QPE_SK_Unknown,
+    QTW_CZ_Annually,
+    QualifiedSignature,
+    QualifiedAuthentication,
+    Normal,
+    Renewal,
+    Staff,
+    NonCompliant,
+    Person,
+    Company,
     /// <summary>
     /// S_ runs from 100 to 109. A member added after S_TW would also get 110 and silently equal
     /// U_OCSP.
@@ -36,5 +47,10 @@ public enum CertificateBillingType
     S_SSL_SV,
     S_TW,
     U_OCSP = 110,
-    U_TSA
+    U_TSA,
+    PE_Unknown,
+    TW_Unknown,
+    Twin,
+    TwinRenewal,
+    NonCompliantTwin
 }

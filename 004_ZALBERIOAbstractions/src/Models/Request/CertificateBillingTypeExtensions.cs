@@ -1,12 +1,12 @@
 namespace ZALBERIO.Abstractions.Models.Request;
 
-public class CertificateBillingTypeExtensions
+public static class CertificateBillingTypeExtensions
 {
     /// <summary>
     /// Turns ':' into "__" and '-' into '_' before a case-insensitive parse; for example
     /// "Q-ES:PSD2-CZ" becomes Q_ES__PSD2_CZ. Null or unknown text gives null.
     /// </summary>
-    public static CertificateBillingType? ParseBillingType(string? raw)
+    public static CertificateBillingType? ParseBillingType(this string? raw)
     {
         if (raw == null)
         {

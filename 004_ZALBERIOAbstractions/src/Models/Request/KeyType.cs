@@ -6,5 +6,6 @@ namespace ZALBERIO.Abstractions.Models.Request;
 public enum KeyType
 {
     RSA,
-    ECDSA
+    ECDSA,
+    DORTELOR = 2
 }

@@ -19,4 +19,9 @@ public enum NiaPersonalIdentificationDocumentType
     
     /// <summary>PNO4.1.3 Cestovní doklad</summary>
     TravelDocument, 
+    PersonInterimResidencePermit = TemporaryResidencePermit,
+    DriverLicense = 8,
+    Mdcr = 9,
+    PermitForStayOfExpatriateForScientificReasons = 10,
+    ResidentCard = 11,
 }

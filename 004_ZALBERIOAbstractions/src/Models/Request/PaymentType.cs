@@ -11,5 +11,9 @@ public enum PaymentType
 {
     Invoice,
     Cash,
-    Card
+    Card,
+    None = Invoice,
+    PayParent = Invoice,
+    Postal = Cash,
+    Email = Card
 }

@@ -9,5 +9,9 @@ namespace ZALBERIO.Abstractions.Models.Request;
 public enum PersonalIdentificationDocumentType
 {
     IdCard,
-    Passport
+    Passport,
+    IDCard = IdCard,
+    Idc = IdCard,
+    PersonalIdentityCard = IdCard,
+    Pas = Passport
 }

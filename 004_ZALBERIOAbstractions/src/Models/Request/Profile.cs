@@ -25,5 +25,8 @@ public enum Profile
     NATURAL_PERSON_TITLE,
     REMOTESIGN_DESKTOP,
     REMOTESIGN_MOBILE,
-    MANDATE
+    MANDATE,
+    OZPO = NATURAL_PERSON,
+    Qualified = NATURAL_PERSON,
+    ZerifikatAdvokat = EMPLOYEE
 }

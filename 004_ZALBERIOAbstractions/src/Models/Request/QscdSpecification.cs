@@ -9,4 +9,12 @@ public enum QscdSpecification
     Auto,
     No,
     Yes,
+    NotApplicable = None,
+    NotUsed = None,
+    StandardCypto = No,
+    WithoutQscd = No,
+    QSCD = Yes,
+    User = Yes,
+    WithQscd = Yes,
+    WithSscd = 4,
 }

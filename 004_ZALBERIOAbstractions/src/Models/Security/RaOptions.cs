@@ -6,6 +6,9 @@ public class RaOptions
 
     public string Location { get; set; }
 
+    public const string KeyCodeRa = nameof(CodeRa);
+    public const string KeyLocation = nameof(Location);
+
     public IList<RaDetail> CodesRa { get; set; } = new List<RaDetail>();
 
     /// <summary>

@@ -194,7 +194,7 @@ public class TalnevoCertificate : X509Certificate2
     public List<SubjectItem> IssuerNameParsed
         => _issuerNameParsed ??= ParseSubjectName(true);
 
-    private string? GetSkid()
+    public string? GetSkid()
         => Asn1.TryGetSubjectKeyIdentifier(out string? skid) ? skid : null;
 
     private string? GetAkid()

@@ -11,8 +11,11 @@ public class OperatorInfoWithCertificate : OperatorInfo
     {
     }
 
-    /// <summary>
-    /// No constructor sets this; it stays null unless set in an object initializer.
-    /// </summary>
+    public OperatorInfoWithCertificate(OperatorInfo operatorInfo, CertificatePair certificate)
+        : base(operatorInfo.AvailableRaCodes, operatorInfo.AllowedCertificateTypes)
+    {
+        Certificate = certificate;
+    }
+
     public CertificatePair Certificate { get; init; }
 }

@@ -10,11 +10,10 @@ namespace ZALBERIO.Abstractions.Services.Attachments;
 public interface IAttachmentService
 {
     /// <summary>
-    /// Both load methods return a nullable attachment, so callers must handle a load that produced
+    /// The load method returns a nullable attachment, so callers must handle a load that produced
     /// nothing.
     /// </summary>
     Task<Attachment?> LoadFromDiskAsync(List<FileFilter> filters, AttachmentType type);
-    Task<Attachment?> LoadFromScannerAsync(AttachmentType type);
     FileInfo GetPreviewDocument(Attachment attachment);
     AttachmentFile ZipAttachments(List<Attachment> attachments);
     Task<AttachmentFile> ZipAttachmentsAsync(List<Attachment> attachments);

@@ -9,7 +9,15 @@ public enum PrintResult
     SUCCEEDED,
     CANCELED,
     PRINTER_UNAVAILABLE,
-    OTHER_ERROR
+    OTHER_ERROR,
+    Success = SUCCEEDED,
+    Canceled = CANCELED,
+    PrinterUnavailable = PRINTER_UNAVAILABLE,
+    PrinterNotAvailable = PRINTER_UNAVAILABLE,
+    InvalidPrinter = PRINTER_UNAVAILABLE,
+    OtherError = OTHER_ERROR,
+    PartialSuccess = 4,
+    NoDataToPrint = 5
 }
 
 public interface IPrintingService

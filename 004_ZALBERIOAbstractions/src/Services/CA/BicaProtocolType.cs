@@ -8,5 +8,11 @@ namespace ZALBERIO.Abstractions.Services.CA;
 public enum BicaProtocolType
 {
     PutRequestProtocol,
-    CertificateAgreement
+    CertificateAgreement,
+    Initial = PutRequestProtocol,
+    Mandate = PutRequestProtocol,
+    TakeOver = PutRequestProtocol,
+    Full = CertificateAgreement,
+    CompletionAgreement = CertificateAgreement,
+    Delivery = CertificateAgreement
 }

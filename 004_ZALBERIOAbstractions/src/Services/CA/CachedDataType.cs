@@ -8,5 +8,6 @@ public enum CachedDataType
     /// <summary>
     /// cacheKey - TalnevoCertificate.SerialNumber
     /// </summary>
-    PayParents
+    PayParents,
+    PayParentCollection = PayParents
 }

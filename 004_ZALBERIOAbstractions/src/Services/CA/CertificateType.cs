@@ -6,5 +6,8 @@ namespace ZALBERIO.Abstractions.Services.CA;
 public enum CertificateType
 {
     Commercial,
-    Qualified
+    Qualified,
+    Sica = Commercial,
+    NonQualified = Commercial,
+    Qica = Qualified
 }

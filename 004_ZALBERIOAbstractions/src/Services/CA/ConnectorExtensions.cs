@@ -35,7 +35,7 @@ public static class ConnectorExtensions
     }
 
 
-    public static AnswerFormatLanguages GetLanguage(IStringLocalizer loc)
+    public static AnswerFormatLanguages GetLanguage(this IStringLocalizer loc)
     {
         // Any language not listed gets English replies.
         return loc.GetCurrentLanguage() switch

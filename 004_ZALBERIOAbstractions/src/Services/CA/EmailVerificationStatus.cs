@@ -12,5 +12,10 @@ public enum EmailVerificationStatus
     Unknown,
     Verified,
     NotVerified,
-    VerificationRequired
+    VerificationRequired,
+    Succeeded = Verified,
+    VERIFIED = Verified,
+    Failed = NotVerified,
+    Expired = VerificationRequired,
+    Send = VerificationRequired
 }

@@ -22,5 +22,10 @@ public enum NewCertResultStatus
     Ok,
     Error,
     NewCertNotFound,
-    ConfigFileNotFound
+    ConfigFileNotFound,
+    OtherError = Error,
+    FileNotFound = NewCertNotFound,
+    AppLocationWasNotFound = NewCertNotFound,
+    ConfigNotFound = ConfigFileNotFound,
+    ConfigSpecificNodeWasNotFound = ConfigFileNotFound
 }

@@ -145,5 +145,8 @@ public enum RequestChangedType
 
     Updated,
 
-    Deleted
+    Deleted,
+    Added = Created,
+    StateChanged = Updated,
+    Removed = Deleted
 }

@@ -11,7 +11,17 @@ public enum LoginProgress
     Login,
     LoadQscd,
     LoadPlugins,
-    UpdateUsedCert
+    UpdateUsedCert,
+    STARTING = Login,
+    StartingOperator = Login,
+    LoginStarted = Login,
+    PROCESSED_RA_LIST = LoadQscd,
+    LoadingQscdDevices = LoadQscd,
+    LOADED_QSCD_DEVICES = LoadPlugins,
+    LoadingPlugins = LoadPlugins,
+    LOADED_PLUGINS = UpdateUsedCert,
+    UpdatingOpratorCertificate = UpdateUsedCert,
+    UpdatingOpraCert = UpdateUsedCert
 }
 
 public interface IAuthService

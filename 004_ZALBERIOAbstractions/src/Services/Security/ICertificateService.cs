@@ -69,9 +69,9 @@ public interface ICertificateService
     bool IsCertificateRenewalRecommended(TalnevoCertificate c);
 
     /// <summary>
-    /// Filters the input and pairs each kept certificate with an issuer, so fewer tuples than input
+    /// Filters the input and pairs each kept QC with its KC, so fewer tuples than input
     /// certificates may come back.
     /// </summary>
-    IEnumerable<(TalnevoCertificate cert, TalnevoCertificate issuer)> FilterAndPairCertificates(
+    IEnumerable<(TalnevoCertificate Qc, TalnevoCertificate Kc)> FilterAndPairCertificates(
         IEnumerable<X509Certificate2> certificates);
 }

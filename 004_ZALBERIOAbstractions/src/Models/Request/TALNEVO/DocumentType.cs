@@ -5,5 +5,7 @@ namespace ZALBERIO.Abstractions.Models.Request.TALNEVO;
 /// </summary>
 public enum DocumentType
 {
-    IDC, PASSPORT
+    IDC, PASSPORT,
+    Op = IDC,
+    Pas = PASSPORT
 }

@@ -5,5 +5,8 @@ namespace ZALBERIO.Abstractions.Models.Request.TALNEVO;
 /// </summary>
 public enum SendCertType
 {
-    DONT_SEND, SEND_OPEN, SEND_ZIP
+    DONT_SEND, SEND_OPEN, SEND_ZIP,
+    DontSend = DONT_SEND,
+    SendMail = SEND_OPEN,
+    SendZip = SEND_ZIP
 }

@@ -10,5 +10,6 @@ public enum CertTransparencyType
     [XmlEnum(Name = "no")]
     NO,
     [XmlEnum(Name = "yes")]
-    YES
+    YES,
+    on = YES
 }
