@@ -72,6 +72,9 @@ public static class DIExtensions
 
     public static IServiceCollection AddCoreServices(this IServiceCollection services)
     {
+        // The connectors and the plug-in services take a plain HttpClient, made by the factory.
+        services.AddHttpClient();
+        services.AddTransient(x => x.GetRequiredService<IHttpClientFactory>().CreateClient());
         services.AddSingleton<IQscdDeviceProvider, QscdDeviceProvider>();
         services.AddTransient<INewCertGeneratorService, NewCertGeneratorService>();
         return services;

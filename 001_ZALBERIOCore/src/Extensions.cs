@@ -1,6 +1,4 @@
 using ZALBERIO.Abstractions.Models.Request;
-using ZALBERIO.Abstractions.Models.Resources;
-using ZALBERIO.Core.Json;
 using Microsoft.Extensions.Logging;
 using System.IO;
 using System.Text;
@@ -28,7 +26,7 @@ namespace ZALBERIO.Core
         /// The text is turned into UTF-8 bytes and read back through a stream, so the result is
         /// cast to T from whatever Deserialize returns.
         /// </summary>
-        public static T FromXmlString<T>(string xml)
+        public static T FromXmlString<T>(this string xml)
         {
             using var ms = new MemoryStream(Encoding.UTF8.GetBytes(xml));
             var xmlSerializer = new XmlSerializer(typeof(T));

@@ -1,6 +1,8 @@
 using System.Text;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.Request.TALNEVO;
+using Applicant = ZALBERIO.Abstractions.Models.Request.TALNEVO.Applicant;
+using Renewal = ZALBERIO.Abstractions.Models.Request.TALNEVO.Renewal;
 using ZALBERIO.Core.Services.Request.Parsers;
 
 namespace ZALBERIO.Core;
@@ -411,7 +413,7 @@ public class PlainRequestParser : IPlainRequestParser
             // The next three keys are flags set by their presence alone. Their value is ignored,
             // so "=0" still sets them.
             case "HIERARCHICAL":
-                request.Hierarchical = Abstractions.Models.Request.TALNEVO.Hierarchical.Yes;
+                request.Hierarchical = Abstractions.Models.Request.TALNEVO.Hierarchical.HCA;
                 break;
 
             case "WITHOUTDISPLAYID":

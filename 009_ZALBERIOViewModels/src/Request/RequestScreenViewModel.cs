@@ -50,7 +50,7 @@ public class RequestScreenViewModel : ObservableObject, IDisposable
     public RequestScreenViewModel()
     {
         // This constructor is meant only for design time and fills the view with sample data.
-        Guard.ThrowHelper.EnsureDesignTime();
+        ZALBERIO.Guard.ThrowHelper.EnsureDesignTime();
 
         OperatorName = "Test Operator";
         RaCode = "RA 9H0";
@@ -71,9 +71,9 @@ public class RequestScreenViewModel : ObservableObject, IDisposable
         {
             CurrentRequest = new RequestModel
             {
-                MasterRequest = new CertificateRequestModel("")
+                MasterRequest = new CertificateRequestModel("", null)
                 {
-                    KeyInfo = new PrivateKeyInfo(),
+                    KeyInfo = new PrivateKeyInfo(0, "", "", default),
                     RequestInfo = new UnsentCaRequest()
                     {
                     },

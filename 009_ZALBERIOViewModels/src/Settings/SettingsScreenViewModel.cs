@@ -9,7 +9,7 @@ using ZALBERIO.Abstractions.Models.Configuration;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Services.Security;
 using ZALBERIO.Abstractions.UI;
-using ZALBERIO.Core.Extensions;
+using ZALBERIO.Core;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
@@ -39,7 +39,7 @@ namespace ZALBERIO.ViewModels.Settings
 
 		public SettingsScreenViewModel()
 		{
-			Guard.ThrowHelper.EnsureDesignTime();
+			ZALBERIO.Guard.ThrowHelper.EnsureDesignTime();
 
 			_logger = NullLoggerFactory.Instance.CreateLogger<SettingsScreenViewModel>();
 			_authenticationStateProvider = new Core.Services.Security.CallbackAuthenticationStateProvider();

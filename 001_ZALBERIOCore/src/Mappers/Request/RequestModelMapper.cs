@@ -166,22 +166,22 @@ public static partial class RequestModelMapper
         switch (c.RequestInfo)
         {
             case UnsentCaRequest:
-                entity.State = CertificateRequestStateType.Unsent;
+                entity.State = CertificateRequestStateType.WaitForProcessing;
                 entity.CaRequestId = c.RequestInfo.CaRequestId;
                 break;
             case InProcessCaRequest latestRequest:
-                entity.State = CertificateRequestStateType.InProcess;
+                entity.State = CertificateRequestStateType.Processing;
                 entity.CaRequestId = c.RequestInfo.CaRequestId;
                 entity.CaProcessState = (int)latestRequest.State;
                 entity.CallOpicaRequest = latestRequest.CallOpica.ToEntity();
                 break;
             case IssuedCaRequest issuedRequest:
-                entity.State = CertificateRequestStateType.Issued;
+                entity.State = CertificateRequestStateType.Processed;
                 entity.CaRequestId = c.RequestInfo.CaRequestId;
                 entity.IssuedCertificate = issuedRequest.IssuedCertificate.GetRawCertData();
                 break;
             case RejectedCaRequest rejectedRequest:
-                entity.State = CertificateRequestStateType.Rejected;
+                entity.State = CertificateRequestStateType.Error;
                 entity.CaRequestId = c.RequestInfo.CaRequestId;
                 entity.CaProcessState = (int)rejectedRequest.State;
                 entity.Error = rejectedRequest.Error.ToEntity();
@@ -200,14 +200,7 @@ public static partial class RequestModelMapper
     /// The listed source members are excluded from the generated mapping, so Mapperly does not
     /// report them as unmapped.
     /// </summary>
-    [MapperIgnoreSource(nameof(CertificateRequestModel.MatchingRequestType))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.HasIncompleteKeyDataStatus))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.State))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.RequestType))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.Issuer))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.IsEmpty))]
     [MapperIgnoreSource(nameof(CertificateRequestModel.RequestInfo))]
-    [MapperIgnoreSource(nameof(CertificateRequestModel.Subject))]
     public static partial List<SlaveCertificateRequestEntity> ToSlaveRequests(this List<CertificateRequestModel> c);
 
     public static CertificateRequestModel ToModel(this CertificateRequestBase c)
@@ -219,26 +212,26 @@ public static partial class RequestModelMapper
             CertificationPolicyOid = c.CertificationPolicy,
             Id = c.Id,
             Validity = c.Validity,
-            KeyInfo = new PrivateKeyInfo(c.KeyLength, c.KeyAlgorithmOid ?? "", c.RequestSignatureAlgorithm ?? "", (KeyType)c.KeyType)
-        };
+            KeyInfo = new PrivateKeyInfo(c.KeyLength, c.KeyAlgorithmOid ?? "", c.RequestSignatureAlgorithm ?? "", (KeyType)c.KeyType),
 
-        // The stored state decides which CaRequestInfo subtype is rebuilt. InProcess needs both
-        // CaRequestId and CaProcessState, and Rejected needs CaProcessState; a null there throws
-        // while loading. Unsent and Issued accept a null CaRequestId. Any other stored state value
-        // throws NotSupportedException.
-        newRequest.RequestInfo = c.State switch
-        {
-            CertificateRequestStateType.Unsent => new UnsentCaRequest(c.CaRequestId),
-            CertificateRequestStateType.InProcess             => new InProcessCaRequest(c.CaRequestId.OrThrow(), (CaRequestState)c.CaProcessState!.Value, c.CallOpicaRequest.ToModel()),
-            CertificateRequestStateType.Issued                => new IssuedCaRequest(c.CaRequestId, new TalnevoCertificate(c.IssuedCertificate)),
-            CertificateRequestStateType.Rejected              => new RejectedCaRequest(c.CaRequestId, (CaRequestState)c.CaProcessState!.Value, c.Error.ToModel()),
-            _ => throw new NotSupportedException($"{nameof(CertificateRequestStateType)} outside of the enum range is not supported!")
+            // The stored state decides which CaRequestInfo subtype is rebuilt. InProcess needs both
+            // CaRequestId and CaProcessState, and Rejected needs CaProcessState; a null there throws
+            // while loading. Unsent and Issued accept a null CaRequestId. Any other stored state value
+            // throws NotSupportedException.
+            RequestInfo = c.State switch
+            {
+                CertificateRequestStateType.WaitForProcessing => new UnsentCaRequest(c.CaRequestId),
+                CertificateRequestStateType.Processing             => new InProcessCaRequest(c.CaRequestId.OrThrow(), (CaRequestState)c.CaProcessState!.Value, c.CallOpicaRequest.ToModel()),
+                CertificateRequestStateType.Processed                => new IssuedCaRequest(c.CaRequestId, new TalnevoCertificate(c.IssuedCertificate)),
+                CertificateRequestStateType.Error              => new RejectedCaRequest(c.CaRequestId, (CaRequestState)c.CaProcessState!.Value, c.Error.ToModel()),
+                _ => throw new NotSupportedException($"{nameof(CertificateRequestStateType)} outside of the enum range is not supported!")
+            },
+
+            QscdDeviceId = c.QscdDeviceId,
+            // A null QscdSpecification column maps to enum value 0.
+            QscdUsageSpecification = (QscdSpecification)(c.QscdSpecification ?? 0),
+            QscdAutoSpecified = c.QscdAutoSpecified
         };
-        
-        newRequest.QscdDeviceId = c.QscdDeviceId;
-        // A null QscdSpecification column maps to enum value 0.
-        newRequest.QscdUsageSpecification = (QscdSpecification)(c.QscdSpecification ?? 0);
-        newRequest.QscdAutoSpecified = c.QscdAutoSpecified;
         return newRequest;
     }
     
@@ -290,11 +283,11 @@ public static partial class RequestModelMapper
     };
 
     public static Attachment ToModel(this AttachmentEntity a) => new(
-        file: new AttachmentFile(name: a.Name, extension: a.Extension, data: a.Data),
-        type: (AttachmentType)a.Type)
+        File: new AttachmentFile(fileName: a.Name, fileExtension: a.Extension, data: a.Data),
+        Type: (AttachmentType)a.Type)
     {
         Id = a.Id,
-        File = new AttachmentFile(name: a.Name, extension: a.Extension, data: a.Data),
+        File = new AttachmentFile(fileName: a.Name, fileExtension: a.Extension, data: a.Data),
         SignedData = ImmutableArray.Create<byte>(a.SignedData),
         IsSeen = a.IsSeen,
         IsSigned = a.IsSigned,
@@ -302,24 +295,16 @@ public static partial class RequestModelMapper
     };
     
 
-    /// <summary>
-    /// Size is excluded from the generated mapping and is not stored.
-    /// </summary>
-    [MapperIgnoreSource(nameof(Attachment.Size))]
     public static partial List<AttachmentEntity> ToEntities(this List<Attachment> a);
     
-    [MapperIgnoreSource(nameof(Attachment.Size))]
     public static partial List<Attachment> ToModels(this List<AttachmentEntity> a);
     
     public static partial AddressEntity ToEntity(this Address a);
     public static partial Address ToModel(this AddressEntity a);
     
     /// <summary>
-    /// The identification document is flattened into three entity columns. FrontPickupNumber and
-    /// IsEmpty are not stored.
+    /// The identification document is flattened into three entity columns.
     /// </summary>
-    [MapperIgnoreSource(nameof(ActingOnBehalfPerson.FrontPickupNumber))]
-    [MapperIgnoreSource(nameof(ActingOnBehalfPerson.IsEmpty))]
     [MapperIgnoreSource(nameof(ActingOnBehalfPerson.PrimaryIdentificationDocument))]
     [MapProperty(nameof(@ActingOnBehalfPerson.PrimaryIdentificationDocument.Type), nameof(ActingOnBehalfPersonEntity.PrimaryIdentityDocumentType))]
     [MapProperty(nameof(@ActingOnBehalfPerson.PrimaryIdentificationDocument.Value), nameof(ActingOnBehalfPersonEntity.PrimaryIdentityDocumentNumber))]
@@ -368,13 +353,14 @@ public static partial class RequestModelMapper
     
     public static partial Psd2Entity ToEntity(this Psd2 m);
 
-    [MapperIgnoreSource(nameof(Psd2Entity.Application))]
-    [MapperIgnoreSource(nameof(Psd2Entity.ApplicationId))]
+    [MapperIgnoreSource(nameof(Psd2Entity.Request))]
+    [MapperIgnoreSource(nameof(Psd2Entity.RequestId))]
     public static partial Psd2 ToModel(this Psd2Entity m);
     
     public static partial List<TalnevoRequestEntity> ToEntities(this List<RequestModel> requestModels);
     public static partial List<RequestModel> ToModels(this List<TalnevoRequestEntity> requestEntities);
 
+    [MapProperty(nameof(BasicRequestInfo.CommonName), nameof(RequestInfo.Name))]
     public static partial RequestInfo ToModel(this BasicRequestInfo e);
     public static partial List<RequestInfo> ToModels(this IEnumerable<BasicRequestInfo> requestModels);
 

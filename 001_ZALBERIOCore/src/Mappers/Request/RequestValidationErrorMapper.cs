@@ -8,11 +8,11 @@ namespace ZALBERIO.Core.Mappers.Request;
 public static partial class RequestValidationErrorMapper
 {
     /// <summary>
-    /// Builds the error with caReceived false and marks ErrorMessage as a resource key to look up,
+    /// Builds a non-critical error and marks ErrorMessage as a resource key to look up,
     /// not text to show as is.
     /// </summary>
     public static RequestValidationError ToValidationErorr(this ErrorItem errorItem)
-        => new RequestValidationError(errorItem.Name, errorItem.ErrorMessage, caReceived: false)
+        => new RequestValidationError(errorItem.Name, errorItem.ErrorMessage, isCritical: false)
         {
             ErrorMessageIsResxKey = true
         };

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Numerics;
 using System.Runtime.InteropServices;
 using ZALBERIO.Abstractions;
-using ZALBERIO.Abstractions.Exceptions;
 using ZALBERIO.Abstractions.Models.Attachments;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Services.CA;
@@ -136,8 +135,8 @@ public class CaService : DorteLorService
                 .Where(x => x.Action.Equals("insert", StringComparison.InvariantCultureIgnoreCase))
                 .Select(x => new CertForCard(x.CertPem,
                     x.Action == "insert"
-                        ? CertForCard.Action.CertificateInsert
-                        : CertForCard.Action.CertificateDelete)));
+                        ? CertForCard.Action.Import
+                        : CertForCard.Action.Delete)));
         
         _logger.LogInformation("Downloaded {CertificatesCount} missing certificates", result.Count);
         return result;
@@ -708,9 +707,9 @@ public class CaService : DorteLorService
 
     public async Task SendRequestOnStorageAsync(RequestModel request)
     {
-        // Relies on the declaration order of RequestState. Anything past OnStorage has already
+        // Relies on the declaration order of RequestStep. Anything past OnStorage has already
         // been stored and is skipped.
-        if(request.State > RequestState.OnStorage)
+        if(request.State > RequestStep.OnStorage)
         {
             _logger.LogInformation("Request {CaRequestId} | Request was already sent on Storage", request.MasterRequest.RequestInfo.CaRequestId);
             return;
@@ -811,7 +810,7 @@ public class CaService : DorteLorService
         var masterRequest = request.OrThrow().MasterRequest;
         // Skipped only once past CaRequestSent. At that state itself the loop still runs, and
         // already sent parts are skipped one by one.
-        if (request.State > RequestState.CaRequestSent)
+        if (request.State > RequestStep.CaRequestSent)
         {
             _logger.LogInformation("Request {CaRequestId} | Request with master CaRequestId {CaRequestId} was already sent on CA. Skipping", 
                 request.MasterRequest.RequestInfo.CaRequestId, request.MasterRequest.RequestInfo.CaRequestId);
@@ -895,8 +894,8 @@ public class CaService : DorteLorService
     public async Task SendAgreementOnStorageAsync(RequestModel request)
     {
         _logger.LogInformation("Request {CaRequestId} | Sending agreement on storage", request.OrThrow().MasterRequest.RequestInfo.CaRequestId);
-        // Skipped once past SentOnStorage. This relies on the declaration order of RequestState.
-        if (request.State > RequestState.SentOnStorage)
+        // Skipped once past SentOnStorage. This relies on the declaration order of RequestStep.
+        if (request.State > RequestStep.SentOnStorage)
         {
             _logger.LogInformation("Request {CaRequestId} | Agreement was already sent on Storager. Skipping Send operation", request.MasterRequest.RequestInfo.CaRequestId);
             return;

@@ -1,10 +1,7 @@
-using ELRIVO.API.Models;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Models.Attachments;
-using ZALBERIO.Abstractions.Models.Payment;
 using ZALBERIO.Abstractions.Models.PayParent;
 using ZALBERIO.Abstractions.Models.Request;
-using ZALBERIO.Abstractions.Models.Request.Responses;
 using ZALBERIO.Guard;
 using RAConnection.BICA.GetCertHolderData;
 using RAConnection.CA.Builders;

@@ -1,6 +1,7 @@
 using ZALBERIO.Abstractions.Services.CA;
 
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
 
 namespace ZALBERIO.Core.Services.CA;

@@ -6,11 +6,8 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
-using ZALBERIO.Abstractions.Extensions;
 using ZALBERIO.Abstractions.Models.Plugins;
-using ZALBERIO.Abstractions.Options;
 using ZALBERIO.Abstractions.Services.Plugins;
-using ZALBERIO.Abstractions.Models.DataObject;
 using Microsoft.Extensions.Options;
 using System.Runtime.Loader;
 

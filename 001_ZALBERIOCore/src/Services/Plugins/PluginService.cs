@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using ELRIVO.Collections;
 using ELRIVO.Cryptography;
 using ZALBERIO.Abstractions.Models.Plugins;
 using ZALBERIO.Abstractions.Services.Plugins;

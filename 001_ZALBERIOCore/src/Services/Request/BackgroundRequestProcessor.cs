@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Threading;
 using ZALBERIO.Abstractions.Models.Attachments;
 using ZALBERIO.Abstractions.Models.Configuration;
-using ZALBERIO.Abstractions.Models.General;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Request;

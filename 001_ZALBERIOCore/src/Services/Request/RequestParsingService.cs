@@ -155,7 +155,7 @@ public partial class RequestParsingService : IRequestParsingService
                 var document = userData.Document;
                 result.ApplicantInfo.PrimaryIdentificationDocument = new PersonalIdentificationDocument
                 {
-                    Type = document.Type,
+                    Type = Enum.Parse<PersonalIdentificationDocumentType>(document.Type.ToString(), true),
                     Value = document.Text,
                     IssuingCountry = document.Country
                 };
@@ -183,7 +183,7 @@ public partial class RequestParsingService : IRequestParsingService
             // otherwise.
             if (billingData.PaymentType != null)
             {
-                result.Payment = billingData.PaymentType.Value;
+                result.Payment = Enum.Parse<ZALBERIO.Abstractions.Models.Request.PaymentType>(billingData.PaymentType.Value.ToString(), true);
             }
         }
 
@@ -304,7 +304,7 @@ public partial class RequestParsingService : IRequestParsingService
                     primaryDocument.Value = document.Value;
                     primaryDocument.IssuingCountry = document.Issuer;
                     // Without a document type, the model's default type is kept.
-                    if (document.Type != null) primaryDocument.Type = document.Type.Value;
+                    if (document.Type != null) primaryDocument.Type = Enum.Parse<PersonalIdentificationDocumentType>(document.Type.Value.ToString(), true);
                     result.ApplicantInfo.PrimaryIdentificationDocument = primaryDocument;
                 }
             }

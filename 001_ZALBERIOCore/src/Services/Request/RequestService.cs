@@ -1,15 +1,14 @@
 using System.Text;
 using ZALBERIO.Abstractions.Models;
+using ZALBERIO.Abstractions.Models.Attachments;
 using ZALBERIO.Abstractions.Models.Configuration;
 using ZALBERIO.Abstractions.Models.PayParent;
 using ZALBERIO.Abstractions.Models.Plugins;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Request;
-using ZALBERIO.Core.Helpers;
 using ZALBERIO.Core.Mappers.Request;
 using ZALBERIO.Core.Services.Request.Parsers;
-using ZALBERIO.Core.Services.Request.Validation;
 using ZALBERIO.Guard;
 using ZALBERIO.Infrastructure.Filters;
 using ZALBERIO.Infrastructure.Repositories.Request;
@@ -134,9 +133,9 @@ public abstract class RequestService : IRequestService
         newEntity.ErrorsJson = null;
         // The copy always restarts as a draft with no errors and no protocol attachments, and it
         // is saved again after these changes.
-        newEntity.State = RequestStep.Draft;
-        newEntity.ActualState = RequestStep.Draft;
-        newEntity.Attachments.RemoveAll(a => a.Type == AttachmentType.Protocol);
+        newEntity.State = (int)RequestStep.Draft;
+        newEntity.ActualState = (int)RequestStep.Draft;
+        newEntity.Attachments.RemoveAll(a => a.Type == (int)AttachmentType.Protocol);
         await _reqRepository.UpdateRequestAsync(newEntity);
         
         var newModel = RequestModelMapper.ToModel(newEntity);

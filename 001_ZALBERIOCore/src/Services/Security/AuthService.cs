@@ -1,7 +1,7 @@
 using ZALBERIO.Guard;
 using ZALBERIO.Abstractions.Models.Configuration;
 using ZALBERIO.Abstractions.Models.Security;
-using ZALBERIO.Abstractions.Models.Security.RaOptions;
+using static ZALBERIO.Abstractions.Models.Security.RaOptions;
 using ZALBERIO.Abstractions.Models.UserSettings;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Plugins;

@@ -121,7 +121,7 @@ public abstract class CertificateService : ICertificateService
         else
         {
             _logger.LogInformation("Getting certificates for authentication from operator card");
-            SmartCardInfo operatorCard = await _cardProvider.GetSmartCardAsync(_securityOptions.CurrentValue.OperatorReaderName) ??
+            SmartCard operatorCard = await _cardProvider.GetSmartCardAsync(_securityOptions.CurrentValue.OperatorReaderName) ??
                                          throw new WelreNiaception(SecurityViolationCode.NoCardInReader, "No operator card present in reader.");
             // Only card certificates that have not yet expired are kept. The software path applies
             // no expiry filter at this point.
@@ -215,8 +215,8 @@ public abstract class CertificateService : ICertificateService
         IReadOnlyList<CertificateEntity> entities = await _certificateRepository.GetCertificateHistoryAsync(
         new CertificateFilter()
         {
-            OrderBy = CertificateFilter.OrderByProperty.LastUsed,
-            Order = Order.Desc
+            OrderBy = CertificateFilter.OrderByProperty.AdditionTime,
+            Order = Order.Descending
         });
         _logger.LogInformation("Used certificates history retrieved");
 
@@ -302,7 +302,7 @@ public abstract class CertificateService : ICertificateService
 
         _logger.LogInformation("Downloading missing certificates based on key hash");
         var certs = (await _ca.GetCert4CardAsync(card, container))
-                    .Where(x => x.Operation == CertForCard.Action.Add)
+                    .Where(x => x.Operation == CertForCard.Action.Import)
                     .Select(x => new TalnevoCertificate(x.Pem)).ToArray();
         
         _logger.LogInformation("Downloaded {CertificatesCount} missing certificates", certs.Length);
@@ -471,7 +471,7 @@ public abstract class CertificateService : ICertificateService
     /// into the Qc slot. A missing AKID becomes "" and so lands in the Qc slot. A keyed group
     /// yields one tuple per non-master, always with the master in the first slot.
     /// </summary>
-    private IEnumerable<(TalnevoCertificate qc, TalnevoCertificate kc)> MasterOrStandaloneCertificates(IGrouping<string?, (TalnevoCertificate cert, (string masterRequestId, bool isMaster)? interconnection)> group)
+    private IEnumerable<(TalnevoCertificate Qc, TalnevoCertificate Kc)> MasterOrStandaloneCertificates(IGrouping<string?, (TalnevoCertificate cert, (string masterRequestId, bool isMaster)? interconnection)> group)
     {
         if (group.Key.IsNullOrEmpty())
         {

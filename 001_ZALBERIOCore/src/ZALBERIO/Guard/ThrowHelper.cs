@@ -196,7 +196,7 @@ internal static class ThrowHelper
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     [DebuggerStepThrough]
     [StackTraceHidden]
-    public static void ThrowIfNullOrEmpty<T>([NotNull] IEnumerable<T>? collection, [CallerArgumentExpression(nameof(collection))] string? name = "")
+    public static void ThrowIfNullOrEmpty<T>([NotNull] this IEnumerable<T>? collection, [CallerArgumentExpression(nameof(collection))] string? name = "")
     {
         // Any() starts enumerating the sequence. Pass only sequences that can be enumerated again.
         if (collection?.Any() is not true)

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using ValleTra.Abstractions.Localization;
-using ValleTra.Abstractions.ViewModels;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Guard;
 using System;

@@ -146,11 +146,11 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
 
         // Line order from the data file is kept as the display order, and its first entry is used
         // as the default country elsewhere.
-        string[] countryLinesOrderedManually = Encoding.UTF8.GetString(_dataFileProvider.ReadFile(KnownDataFile.Countries)).ReplaceLineEndings().Split("\r\n");
+        string[] countryLinesOrderedManually = Encoding.UTF8.GetString(_dataFileProvider.ReadFile(KnownDataFile.Countries)).ReplaceLineEndings("\r\n").Split("\r\n");
         Countries = LocalizableValue.GetLocalizedCountries(countryLinesOrderedManually);
 
         PrimaryDocumentTypes = LocalizableValue.FromEnum<PersonalIdentificationDocumentType>();
-        string[] languageLinesOrderedManually = Encoding.UTF8.GetString(_dataFileProvider.ReadFile(KnownDataFile.CaBicaLanguages)).ReplaceLineEndings().Split("\r\n");
+        string[] languageLinesOrderedManually = Encoding.UTF8.GetString(_dataFileProvider.ReadFile(KnownDataFile.CaBicaLanguages)).ReplaceLineEndings("\r\n").Split("\r\n");
         Languages = LocalizableValue.GetLocalizedLanguages(languageLinesOrderedManually);
         MpsvValues = LocalizableValue.FromBool("Mpsv_");
         Genders = LocalizableValue.FromEnum<Gender>();
@@ -679,7 +679,7 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
 
             // The step is persisted before the form is filled, so the request is recorded as being
             // in data entry even if loading the fields fails later.
-            Request.ActualState = RequestStep.FillData;
+            Request.ActualState = RequestStep.RequestApplicantDataStarted;
             await _requestService.UpdateRequestAsync(Request);
 
             InitPropertiesFromRequest();

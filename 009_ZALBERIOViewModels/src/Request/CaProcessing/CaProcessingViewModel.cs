@@ -279,7 +279,7 @@ public class CaProcessingViewModel : ObservableObject
     {
         // Creation events and events for other requests are ignored, so only this request is
         // reloaded.
-        if (e.ChangeType is RequestChangedType.RequestCreated)
+        if (e.ChangeType is RequestChangedType.Created)
         {
             return;
         }

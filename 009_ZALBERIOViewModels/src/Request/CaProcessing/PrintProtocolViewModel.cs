@@ -10,14 +10,11 @@ using CommunityToolkit.Mvvm.Input;
 using ValleTra.Abstractions;
 using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
-using ValleTra.Abstractions.Messaging;
 using ValleTra.Abstractions.Navigation;
 using ValleTra.Routing;
 
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Collections;
-using ZALBERIO.Abstractions.Extensions;
-using ZALBERIO.Abstractions.Messages;
 using ZALBERIO.Abstractions.Models.Attachments;
 using ZALBERIO.Abstractions.Models.Configuration;
 using ZALBERIO.Abstractions.Models.Request;
@@ -88,9 +85,9 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 			_viewNavigator = viewNavigator;
 			_features = features;
 
-			// Line endings are normalised to the platform newline before splitting on CRLF. On
-			// Windows, where that newline is CRLF, each line of the file becomes one culture name.
-			string[] supportedCultures = Encoding.UTF8.GetString(_fileProvider.ReadFile(KnownDataFile.CaBicaLanguages)).ReplaceLineEndings().Split("\r\n");
+			// Line endings are normalised to CRLF before splitting on CRLF, so each line of the
+			// file becomes one culture name on every platform.
+			string[] supportedCultures = Encoding.UTF8.GetString(_fileProvider.ReadFile(KnownDataFile.CaBicaLanguages)).ReplaceLineEndings("\r\n").Split("\r\n");
 			Languages = LocalizableValue.GetLocalizedLanguages(supportedCultures);
 			Protocols = new ObservableCollectionEx<AttachmentViewModel>();
 			InitCommands();
@@ -253,7 +250,7 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 					{
 						case PrintResult.Success:
 							// The request advances only when it was opened at or before the print
-							// step. A request reopened from a later state has ActualState Finished
+							// step. A request reopened from a later state has ActualState QesOrFullPowerReceived
 							// and is not advanced by printing.
 							if (Request.ActualState == RequestStep.PrintFinished)
 							{
@@ -391,15 +388,16 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 				// the language file has no lines.
 				ProtocolLanguage = Request.DocumentantionLanguage ?? Languages.First().Value;
 
-				// States after PrintFinished are kept as Finished, so returning to this step does
-				// not move an advanced request back.
+				// States after PrintFinished are clamped to QesOrFullPowerReceived, as on the sign and
+				// send screen, so returning to this step neither moves an advanced request back nor
+				// raises it to a later step.
 				if (Request.State <= RequestStep.PrintFinished)
 				{
 					Request.ActualState = RequestStep.PrintFinished;
 				}
 				else
 				{
-					Request.ActualState = RequestStep.Finished;
+					Request.ActualState = RequestStep.QesOrFullPowerReceived;
 				}
 				await _requestService.UpdateRequestAsync(Request);
 

@@ -115,7 +115,7 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
             // Line endings are normalised before splitting, so CRLF and LF files give the same
             // entries. A trailing newline adds an empty last entry.
             var languagesStringVal = System.Text.Encoding.UTF8
-                .GetString(_fileProvider.ReadFile(KnownDataFile.CaDorraviaLanguages))
+                .GetString(_fileProvider.ReadFile(KnownDataFile.CaBicaLanguages))
                 .ReplaceLineEndings()
                 .Split(Environment.NewLine);
             Languages = LocalizableValue.GetLocalizedLanguages(languagesStringVal);
@@ -794,7 +794,7 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
             _request.DocumentantionLanguage = ProtocolLanguage;
             waitDialog.Message = _stringLocalizer["SignSendRequestViewModel_InitAsync_DownloadingProtocol"];
 
-            var protocolWithData = await _caService.GetOnlineProtocolFromDorraviaAsync(_request, DorraviaProtocolType.InitialRA, true);
+            var protocolWithData = await _caService.GetOnlineProtocolFromBicaAsync(_request, BicaProtocolType.Initial, true);
 
             _logger.LogInformation("Request {CaRequestId} | Protocol downloaded from DORRAVIA. Updating request model", _request.MasterRequestCaId);
 

@@ -16,7 +16,6 @@ using Microsoft.Extensions.Logging;
 using ZALBERIO.Abstractions.Models.Attachments;
 using ZALBERIO.Abstractions.Services.Security;
 using ZALBERIO.Abstractions.Models.Security;
-using ZALBERIO.Abstractions.Dialogs;
 using ZALBERIO.Abstractions.Services.Attachments;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Models.PayParent;

@@ -166,7 +166,7 @@ public class CreateRequestViewModel : ObservableObject
             // ConvertToAction returns a delegate, which is invoked and awaited immediately.
             await _exceptionHandler.ConvertToAction(
                 ex,
-                userMessage: _stringLocalizer["LoadRequestViewModel_ExecutePluginAsync_ErrorWhileLoadingRequest"])();
+                messagePrefix: _stringLocalizer["LoadRequestViewModel_ExecutePluginAsync_ErrorWhileLoadingRequest"])();
         }
     }
 }

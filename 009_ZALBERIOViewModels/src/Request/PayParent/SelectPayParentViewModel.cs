@@ -1,7 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using ELRIVO.Helpers;
-using ELRIVO.Models.Objects;
 using ValleTra.Abstractions;
 using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
@@ -9,10 +7,8 @@ using ValleTra.Abstractions.Navigation;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Collections;
 using ZALBERIO.Abstractions.Models.Configuration;
-using ZALBERIO.Abstractions.Models.MandatoryAttachments;
 using ZALBERIO.Abstractions.Models.PayParent;
 using ZALBERIO.Abstractions.Models.Request;
-using ZALBERIO.Abstractions.Monitoring;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Request;
 using ZALBERIO.Abstractions.UI;
@@ -345,7 +341,7 @@ Potvrzení o zaměstnání může podepisovat paní Testová a paní Vzorová, m
 		catch (Exception ex)
 		{
 			_logger.LogError(ex, "Error while initializing view model");
-			_ = await _dialogManager.ShowErrorDetailDialogAsync(ex, _stringLocalizer["ViewInitError"]);
+			await _dialogManager.ShowErrorDetailDialogAsync(ex, _stringLocalizer["ViewInitError"]);
 		}
 	}
 
@@ -379,7 +375,7 @@ Potvrzení o zaměstnání může podepisovat paní Testová a paní Vzorová, m
 			PreventSearching = true;
 			if (delayDialog)
 			{
-				_ = _dialogManager.ShowDelayedWaitDialog(_stringLocalizer["PleaseWait"],
+				_dialogManager.ShowDelayedWaitDialog(_stringLocalizer["PleaseWait"],
 					   _stringLocalizer["GetPayParentsAsync_DownloadingPayParents"],
 					   TimeSpan.FromMilliseconds(100), cts.Token);
 			}
@@ -584,7 +580,7 @@ Potvrzení o zaměstnání může podepisovat paní Testová a paní Vzorová, m
 		catch (Exception ex)
 		{
 			_logger.LogError(ex, "Request {CaRequestId} | Error while setting payParent.", Request.MasterRequestCaId);
-			_ = await _dialogManager.ShowErrorDetailDialogAsync(ex, _stringLocalizer["SelectPayParentViewModel_GoNextAsync_SettingPayParentError"]);
+			await _dialogManager.ShowErrorDetailDialogAsync(ex, _stringLocalizer["SelectPayParentViewModel_GoNextAsync_SettingPayParentError"]);
 		}
 	}
 

@@ -80,16 +80,16 @@ public class PaymentViewModel : ObservableObject, INotifyDataErrorInfo
             SelectedPayParent = new AvailablePayParent(
                 payParentId: "payParentId",
                 name: "Name",
-                instructions: "instructions",
-                priceInfo: new PriceInfo(
-                    currency: "czk",
-                    companyPriceCurrency: "czk",
-                    userPrice: "1000",
-                    companyPrice: "1020",
-                    priceIsVisible: true),
+                operatorInstructions: "instructions",
+                price: new PriceInfo(
+                    Currency: "czk",
+                    CurrencySymbol: "czk",
+                    Amount: "1000",
+                    AmountWithVat: "1020",
+                    WithVat: true),
                 billingData: designTimeBillingData,
                 optionals: new PayParentOptionals(false, false, false, false, false, false),
-                saleHardwareList: new SaleHardwareList([]))
+                availableHardware: new SaleHardwareList([]))
         };
 
         Countries = LocalizableValue.FromStrings(["CZ", "SK", "GB"], "Country_");
@@ -120,7 +120,7 @@ public class PaymentViewModel : ObservableObject, INotifyDataErrorInfo
         // lines dropped. FindCountry falls back to index 0, so the file must yield at least one
         // entry.
         var countriesData = _fileProvider.ReadFile(KnownDataFile.Countries);
-        var countries = Encoding.UTF8.GetString(countriesData).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        var countries = Encoding.UTF8.GetString(countriesData).ReplaceLineEndings().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
         Countries = LocalizableValue.FromStrings(countries, "Country_");
         InputLimitsOptions = inputLimitsOptions.Value;
 

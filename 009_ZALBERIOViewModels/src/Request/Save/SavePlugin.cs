@@ -17,4 +17,9 @@ internal class SavePlugin : RaOutPlugin
     public override string ResxAssemblyName { get; }
     public override string ResxDictionaryName { get; }
     public override string UiDescriptionResxKey { get; }
+
+    /// <summary>
+    /// Only shown in the designer; it is never run.
+    /// </summary>
+    public override Task<RaOutResult> ExecuteAsync(RequestModel mainContext) => throw new NotSupportedException();
 }

@@ -13,7 +13,6 @@ using ValleTra.Abstractions.Localization;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;
-using ValleTra.Abstractions.Extensions;
 using ZALBERIO.Guard;
 using System.Diagnostics.CodeAnalysis;
 using CommunityToolkit.Mvvm.ComponentModel;

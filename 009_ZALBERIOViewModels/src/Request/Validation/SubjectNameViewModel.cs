@@ -14,7 +14,7 @@ public class SubjectNameViewModel : ObservableObject
 
     private SubjectNameViewModel[] _children = [];
 
-    public SubjectNameViewModel(string oid, string value, bool isHighlighted)
+    public SubjectNameViewModel(string oid, string value, bool isHighlighted = false)
     {
         this._oid = oid;
         _value = value;

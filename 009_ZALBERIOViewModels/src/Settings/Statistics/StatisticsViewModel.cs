@@ -3,7 +3,6 @@ using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using ZALBERIO.Abstractions;
-using ZALBERIO.Abstractions.Enums;
 using ZALBERIO.Abstractions.Services.UserSettings;
 using ValleTra.Abstractions.Localization;
 using Microsoft.Extensions.Logging;

@@ -15,7 +15,6 @@ using Microsoft.Extensions.Logging;
 using ZALBERIO.Abstractions.UI;
 using ValleTra.Abstractions.Localization;
 using ValleTra.Abstractions.Dialogs;
-using ZALBERIO.Abstractions.Assets;
 
 namespace ZALBERIO.ViewModels.Request.Renewal.RequestRenewalInfo;
 
@@ -318,7 +317,7 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
                 cr.RequestAcceptanceTime = new DateTime(RequestAcceptanceTime.Year, RequestAcceptanceTime.Month, RequestAcceptanceTime.Day, RequestAcceptanceTime_hh, RequestAcceptanceTime_mm, RequestAcceptanceTime_ss);
                 var eInfo = Request.AdditionalCertificateInfo ?? (Request.AdditionalCertificateInfo = new AdditionalCertificateInfo());
                 eInfo.RevocationPassword = ChallengePassword;
-                eInfo.ActualRequestPelvitec = RequestIkPelvitec?.Value;
+                eInfo.ActualRequestMpsv = RequestIkPelvitec?.Value;
                 // Only AsZip or AsPlain are written, so an AsZipEncrypted value loaded at init is
                 // saved as AsZip.
                 eInfo.CertSendType = SendZip ? CertSend.AsZip : CertSend.AsPlain;
