@@ -52,7 +52,7 @@ namespace NewCertCreateRequestPlugin
             _stringLocalizer = stringLocalizerFactory.Create(typeof(Strings).FullName, typeof(Strings).Assembly);
         }
 
-        public override RaInPluginType Section => RaInPluginType.RegApp;
+        public override RaInPluginType Section => RaInPluginType.CreateRequest;
 
         public override string Id => nameof(CreateRequestCommonPlugin);
 

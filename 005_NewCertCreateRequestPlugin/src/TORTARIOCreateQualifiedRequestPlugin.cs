@@ -56,7 +56,7 @@ namespace NewCertCreateRequestPlugin
             _stringLocalizer = stringLocalizerFactory.Create(typeof(Strings).FullName, typeof(Strings).Assembly);
         }
 
-        public override RaInPluginType Section => RaInPluginType.RegApp;
+        public override RaInPluginType Section => RaInPluginType.CreateRequest;
 
         public override string Id => nameof(TORTARIOCreateQualifiedRequestPlugin);
 
@@ -133,9 +133,9 @@ namespace NewCertCreateRequestPlugin
 
         private static Task<RaInData?> CreateRenewalRequestAsync(ICertificateRequestCreationFacade helper, TalnevoCertificate certificate, SmartCardInfo card, WaitDialogContainer wdc)
         {
-            // A card that fails the renewal check, PIN/PUK-locked cards included, stops the run
-            // with a WelreNiaception before any request exists.
-            if (!helper.IsCardAllowedForRenewal(card, allowPinPukLocked: false))
+            // A card that fails the client renewal check stops the run with a WelreNiaception
+            // before any request exists.
+            if (!helper.IsCardAllowedForRenewal(card, checkForOperator: false))
             {
                 throw new WelreNiaception(SecurityViolationCode.RenewalWithWrongCardDetected);
             }
@@ -143,11 +143,9 @@ namespace NewCertCreateRequestPlugin
             // Renewal skips the generator and its config file. The facade builds the request for
             // the certificate with this decimal serial number.
             return helper.CreateRenewalRequestAsync(
-                uiContainer: wdc,
-                targetSerialNumber: certificate.SerialNumberDec,
-                card: card,
-                allowPinPukLocked: false,
-                useNewPreventConflictKeyOptions: false);
+                wdc: wdc,
+                certificateSerialNumber: certificate.SerialNumberDec,
+                card: card);
         }
     }
 }

@@ -1,13 +1,8 @@
-using ELRIVO.Common.Asn1.Pkcs7;
 using ZALBERIO.Abstractions;
-using ZALBERIO.Abstractions.Dto;
-using ZALBERIO.Abstractions.Enums;
 using ZALBERIO.Abstractions.Models;
-using ZALBERIO.Abstractions.Models.Applications;
 using ZALBERIO.Abstractions.Models.Plugins;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.SmartCards;
-using ZALBERIO.Abstractions.Services.Requests;
 using ZALBERIO.Abstractions.Services.Security;
 using ZALBERIO.Abstractions.Services.SmartCards;
 using ZALBERIO.Abstractions.UI;
@@ -21,6 +16,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
+using ZALBERIO;
 using ZALBERIO.Guard;
 
 namespace SaveCertificateCommonPlugin;
@@ -89,7 +85,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                 var opraRenewalResult = await SaveOpraRenewalCertificateAsync(mainContext);
                 // On success SaveOpraRenewalCertificateAsync returns Results.Ok through the
                 // implicit conversion, so Error holds Ok and HandleErrorResultAsync maps it to
-                // Complete. This branch returns before the wait dialog below is created, but the
+                // Ok. This branch returns before the wait dialog below is created, but the
                 // finally block still hides any wait dialog.
                 return await HandleErrorResultAsync(opraRenewalResult.Error, mainContext.DortelorCardNumber);
             }
@@ -125,14 +121,14 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                 mainContext.MasterRequest.RequestInfo.CaRequestId);
 
             // Any other exception, including the type checks in ImportCertificatesAsync, ends in
-            // this question. Yes returns Repeat and No returns Error.
+            // this question. Yes returns Retry and No returns Cancel.
             var choice = await _dialogManager.ShowQuestionDialogAsync(_stringLocalizer["Error"],
                 _stringLocalizer["Dialog_Yes"], _stringLocalizer["Dialog_No"],
                 _stringLocalizer[$"{nameof(SaveCertificateToCardPlugin)}_{nameof(ExecuteAsync)}_ErrorWhileSavingCertificatesOnSmartCard"],
                 new StyleableString(e.Message, StyleableString.FontWeight.Bold));
 
             // Try again
-            return choice ? RaOutResult.Repeat : RaOutResult.Error;
+            return choice ? RaOutResult.Retry : RaOutResult.Cancel;
         }
         finally
         {
@@ -240,7 +236,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
 
         // The operator's own reader is always excluded, so the operator card can never be offered
         // or chosen as the target.
-        return (await _smartCardProvider.GetPresentSmartCardsAsync())
+        return (await _smartCardProvider.GetPresentSmartCardsAsync(false))
                                         .Where(x => x.ReaderName != _smartCardProvider.OperatorReaderName).ToList();
     }
 
@@ -305,9 +301,9 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
         switch (err)
         {
             case Results.Ok:
-                return RaOutResult.Complete;
+                return RaOutResult.Ok;
             // Failed imports and missing cards ask the operator whether to retry. CardNotSelected
-            // falls to the default case and ends with Error and no prompt.
+            // falls to the default case and ends with Cancel and no prompt.
             case Results.CertNotImported:
             {
                 var choice = await _dialogManager.ShowQuestionDialogAsync(
@@ -315,7 +311,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                     _stringLocalizer[$"{nameof(SaveCertificateToCardPlugin)}_HadnleErrorResultAsync_CouldNotSaveCertificateToSmartCard"],
                     _stringLocalizer["Dialog_Yes"], _stringLocalizer["Dialog_No"]);
 
-                return choice ? RaOutResult.Repeat : RaOutResult.Error;
+                return choice ? RaOutResult.Retry : RaOutResult.Cancel;
             }
             case Results.CardNotFound:
             {
@@ -325,10 +321,10 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                                      cardNumber.IsNullOrEmpty() ? " " : " (" + cardNumber + ") "],
                     _stringLocalizer["Dialog_Yes"], _stringLocalizer["Dialog_No"]);
 
-                return choice ? RaOutResult.Repeat : RaOutResult.Error;
+                return choice ? RaOutResult.Retry : RaOutResult.Cancel;
             }
             default:
-                return RaOutResult.Error;
+                return RaOutResult.Cancel;
         }
     }
 

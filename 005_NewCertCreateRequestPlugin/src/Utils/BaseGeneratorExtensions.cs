@@ -1,4 +1,5 @@
 using ValleTra.Abstractions.Dialogs;
+using ZALBERIO;
 using ValleTra.Abstractions.Localization;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Services.NewCertGenerator;

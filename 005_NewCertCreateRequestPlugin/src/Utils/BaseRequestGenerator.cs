@@ -72,13 +72,13 @@ namespace NewCertCreateRequestPlugin.Utils
             _logger.LogInformation("Starting NewCert proccess for request generation. Request should be stored in {ReqFileName} after process finish", tempReqFile);
 
             var requestResult = await _newCertGeneratorService.CreateRequestUsingNewCertAsync(
-                configurationDataFileFullName: configFileName,
-                defgenFileFullName: data.DefaultConfigFullFileName,
-                additionalParameters: additionalParamaters.ToArray());
+                specificConfigPath: configFileName,
+                defaultConfigPath: data.DefaultConfigFullFileName,
+                additionalArguments: additionalParamaters.ToArray());
 
-            // Success covers both a written request and a cancelled run, so the file check below
+            // Ok covers both a written request and a cancelled run, so the file check below
             // decides the result.
-            if(requestResult != NewCertResultStatus.Success)
+            if(requestResult != NewCertResultStatus.Ok)
             {
                 _logger.LogError("Error occured during NewCert create request process. Status: {Status}. Throwing exception", requestResult);
                 throw new NewCertGeneratorException(requestResult);

@@ -5,6 +5,7 @@ using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
 using Microsoft.Extensions.Logging;
 using SelectExistingRequestPlugin.Resources;
+using ZALBERIO;
 using ZALBERIO.Abstractions;
 
 namespace SelectExistingRequestPlugin;
@@ -50,7 +51,7 @@ public class GetRequestFromCaPlugin : RaInPlugin
     public override string ResxDictionaryName { get; }
 
     /// <inheritdoc />
-    public sealed override RaInPluginType Section => RaInPluginType.Request;
+    public sealed override RaInPluginType Section => RaInPluginType.LoadRequest;
 
     /// <inheritdoc />
     public override string Id => nameof(GetRequestFromCaPlugin);
@@ -89,7 +90,7 @@ public class GetRequestFromCaPlugin : RaInPlugin
             {
                 // The request number is stored under RequestFileId so the result carries the CA
                 // number it came from.
-                AdditionalProperties = { { nameof(RaInData.AdditionalProperties.RequestFileId), fileReqID } }
+                AdditionalProperties = { { "RequestFileId", fileReqID } }
             };
         }
         catch (Exception ex)

@@ -46,7 +46,7 @@ public class SelectRequestFromCardPlugin : RaInPlugin
     }
 
     /// <inheritdoc />
-    public override RaInPluginType Section => RaInPluginType.Request;
+    public override RaInPluginType Section => RaInPluginType.LoadRequest;
 
     /// <inheritdoc />
     public override string Id => nameof(SelectRequestFromCardPlugin);
@@ -245,7 +245,7 @@ public class SelectRequestFromCardPlugin : RaInPlugin
     {
         return new RaInData(req)
         {
-            AdditionalProperties = { { nameof(RaInData.AdditionalProperties.RequestFromCardNumber), cardNumber } }
+            AdditionalProperties = { { "RequestFromCardNumber", cardNumber } }
         };
     }
 }

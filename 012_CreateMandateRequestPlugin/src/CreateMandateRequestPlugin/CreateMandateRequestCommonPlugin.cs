@@ -172,12 +172,12 @@ public class CreateMandateRequestCommonPlugin : RaInPlugin
                 };
 
             var result =
-                await _newCertGeneratorService.CreateRequestUsingNewCertAsync(configFilePath: newcertConfigFileName,
-                    extraParameters: extraParams);
+                await _newCertGeneratorService.CreateRequestUsingNewCertAsync(specificConfigPath: newcertConfigFileName,
+                    additionalArguments: extraParams);
 
-            // Any status other than Done ends the run with NewCertGeneratorException instead of a
+            // Any status other than Ok ends the run with NewCertGeneratorException instead of a
             // null result.
-            if (result != NewCertResultStatus.Done)
+            if (result != NewCertResultStatus.Ok)
             {
                 _logger.LogError(
                     "Error occured during NewCert create request process. Status: {Status}. Throwing exception",
@@ -188,7 +188,7 @@ public class CreateMandateRequestCommonPlugin : RaInPlugin
                 _logger.LogInformation(
                     "NewCert process finished successfully. Request was created or user manually cancelled proces generation.");
 
-            // The generator reports Done also when the user cancels inside it. A missing request
+            // The generator reports Ok also when the user cancels inside it. A missing request
             // file therefore means cancellation and yields null rather than an exception.
             if (!File.Exists(reqFileName))
             {
@@ -277,7 +277,7 @@ public class CreateMandateRequestCommonPlugin : RaInPlugin
     {
         var cards =
             await _smartCardProvider.GetPresentSmartCardsAsync(
-                filterCardsWithoutValidCertificatesInStore: false);
+                mustHaveContainer: false);
 
         if (cards.Count == 0)
         {
