@@ -1,13 +1,16 @@
 using System;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Markup.Xaml;
 using ZALBERIO.Abstractions.Models.Configuration;
+using ZALBERIO.Abstractions.Services.Database;
 using ZALBERIO.Core;
 using ZALBERIO.Extensions;
 using ZALBERIO.Infrastructure;
 using ZALBERIO.Models.Factories;
 using ZALBERIO.Resx;
+using ZALBERIO.Views;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -57,10 +60,17 @@ public class App : Application
 				logBuilder.ClearProviders()
 					.AddNLog(new NLogProviderOptions { RemoveLoggerFactoryFilter = false })
 					.AddDebug()
-					.SetMinimumLevel(LogLevel.Debug);
+					.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Debug);
 			})
 			.ConfigureServices((builder, services) =>
 			{
+				// The devices are folders: the smart card store (a folder a reader, a subfolder a card), the
+				// printer's output and the scanners (a folder a scanner).
+				var devices = builder.Configuration.GetSection("Devices");
+				DalneVo.CardStore.Root = System.IO.Path.GetFullPath(devices["SoftwareCardStore"] ?? DalneVo.CardStore.Root);
+				System.Drawing.Printing.PrinterSettings.OutputFolder = System.IO.Path.GetFullPath(devices["PrintOutputFolder"] ?? System.Drawing.Printing.PrinterSettings.OutputFolder);
+				WIA.DeviceManager.Root = System.IO.Path.GetFullPath(devices["ScannerStore"] ?? WIA.DeviceManager.Root);
+
 				services.AddHttpClient() //Фабрика клиентов для запросов
 					.AddNavigation()
 					.AddCustomizedDialogs() //Кастомные диалоги сообщений
@@ -98,5 +108,29 @@ public class App : Application
 	public override void Initialize()
 	{
 		AvaloniaXamlLoader.Load(this);
+	}
+
+	public override async void OnFrameworkInitializationCompleted()
+	{
+		if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
+		{
+			await AppHost.StartAsync();
+			var mainWindow = AppHost.Services.GetRequiredService<MainWindow>();
+			try
+			{
+				await AppHost.Services.GetRequiredService<IDatabaseService>().TryMigrateDatabaseAsync();
+			}
+			catch (Exception e)
+			{
+				// MainWindow reports it once loaded and exits.
+				mainWindow.DatabaseMigrationException = e;
+			}
+
+			AppHost.InitializeUserSettingsConfiguration().InitializeGlobalSettingsConfiguration().UseExceptionLocalizer();
+			desktop.MainWindow = mainWindow;
+			mainWindow.Show();
+		}
+
+		base.OnFrameworkInitializationCompleted();
 	}
 }

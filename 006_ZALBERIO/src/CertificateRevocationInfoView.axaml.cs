@@ -35,13 +35,13 @@ public partial class CertificateRevocationInfoView : UserControl, IRoutable
     [FromRoute("pem")]
     public string CertificatePemBase64Url { get; set; } = "";
 
-    [FromQuery("type")]
+    [FromQuery("type", null)]
     public CertificateType? CertificateType { get; set; }
 
-    [FromQuery("revocationPassword")]
+    [FromQuery("revocationPassword", "")]
     public string RevocationPassword { get; set; } = "";
 
-    [FromQuery("reason")]
+    [FromQuery("reason", null)]
     public CertificateRevocationReason? RevocationReason { get; set; }
 
     public void OnParametersSet()

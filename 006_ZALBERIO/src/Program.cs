@@ -12,6 +12,8 @@ class Program
     [STAThread]
     public static void Main(string[] args)
     {
+        // appsettings.json and the folders it names relatively are beside the program.
+        Environment.CurrentDirectory = AppContext.BaseDirectory;
         // Blocks until the desktop lifetime ends.
         var app = BuildAvaloniaApp()
                     .StartWithClassicDesktopLifetime(args);

@@ -50,7 +50,7 @@ public class CaServiceTests
         Assert.Equal("REQ_NOT_FOUND", error.ErrorCode);
     }
 
-    private static async Task<CoreHost> LoggedInHostAsync()
+    internal static async Task<CoreHost> LoggedInHostAsync()
     {
         var host = new CoreHost();
         using var operatorKey = RSA.Create(2048);
@@ -60,7 +60,7 @@ public class CaServiceTests
         return host;
     }
 
-    private static RequestModel NewRequest(string pkcs10) => new()
+    internal static RequestModel NewRequest(string pkcs10) => new()
     {
         MasterRequest = new CertificateRequestModel(pkcs10, CertificateBillingType.S_PE)
         {

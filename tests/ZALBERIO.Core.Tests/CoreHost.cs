@@ -38,7 +38,7 @@ internal sealed class CoreHost : IDisposable
     private const string RA_SECTION = "Ra";
     private readonly string _environment = "CoreTests-" + Guid.NewGuid().ToString("N");
 
-    public CoreHost(Dictionary<string, string?>? settings = null)
+    public CoreHost(Dictionary<string, string?>? settings = null, Action<IServiceCollection>? configure = null)
     {
         Root = Directory.CreateTempSubdirectory("zalberio-core-").FullName;
         Directory.CreateDirectory(PluginDirectory);
@@ -108,6 +108,7 @@ internal sealed class CoreHost : IDisposable
             .AddProtocolService()
             .AddTransient<IRaSettingsService, RaSettingsService>()
             .AddSingleton<IInMemoryConfigurationProvider>(_ => InMemoryAuthenticatedConfigurationProvider.GetInstance(RA_SECTION));
+        configure?.Invoke(services);
 
         Services = services.BuildServiceProvider();
 

@@ -20,7 +20,7 @@ namespace ZALBERIO.Plugins.Tests;
 public class PluginLoadingTests
 {
     /// <summary>The program's plugins folder the plug-in builds install into.</summary>
-    private static readonly string InstalledPlugins = typeof(PluginLoadingTests).Assembly
+    internal static readonly string InstalledPlugins = typeof(PluginLoadingTests).Assembly
         .GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == "PluginsDir").Value!;
 
     [Fact]
@@ -69,12 +69,13 @@ public class PluginLoadingTests
     /// The program's plug-in services (DIExtensions.AddPlugins) over the given folder; the services
     /// the plug-ins take in their constructors are empty stand-ins.
     /// </summary>
-    private static IPluginService CreatePluginService(string pluginDirectory)
+    internal static IPluginService CreatePluginService(string pluginDirectory, string? requiredPluginsUrl = null)
     {
         var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
             ["Plugins:PluginDirectory"] = pluginDirectory,
             ["Plugins:LoadUnlistedPlugins"] = "true",
+            ["Plugins:RequiredPluginsUrl"] = requiredPluginsUrl,
             ["Plugins:SilentExceptionHandlingWhenLoadingPlugins"] = "false",
         }).Build();
         var services = new ServiceCollection()

@@ -3,7 +3,7 @@ using System.Globalization;
 using Avalonia;
 using Avalonia.Data;
 using Avalonia.Data.Converters;
-using ZALBERIO.Abstractions.Models.Security.RaOptions;
+using static ZALBERIO.Abstractions.Models.Security.RaOptions;
 using ZALBERIO.Abstractions.Models.UserSettings;
 
 namespace ZALBERIO.Converters;

@@ -10,7 +10,7 @@ namespace ZALBERIO.CustomControls;
 public class TextBoxLabel: TemplatedControl
 {
     public static readonly StyledProperty<string> TextProperty =
-        AvaloniaProperty.Register<Labeled, string>(nameof(Text));
+        AvaloniaProperty.Register<TextBoxLabel, string>(nameof(Text));
 
     public string Text
     {
@@ -19,7 +19,7 @@ public class TextBoxLabel: TemplatedControl
     }
 
     public static readonly StyledProperty<bool> IsRequiredProperty =
-        AvaloniaProperty.Register<Labeled, bool>(nameof(IsRequired));
+        AvaloniaProperty.Register<TextBoxLabel, bool>(nameof(IsRequired));
 
     public bool IsRequired
     {

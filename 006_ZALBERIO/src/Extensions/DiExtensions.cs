@@ -10,7 +10,6 @@ using ZALBERIO.Abstractions.Models.Configuration;
 using ZALBERIO.Abstractions.Models.GlobalSettings;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Models.SmartCards;
-using ZALBERIO.Abstractions.Models.Values;
 using ZALBERIO.Abstractions.Services.Attachments;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Database;
@@ -42,7 +41,6 @@ using ZALBERIO.Models.Configuration;
 using ZALBERIO.Models.DocumentSigning;
 using ZALBERIO.Models.Factories;
 using ZALBERIO.Models.Helpdesk;
-using ZALBERIO.Models.ManualSigner;
 using ZALBERIO.Models.Managers;
 using ZALBERIO.Models.Scanning;
 using ZALBERIO.Models.Security;
@@ -187,12 +185,12 @@ public static class DiExtensions
         // the same Ra section key that AddDynamicConfiguration passes to its configuration source.
         // BackgroundRequestProcessor is started and stopped with the host.
         return services
-            .AddSingleton<IRequestService, RequestService>()
+            .AddSingleton<IRequestService, Models.RequestService>()
             .AddSingleton<IDatabaseService, DatabaseService>()
             .AddSingleton<IAuthService, AuthService>()
             .AddSingleton(TimeProvider.System)
             .AddSingleton<ICertificateProvider, CertificateProvider>()
-            .AddSingleton<ICertificateService, CertificateService>()
+            .AddSingleton<ICertificateService, Models.Security.CertificateService>()
             .AddSingleton<ISmartCardProvider, SmartCardProvider>()
             .AddSingleton<ISmartCardCache, InMemorySmartCardCache>()
             .AddSingleton<ISmartCardReaderProvider, SmartCardReaderProvider>()
@@ -282,7 +280,7 @@ public static class DiExtensions
                 default(GuiOptions),
                 InitOptions.None
             ))
-            .AddSingleton<Icapki2Executor>();
+            .AddSingleton<ELRIVO.ZALLELIA.ZalleliaExecutor>();
     }
 
     /// <summary>

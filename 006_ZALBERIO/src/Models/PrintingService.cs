@@ -72,7 +72,7 @@ public class PrintingService : NativeControlHost, IPrintingService
             // Waits until the navigation handler has printed this file before the next file is
             // loaded.
             printStatus = await _navigationTaskCompletionSource.Task;
-            if (printStatus is not CoreWebView2PrintStatus.PrintSucceeded)
+            if (printStatus is not CoreWebView2PrintStatus.Succeeded)
             {
                 // Stops at the first failure; later attachments are not printed. Slots not yet
                 // written are null and Dispose skips them.
@@ -104,7 +104,7 @@ public class PrintingService : NativeControlHost, IPrintingService
         StartPrinting(sensProtFileInfo);
         var printStatus = await _navigationTaskCompletionSource.Task;
         // With fewer than 2 copies the no-sensitive protocol is never used.
-        if (printStatus is not CoreWebView2PrintStatus.PrintSucceeded || _printDialog.PrinterSettings.Copies < 2)
+        if (printStatus is not CoreWebView2PrintStatus.Succeeded || _printDialog.PrinterSettings.Copies < 2)
         {
             Dispose(sensProtFileInfo);
             return EvaluatePrintResult(printStatus);
@@ -178,7 +178,7 @@ public class PrintingService : NativeControlHost, IPrintingService
 
     private PrintResult EvaluatePrintResult(CoreWebView2PrintStatus? status)
     {
-        if (status == CoreWebView2PrintStatus.PrintSucceeded)
+        if (status == CoreWebView2PrintStatus.Succeeded)
         {
             _logger.LogInformation("Print was successful");
             return PrintResult.Success;
@@ -237,7 +237,7 @@ public class PrintingService : NativeControlHost, IPrintingService
         };
         _hiddenForm.Controls.Add(_webView);
 
-        var webViewCachePath = Path.Combine(_fileProvider.GetTempPath(required: true), "WebView2_Cache");
+        var webViewCachePath = Path.Combine(_fileProvider.GetTempPath(create: true), "WebView2_Cache");
         var environment = CoreWebView2Environment.CreateAsync(null, webViewCachePath);
 
 

@@ -63,8 +63,8 @@ public class MainWindowViewModel : ObservableObject
         {
             EnvironmentAlertIsVisible = true,
             EnvironmentAlertTextResxKey = "TitleBar_Environment_Dev",
-            PelvitecAlertIsVisible = true,
-            PelvitecAlertTextResxKey = "TitleBar_PelvitecOffline",
+            MpsvAlertIsVisible = true,
+            MpsvAlertTextResxKey = "TitleBar_MpsvOffline",
         };
     }
 
@@ -155,15 +155,22 @@ public class MainWindowViewModel : ObservableObject
         }
     }
 
-    public Task OnMainWindowLoaded()
+    public async Task OnMainWindowLoaded()
     {
         _logger.LogDebug("OnMainWindowLoaded()...");
         _logger.LogInformation("Config Environment: {ConfigEnvironment}", _appConfig.CurrentValue.Environment);
         // The culture is set before navigating, so the startup screen already resolves its strings
         // in this language.
         _stringLocalizer.CurrentCulture = new System.Globalization.CultureInfo("cs-CZ"); // fallback language
+        try
+        {
+            await _pluginService.DownloadRequiredPluginsAsync();
+        }
+        catch (Exception ex)
+        {
+            await OnStartupFailedAsync(ex);
+        }
         ScreenNavigator.NavigateTo(Routes.Screens.Startup());
-        return Task.CompletedTask;
     }
     public async Task ShowDevToolsWindow()
     {

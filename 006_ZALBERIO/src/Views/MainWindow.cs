@@ -8,10 +8,8 @@ using Avalonia.Media;
 using Avalonia.Reactive;
 using AVVI94.Breakpoints.Avalonia.Collections;
 using AVVI94.Breakpoints.Avalonia.Controls;
-using AvaloniaEdit.Utils;
 using ZALBERIO.Guard;
 using ZALBERIO.ViewModels;
-using static Vanara.PInvoke.User32;
 
 namespace ZALBERIO.Views;
 
@@ -48,7 +46,7 @@ public partial class MainWindow : Window
 
         Breakpoints.SetValues(this, _bList);
         Breakpoints.SetIsBreakpointProvider(this, true);
-        Breakpoints.CurrentBreakpointProperty.Changed.Subscribe(e => {
+        Breakpoints.CurrentBreakpointProperty.Changed.Subscribe(new AnonymousObserver<AvaloniaPropertyChangedEventArgs<string?>>(e => {
             // A null tier name is looked up as "", so it takes the reset branch like any other
             // tier not in the list and clears the title-bar tier info.
             if (_bList.TryGetValue(e.NewValue.Value ?? "", out var bp))
@@ -61,7 +59,7 @@ public partial class MainWindow : Window
                 _vm.TitleBar.Breakpoint = 0;
                 _vm.TitleBar.BreakpointString = null;
             }
-        });
+        }));
 
         // Handle global keydown
         if (!Avalonia.Controls.Design.IsDesignMode)

@@ -203,7 +203,7 @@ public sealed class PluginService : IPluginService
 
         Guard.ThrowHelper.ThrowIfNull(requiredPlugins, nameof(requiredPlugins));
         ChoosePluginDetails(requiredPlugins, currentTalnevoVersion);
-        await FilterOutAlreadyPresentPluginsAsync(requiredPlugins);
+        requiredPlugins = await FilterOutAlreadyPresentPluginsAsync(requiredPlugins);
 
         await _pluginRepository.DownloadPluginsAsync(requiredPlugins);
     }
@@ -281,7 +281,7 @@ public sealed class PluginService : IPluginService
         }
     }
 
-    // Returns the list of plugins that need to be downloaded (in case TALNEVO has some plugins present, but the specified versions do not match)
+    // Returns the list of plugins that need to be downloaded (those not present, and those present in a version other than the required one)
     private async Task<List<PluginInfo>> FilterOutAlreadyPresentPluginsAsync(List<PluginInfo> requiredPlugins)
     {
         var filteredRequiredPlugins = new List<PluginInfo>();
@@ -291,6 +291,12 @@ public sealed class PluginService : IPluginService
 
         foreach (var requiredPlugin in requiredPlugins)
         {
+            if (presentPlugins.All(x => x.Name != requiredPlugin.Name))
+            {
+                _logger.LogInformation("Plugin {PluginName} is not present.", requiredPlugin.Name);
+                filteredRequiredPlugins.Add(requiredPlugin);
+            }
+
             for (var i = 0; i < presentPlugins.Count; i++)
             {
                 var presentPlugin = presentPlugins[i];

@@ -25,7 +25,6 @@ using ELRIVO.Cryptography;
 using ELRIVO.IO;
 using System.Buffers;
 using System.Diagnostics;
-using ZALBERIO.LocalizedResx;
 
 namespace ZALBERIO.Models.Helpdesk;
 

@@ -10,19 +10,13 @@ using Avalonia.Controls;
 using Avalonia.Media.Imaging;
 using Avalonia.Rendering;
 using Avalonia.Threading;
-using DORTELOR.CAdES.Packaging.Xades;
-using DORTELOR.Cryptography.PKI;
-using DORTELOR.Cryptography.PKI.CertValidity;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Models.SmartCards;
 using ZALBERIO.Abstractions.UI;
-using ZALBERIO.Core.Conversion;
-using ZALBERIO.Core.Extensions;
-using ZALBERIO.Core.Services.SignatureValidation;
+using ZALBERIO.Core;
 using ZALBERIO.Infrastructure;
-using ZALBERIO.Infrastructure.Logging.Enrichers;
 using ZALBERIO.Resx;
 using ZALBERIO.ViewModels;
 using ZALBERIO.ViewModels.Dialogs.LoadApplicantFromCa;
@@ -34,8 +28,8 @@ using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
 using ValleTra.Abstractions.Navigation;
 using ValleTra.AvaloniaUI.Dialogs;
-using ValleTra.Localization;
 using Microsoft.Extensions.DependencyInjection;
+using CommunityToolkit.Mvvm.Input;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using NLog.LayoutRenderers;
@@ -76,7 +70,7 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
         => await ShowDocumentPreviewDialogAsync(title, message: null, printButtonContent: null, confirmButtonContent: null,
             rejectButtonContent: null, cancelButtonContent, attachment);
 
-    public async Task<(bool confirmed, bool printed)> ShowDocumentPreviewDialogAsync(string title, string message, string printButtonContent,
+    public async Task<(bool Print, bool Confirm)> ShowDocumentPreviewDialogAsync(string title, string message, string printButtonContent,
         string confirmButtonContent, string rejectButtonContent, FileInfo attachment)
         => await ShowDocumentPreviewDialogAsync(title, message, printButtonContent, confirmButtonContent, rejectButtonContent, cancelButtonContent: null, attachment);
 
@@ -86,9 +80,9 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
     /// </summary>
     public async Task<bool> ShowDocumentPreviewDialogAsync(string title, string printButtonContent, string cancelButtonContent, FileInfo attachment)
         => (await ShowDocumentPreviewDialogAsync(title, message: null, printButtonContent, confirmButtonContent: null,
-            rejectButtonContent: null, cancelButtonContent, attachment)).printed;
+            rejectButtonContent: null, cancelButtonContent, attachment)).Print;
 
-    public async Task<(bool confirmed, bool printed)> ShowDocumentPreviewDialogAsync(string title, string message, string printButtonContent,
+    public async Task<(bool Print, bool Confirm)> ShowDocumentPreviewDialogAsync(string title, string message, string printButtonContent,
         string confirmButtonContent, string rejectButtonContent, string cancelButtonContent, FileInfo attachment)
     {
         return await Dispatcher.UIThread.InvokeAsync(async () =>
@@ -100,7 +94,7 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
 
             // Both flags are read after ShowDialog completes, so they reflect the state at
             // closing.
-            return (window.Confirmed, window.Printed);
+            return (window.Printed, window.Confirmed);
         });
     }
 
@@ -142,16 +136,16 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
         return pidm;
     }
 
-    public async Task<(Applicant? selectedItem, bool backToSearch)> ShowSelectDownloadedApplicantDataSetAsync(
+    public async Task<(Applicant? Applicant, bool DeletePid)> ShowSelectDownloadedApplicantDataSetAsync(
         IReadOnlyList<Applicant> downloadedItems, PersonalIdentificationDocument? pid)
     {
         List<ApplicantItemViewModel> dataSetL = downloadedItems.Select(x => new ApplicantItemViewModel(x)).ToList();
 
-        var content = new SelectApplicantDataSetView();
-        content.Vm.DataSetCollection = dataSetL;
-        content.Vm.PersonalIdentificationDocument = pid;
+        // Close is replaced by ShowCustomDialogAsync; ConfirmCommand is set right below.
+        var content = new SelectApplicantDataSetView(new SelectApplicantDataSetViewModel(_stringLocalizer) { Items = new(dataSetL), ConfirmCommand = null! }) { Close = _ => { } };
+        content.Vm.PidDataInfo = pid?.ToPrettyString();
 
-        content.Vm.SendDataSetAsync = () =>
+        content.Vm.ConfirmCommand = new RelayCommand(() =>
         {
             // Selection to SearchTab: with or without PID
             if (content.Vm.SelectedItem is null)
@@ -162,19 +156,19 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
 
             // All Ok
             content.Close(( content.Vm.SelectedItem.Item, false ));
-        };
+        });
 
-        content.Vm.SendDataAsync = () =>
+        content.Vm.CancelCommand = new RelayCommand(() =>
         {
             // Continue in creating request without autocomplete
             content.Close(( (Applicant?)null, true ));
-        };
+        });
 
-        content.Vm.BackToSearchAction = () =>
+        content.Vm.BackToSearchCommand = new RelayCommand(() =>
         {
             // Back to search for change PID
             content.Close(( (Applicant?)null, false ));
-        };
+        });
 
         // FOCUS
         content.AttachedToVisualTree += (c, e) =>
@@ -273,9 +267,11 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
         // The dialog content is a control, so it is created on the UI thread.
         var content = Dispatcher.UIThread.Invoke(() =>
         {
-            var content = new SelectSmartCardDialogContent(smartCards, title, message, cancelButtonText, confirmButtonText);
-            content.Close = (r) =>
+            var content = new SelectSmartCardDialogContent(smartCards, title, message, cancelButtonText, confirmButtonText)
             {
+                Close = (r) =>
+                {
+                }
             };
             return content;
         });
@@ -286,9 +282,11 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
     {
         var content = Dispatcher.UIThread.Invoke(() =>
         {
-            var content = new SelectRequestFromCardDialogContent(requests, cardNumber, cancelButtonText, confirmButtonText);
-            content.Close = (r) =>
+            var content = new SelectRequestFromCardDialogContent(requests, cardNumber, cancelButtonText, confirmButtonText)
             {
+                Close = (r) =>
+                {
+                }
             };
             return content;
         });
@@ -321,7 +319,7 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
         }
     }
 
-    public async Task<CertificateRenewalDialogResult> ShowSelectCertificateForRenewalAsync(IEnumerable<(TalnevoCertificate actual, TalnevoCertificate generated)> certificates, string title, string message, string renewButtonText, string initialRequestButtonText)
+    public async Task<CertificateRenewalDialogResult> ShowSelectCertificateForRenewalAsync(IEnumerable<(TalnevoCertificate Certificate, TalnevoCertificate CertificateOriginallyIssuedAtRAforRenewal)> certificates, string title, string message, string renewButtonText, string initialRequestButtonText)
     {
         // OVERRIDE Max width
         double prevWidth = double.NaN;

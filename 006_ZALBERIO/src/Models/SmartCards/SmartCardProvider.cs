@@ -179,7 +179,7 @@ public class SmartCardProvider : ISmartCardProvider
             await ResetIcapkiAsync();
             var card = await _icapki.GetPresentCardAsync(new GetPresentCardData
             {
-                ProviderName = _securityOptions.CurrentValue.ZalleliaCardProviderName,
+                ProviderName = _securityOptions.CurrentValue.Icapki2CardProviderName,
                 ReaderName = readerName
             });
 
@@ -386,8 +386,9 @@ public class SmartCardProvider : ISmartCardProvider
         return success;
     }
 
-    public async Task<IEnumerable<string>> GetContainerPublicKeyHashForMissingCertificatesAsync(string readerName, string containerName)
+    public async Task<IEnumerable<string>> GetContainerPublicKeyHashForMissingCertificatesAsync(string cardNumber, string containerName)
     {
+        var readerName = (await GetSmartCardInfoByCardNumberAsync(cardNumber))?.ReaderName ?? cardNumber;
         _logger.LogInformation("Getting public key hash from container {Container} on card in reader {ReaderName}",
             containerName, readerName);
 
@@ -396,7 +397,7 @@ public class SmartCardProvider : ISmartCardProvider
             {
                 ContainerName = containerName,
                 ReaderName = readerName,
-                ProviderName = _securityOptions.CurrentValue.ZalleliaCardProviderName
+                ProviderName = _securityOptions.CurrentValue.Icapki2CardProviderName
             });
 
         _logger.LogInformation("Got {HashesCount} public key hashes from container {Container} on card in reader {ReaderName}",

@@ -16,11 +16,11 @@ public partial class SelectRequestFromCardDialogContent : UserControl, IDialog
         InitializeComponent();
 
         // Two fixed sample requests; the card number keeps its XAML placeholder.
-        RequestList.ItemsSource =
+        RequestList.ItemsSource = (RequestModel[])
         [
             new RequestModel()
             {
-                MasterRequest = new CertificateRequestModel("PKCS10")
+                MasterRequest = new CertificateRequestModel("PKCS10", null)
                 {
                     KeyInfo = new PrivateKeyInfo(2048, "OID", "ALG", KeyType.DORTELOR),
                     RequestInfo = new UnsentCaRequest()
@@ -30,7 +30,7 @@ public partial class SelectRequestFromCardDialogContent : UserControl, IDialog
             },
             new RequestModel()
             {
-                MasterRequest = new CertificateRequestModel("PKCS10")
+                MasterRequest = new CertificateRequestModel("PKCS10", null)
                 {
                     KeyInfo = new PrivateKeyInfo(384, "OID", "ALG", KeyType.RSA),
                     RequestInfo = new UnsentCaRequest()

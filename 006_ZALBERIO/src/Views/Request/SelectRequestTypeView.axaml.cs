@@ -4,7 +4,6 @@ using ZALBERIO.Guard;
 using ValleTra.Abstractions.Navigation;
 using ValleTra.Routing;
 using ZALBERIO.ViewModels.Request.Step_1_LoadRequest;
-using ValleTra.Abstractions.Attributes;
 
 namespace ZALBERIO.Views.Request;
 

@@ -76,10 +76,19 @@ internal sealed partial class ServerFolder
 
     private object? ControlOperator(X509Certificate2 signer, int raCode)
     {
+        if (signer.NotAfter < DateTime.Now || IssuedCert(signer)?.Revoked == true)
+            throw new RAConnectionException($"The certificate of {signer.Subject} is expired or revoked.", "OPERATOR_CERT");
         if (FindOperator(signer).RaDetails.All(r => r.RaCode != raCode))
             throw new RAConnectionException($"{signer.Subject} is not an operator of RA {raCode}.", "OPERATOR_RA");
         return null;
     }
+
+    /// <summary>The record of a certificate issued by the CA folders beside this one (sica, qica), if any.</summary>
+    private StoredCert? IssuedCert(X509Certificate2 cert)
+        => new[] { "sica", "qica" }
+            .Select(db => new ServerFolder(Path.Combine(Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(Root))!, db)))
+            .Select(ca => ca.Read<StoredCert>("certs", new System.Numerics.BigInteger(cert.GetSerialNumber(), isUnsigned: true) + ".json"))
+            .FirstOrDefault(x => x is not null);
 
     private GetRaOperatorInfoResp GetRaOperatorInfo(X509Certificate2 signer)
     {

@@ -223,13 +223,13 @@ internal sealed partial class ServerFolder
         return resp;
     }
 
-    /// <summary>The issuers (issuers.json) are this folder's test CA with the policies it issues under.</summary>
+    /// <summary>The issuers (issuers.json) are this folder's test CA (its certificate also as the CMF put on cards) with the policies it issues under.</summary>
     private GetProvCertResp GetProvCert()
     {
         var issuers = Seeded<List<DortelorRootCert>>("issuers.json");
-        string pem = TestCaPem();
+        using var ca = TestCa();
         foreach (var issuer in issuers)
-            issuer.Pem = pem;
+            (issuer.Pem, issuer.Cmf) = (ca.ExportCertificatePem(), Convert.ToBase64String(ca.RawData));
         return new GetProvCertResp { DortelorCertificates = { RootCerts = issuers } };
     }
 

@@ -10,21 +10,8 @@ using ValleTra.Abstractions.Dialogs;
 
 namespace ZALBERIO.Views.Dialogs.SelectCertificateForRenewal;
 
-public class SelectCertificateForRenewalDialogContent : UserControl, IDialog
+public partial class SelectCertificateForRenewalDialogContent : UserControl, IDialog
 {
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal TextBlock TitleTextBlock;
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal Button CloseButton;
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal TextBlock SubtitleTextBlock;
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal Button FirstRequestButton;
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal Button RenewButton;
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    internal DataGrid Items;
-
     public SelectCertificateForRenewalDialogContent()
     {
         Guard.ThrowHelper.EnsureDesignTime();
@@ -96,22 +83,5 @@ public class SelectCertificateForRenewalDialogContent : UserControl, IDialog
     private void Button_Click_1(object? sender, RoutedEventArgs e)
     {
         Close(new CertificateRenewalDialogResult.Cancelled());
-    }
-
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.5.0")]
-    [ExcludeFromCodeCoverage]
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            Avalonia.Markup.Xaml.AvaloniaXamlLoader.Load(this);
-        }
-        var nameScope = Avalonia.Controls.NameScopeExtensions.FindNameScope((Avalonia.LogicalTree.ILogical)this);
-        TitleTextBlock = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.TextBlock>(nameScope, "TitleTextBlock") : null;
-        CloseButton = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.Button>(nameScope, "CloseButton") : null;
-        SubtitleTextBlock = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.TextBlock>(nameScope, "SubtitleTextBlock") : null;
-        FirstRequestButton = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.Button>(nameScope, "FirstRequestButton") : null;
-        RenewButton = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.Button>(nameScope, "RenewButton") : null;
-        Items = nameScope != null ? Avalonia.Controls.NameScopeExtensions.Find<Avalonia.Controls.DataGrid>(nameScope, "Items") : null;
     }
 }

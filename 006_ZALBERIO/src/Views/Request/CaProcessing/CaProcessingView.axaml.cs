@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 

@@ -5,8 +5,6 @@ using Avalonia.Platform;
 using ValleTra.Abstractions.Navigation;
 using ValleTra.Routing;
 using ZALBERIO.Guard;
-using ZALBERIO.Localization;
-using ZALBERIO.Util;
 using ZALBERIO.ViewModels.Request.Save;
 
 namespace ZALBERIO.Views.Request.Save;

@@ -1,0 +1,11 @@
+namespace ZALBERIO.CustomControls.Alerts;
+
+/// <summary>
+/// Severity of an Alert.
+/// </summary>
+public enum AlertType
+{
+    Info,
+    Warning,
+    Error,
+}
