@@ -248,7 +248,7 @@ public static class DiExtensions
             .AddTransient<ISicaConnector, SicaConnector>()
             .AddKeyedTransient<RAConnection.Abstraction.DorteLorConnector>("sicaConnector", (x, _) => x.GetRequiredService<ISicaConnector>())
             .AddSingleton<IStorageConnector, StorageConnector>()
-            .AddTransient(x => x.GetRequiredService<StorageConnector>() as RAConnection.Abstraction.IStorageConnector)
+            .AddTransient(x => x.GetRequiredService<IStorageConnector>() as RAConnection.Abstraction.IStorageConnector)
             .AddSingleton(x => x.GetRequiredService<DatabaseCacheService>() as RAConnection.Abstraction.Cache.IGetReqIdCache)
             .AddSingleton(x => x.GetRequiredService<DatabaseCacheService>() as RAConnection.Abstraction.Cache.IGetCertCache)
             .AddSingleton(x => x.GetRequiredService<DatabaseCacheService>() as RAConnection.Abstraction.Cache.IGetProvCertCache);
@@ -419,6 +419,7 @@ public static class DiExtensions
         (configurationRoot.Providers.FirstOrDefault(x => x is AuthenticatedRaSettingsDbConfigurationProvider) as
                 AuthenticatedRaSettingsDbConfigurationProvider)?
             .Initialize(authStateProvider, repository, raOptionsNotifier);
+        InMemoryAuthenticatedConfigurationProvider.GetInstance(RA_SECTION).Initialize(authStateProvider);
 
         return host;
     }
