@@ -914,7 +914,7 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
                 }
                 else
                 {
-                    var (isConfirmed, _) = await _dialogManager.ShowDocumentPreviewDialogAsync(
+                    var (_, isConfirmed) = await _dialogManager.ShowDocumentPreviewDialogAsync(
                         _stringLocalizer["DocPreviewDialog_Title"],
                         _stringLocalizer["DocPreviewDialog_ConfirmInfoMessage"],
                         _stringLocalizer["DocPreviewDialog_PrintBtnText"],
