@@ -34,7 +34,7 @@ internal sealed class ProgramHost : IDisposable
 {
     public const int RA_CODE = 84083; // an RA of the seeded operator "*" (stubs/RAConnection/data/operators.json)
 
-    public ProgramHost(string root, Dictionary<string, string?>? settings = null)
+    public ProgramHost(string root, Dictionary<string, string?>? settings = null, Action<IServiceCollection>? configure = null)
     {
         Root = root;
         string ca = Path.Combine(root, "ca");
@@ -69,6 +69,7 @@ internal sealed class ProgramHost : IDisposable
                     .AddScreens().AddViews().AddUiStateContainers().AddConfigurations(AppEnvironment.Test)
                     .AddInfrastructure(Environment).AddPlugins("Plugins").AddServices().AddRequestParsing().AddICAPKI2().AddCoreServices();
                 services.AddSingleton(Dialogs.Object).AddSingleton(Navigator.Object).AddSingleton(Screens.Object);
+                configure?.Invoke(services);
             })
             .Build();
         // As App: the database is migrated before the settings sources read it.

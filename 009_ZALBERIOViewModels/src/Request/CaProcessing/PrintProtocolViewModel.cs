@@ -332,7 +332,9 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 			// the print check below is bypassed.
 			if (_features.CurrentValue.QoL.CanSkipPrint)
 			{
-				await _requestService.AdvanceRequestAsync(Request);
+				// A print has already advanced it (PrintProtocolAsync); a second step would pass the send on the CA.
+				if (Request.ActualState == RequestStep.PrintFinished)
+					await _requestService.AdvanceRequestAsync(Request);
 			}
 			else
 			{

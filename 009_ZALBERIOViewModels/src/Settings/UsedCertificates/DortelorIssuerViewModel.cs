@@ -15,7 +15,7 @@ namespace ZALBERIO.ViewModels.Settings.UsedCertificates
 			_issuer = issuer;
 			// Whole days left, truncated toward zero: 2.9 days shows 2, and an expired certificate
 			// gives 0 or a negative number.
-			_duration = (int)(issuer.Certificate.NotAfter - DateTime.UtcNow).TotalDays;
+			_duration = (int)(issuer.Certificate.NotAfter - DateTime.Now).TotalDays;
 			// Built once from the constructor's issuer. Later setting Issuer or Duration does not
 			// update these rows.
 			_values = new ObservableCollection<DortelorIssuerItemViewModel>()

@@ -1,0 +1,221 @@
+using System.Drawing.Printing;
+using System.Globalization;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using CommunityToolkit.Mvvm.Input;
+using Microsoft.Extensions.Hosting;
+using ValleTra.Abstractions.Dialogs;
+using ValleTra.Abstractions.Localization;
+using ZALBERIO.Abstractions;
+using ZALBERIO.Abstractions.Models.Attachments;
+using ZALBERIO.Abstractions.Models.Request;
+using ZALBERIO.Abstractions.Models.Security;
+using ZALBERIO.Abstractions.Models.SmartCards;
+using ZALBERIO.Abstractions.Services.CA;
+using ZALBERIO.Abstractions.Services.Request;
+using ZALBERIO.Abstractions.Services.Security;
+using ZALBERIO.Abstractions.Services.SmartCards;
+using ZALBERIO.Abstractions.UI;
+using ZALBERIO.Core.Services.Request;
+using ZALBERIO.ViewModels;
+using ZALBERIO.ViewModels.Request.CaProcessing;
+using ZALBERIO.ViewModels.Request.Completion;
+using ZALBERIO.ViewModels.Tests;
+
+namespace ZALBERIO.Settings.Tests;
+
+/// <summary>Issue 11 (jobs 9, 10, 12) through the program's view models on its own host (ProgramHost): stand-ins for printer, CA, cards.</summary>
+public sealed class RequestCompletionTests : IDisposable
+{
+    private const string READER = "Applicant Reader", CARD = "4711";
+    private readonly string _root = ProgramHost.NewRoot();
+    private readonly ProgramHost _host;
+    private readonly List<byte[]> _previewed = [];
+
+    public RequestCompletionTests()
+    {
+        // As App does with Devices:PrintOutputFolder and Devices:SoftwareCardStore.
+        PrinterSettings.OutputFolder = Path.Combine(_root, "printed");
+        DalneVo.CardStore.Root = Path.Combine(_root, "cards");
+        _host = new ProgramHost(_root, new() { ["AppOptions:BackgroundRequestCheckStartDelay"] = "00:00:00.1" });
+        var waitDialog = Fake<IWaitDialog>.Create().Object;
+        _host.Dialogs.On(nameof(IDialogManager.ShowDisposableWaitDialogAsync), _ => waitDialog)
+            .On(nameof(IDialogManager.ShowSaveFileDialogAsync), _ => Path.Combine(_root, "invoice.pdf"))
+            .On(nameof(ITalnevoDialogManager.ShowDocumentPreviewDialogAsync), a =>
+            {
+                _previewed.Add(File.ReadAllBytes(((FileInfo)a[^1]!).FullName));
+                return a.Length == 3 ? Task.CompletedTask : (Seen: true, Confirm: false);
+            });
+    }
+
+    private IRequestService Requests => _host.Get<IRequestService>();
+
+    private static Task Run(System.Windows.Input.ICommand command, object? parameter = null) => ((IAsyncRelayCommand)command).ExecuteAsync(parameter);
+
+    private static string[] Printed() => Directory.GetFiles(PrinterSettings.OutputFolder);
+
+    [Fact]
+    public async Task Protocol_made_by_the_CA_is_previewed_printed_into_the_output_folder_and_the_request_sent()
+    {
+        var request = await NewRequestAsync(Csr(RSA.Create(2048)));
+        var print = _host.Get<PrintProtocolViewModel>();
+        await print.InitAsync(request.Id);
+        var protocol = print.Protocols.Single();
+        Assert.Equal(0, protocol.Attachment.File.Data.Length); // made by the CA on first use
+
+        await Run(print.ShowProtocolPreviewCommand, protocol);
+        byte[] document = protocol.Attachment.File.Data.ToArray();
+        Assert.Equal(document, _previewed.Single());
+        Assert.Contains("Lee", Encoding.ASCII.GetString(document));
+
+        await Run(print.PrintProtocolCommand, protocol);
+        Assert.True(protocol.IsPrinted);
+        // The protocol, then its copy without sensitive data (copy count 2).
+        Assert.Equal(2, Printed().Length);
+        Assert.Contains(Printed(), x => File.ReadAllBytes(x).SequenceEqual(document));
+
+        await Run(print.SendCommand);
+        var stored = await Requests.GetRequestAsync(request.Id);
+        Assert.Equal((RequestStep.WaitForCa, true), (stored.State, stored.MasterRequest.RequestInfo is InProcessCaRequest));
+        Assert.Equal(Routes.Request.WaitForCA(request.Id), _host.Navigator.CallsTo(nameof(IViewNavigator.NavigateTo)).Single()[0]);
+    }
+
+    [Fact]
+    public async Task CA_processing_waits_for_the_CA_and_goes_on_with_the_issued_certificate()
+    {
+        using var key = RSA.Create(2048);
+        var request = await SentAsync(Csr(key));
+        var processing = _host.Get<CaProcessingViewModel>();
+        await processing.InitAsync(request.Id);
+
+        await ProcessRequestsUntilAsync(() => _host.Navigator.Calls.Count > 0);
+
+        Assert.True(processing.StepProgress.CertificateIssuedCompleted);
+        Assert.Equal(Routes.Request.SaveCert(request.Id), _host.Navigator.CallsTo(nameof(IViewNavigator.NavigateTo)).Single()[0]);
+        var stored = await Requests.GetRequestAsync(request.Id);
+        var issued = Assert.IsType<IssuedCaRequest>(stored.MasterRequest.RequestInfo);
+        Assert.Equal(key.ExportSubjectPublicKeyInfo(), issued.IssuedCertificate.PublicKey.ExportSubjectPublicKeyInfo());
+        Assert.Single(stored.Attachments, x => x.Type == AttachmentType.ProformaInvoice);
+    }
+
+    [Fact]
+    public async Task A_request_the_CA_refuses_shows_the_CA_error_and_does_not_go_on()
+    {
+        byte[] der = Convert.FromBase64String(string.Concat(Csr(RSA.Create(2048)).Split('\n').Where(x => !x.StartsWith("-----"))));
+        der[^1] ^= 0xFF; // a broken signature
+        var request = await SentAsync(PemEncoding.WriteString("CERTIFICATE REQUEST", der));
+        var processing = _host.Get<CaProcessingViewModel>();
+        await processing.InitAsync(request.Id);
+
+        await ProcessRequestsUntilAsync(() => processing.StepProgress.Error is not null);
+
+        Assert.Equal("REQUEST", processing.StepProgress.Error.Code);
+        Assert.True(processing.StepProgress.OperatorCheckRejected);
+        Assert.Equal(RequestStep.Rejected, (await Requests.GetRequestAsync(request.Id)).State);
+        Assert.Empty(_host.Navigator.Calls);
+    }
+
+    [Fact]
+    public async Task Completion_stops_signing_at_the_refused_signer_prints_the_agreement_saves_the_invoice_and_closes()
+    {
+        // The card holds the request's key and, saved by job 11, the issued certificate.
+        string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, READER, CARD, "container-1")).FullName;
+        using var key = RSA.Create(2048);
+        File.WriteAllText(Path.Combine(container, "AtSignature.key"), key.ExportPkcs8PrivateKeyPem());
+        var request = await SentAsync(Csr(key), CARD);
+        await ProcessRequestsUntilAsync(() => Requests.GetRequestAsync(request.Id).Result.State == RequestStep.CertIssued);
+        request = await Requests.GetRequestAsync(request.Id);
+        var issued = ((IssuedCaRequest)request.MasterRequest.RequestInfo).IssuedCertificate;
+        Assert.True(await _host.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(CARD, READER), issued.RawData, null!));
+        request.State = request.ActualState = RequestStep.EmailsSent;
+        await Requests.UpdateRequestAsync(request);
+
+        var completion = _host.Get<CompletionViewModel>();
+        await completion.InitAsync(request.Id);
+        byte[] agreement = completion.Agreement.File.Data.ToArray();
+        byte[] invoice = completion.Invoice.File.Data.ToArray();
+        Assert.True(agreement.Length > 0 && invoice.Length > 0);
+
+        await Run(completion.SignAgreementCommand); // finds the certificate on the card
+        _host.Get<ICertificateProvider>().TryRemoveCertficateFromUserMyStore(issued);
+        Assert.Equal(agreement, _previewed.Single());
+        var error = _host.Dialogs.CallsTo(nameof(ITalnevoDialogManager.ShowErrorDetailDialogAsync)).Single();
+        Assert.Equal(("IDocumentSigner is not initialized", _host.Get<IStringLocalizer>()["CompletionViewModel_SigAndSendAgreementAsync_SignFailed"]), (((Exception)error[0]!).Message, error[1]));
+        Assert.False(completion.IsSigned || completion.Agreement.IsSigned);
+
+        await Run(completion.PrintAgreementCommand);
+        Assert.Equal(2, Printed().Count(x => File.ReadAllBytes(x).SequenceEqual(agreement)));
+        Assert.True(completion.IsSigned);
+        Assert.Equal(RequestStep.Finished, (await Requests.GetRequestAsync(request.Id)).State);
+
+        await Run(completion.SaveInvoiceCommand);
+        Assert.Equal(invoice, File.ReadAllBytes(Path.Combine(_root, "invoice.pdf")));
+        await Run(completion.ShowInvoicePreviewCommand);
+        Assert.Equal(invoice, _previewed.Last());
+
+        await Run(completion.CloseRequestCommand);
+        Assert.Empty(await Requests.GetAllRequestsAsync());
+        Assert.Equal(Routes.Request.GetInputRequest(), _host.Navigator.CallsTo(nameof(IViewNavigator.NavigateTo)).Last()[0]);
+    }
+
+    private static string Csr(RSA key)
+    {
+        var csr = new CertificateRequest("CN=Anna Lee, C=CZ", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        csr.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
+        return csr.CreateSigningRequestPem();
+    }
+
+    /// <summary>The operator logs in (qualified and commercial certificate); the request waits for its protocol.</summary>
+    private async Task<RequestModel> NewRequestAsync(string pkcs10, string? card = null)
+    {
+        var auth = _host.Get<IAuthService>();
+        var pair = new CertificatePair(new TalnevoCertificate(ProgramHost.OperatorCertificate()), new TalnevoCertificate(ProgramHost.OperatorCertificate()));
+        await auth.LoginAsync(await auth.GetLoginInformationAsync(pair), new CodeRA(ProgramHost.RA_CODE));
+        var ca = _host.Get<DorteLorService>();
+        var request = await Requests.CreateRequestAsync(new RequestModel
+        {
+            MasterRequest = new CertificateRequestModel(pkcs10, CertificateBillingType.S_PE)
+                { KeyInfo = PrivateKeyInfo.Rsa(2048, "1.2.840.113549.1.1.11"), RequestInfo = new UnsentCaRequest(), Validity = 365 },
+            CommonName = "Anna Lee", DortelorCardNumber = card, Payment = PaymentType.PayParent, DocumentantionLanguage = CultureInfo.GetCultureInfo("cs"),
+            AdditionalCertificateInfo = new AdditionalCertificateInfo { CertSendType = CertSend.Dont, RevocationPassword = "revocation-secret" },
+            ApplicantInfo = new Applicant
+            {
+                FirstName = "Anna", LastName = "Lee", Email = "anna.lee@example.com", BirthNumber = "8551011234", Sex = Gender.F,
+                Address = new Address { Street = "Main", HouseNumber = "1", City = "Praha", PostalCode = "11000", Country = "CZ" },
+                PrimaryIdentificationDocument = new PersonalIdentificationDocument { Type = PersonalIdentificationDocumentType.IDCard, Value = "123456789", IssuingCountry = "CZ" }
+            }
+        });
+        await ca.ObtainRequestIdAsync(request);
+        Requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First()); // paper protocol
+        request.State = request.ActualState = RequestStep.PrintSignProtocol;
+        await Requests.UpdateRequestAsync(request);
+        return request;
+    }
+
+    /// <summary>Sent to the CA, waiting for it.</summary>
+    private async Task<RequestModel> SentAsync(string pkcs10, string? card = null)
+    {
+        var request = await NewRequestAsync(pkcs10, card);
+        await _host.Get<DorteLorService>().SendRequestOnCaAsync(request);
+        request.State = request.ActualState = RequestStep.WaitForCa;
+        await Requests.UpdateRequestAsync(request);
+        return request;
+    }
+
+    /// <summary>The host's background request processor asks the CA for the waiting requests.</summary>
+    private async Task ProcessRequestsUntilAsync(Func<bool> done)
+    {
+        var processor = _host.Get<IEnumerable<IHostedService>>().OfType<BackgroundRequestProcessor>().Single();
+        await processor.StartAsync(CancellationToken.None);
+        for (var i = 0; i < 100 && !done(); i++)
+            await Task.Delay(100);
+        await processor.StopAsync(CancellationToken.None);
+    }
+
+    public void Dispose()
+    {
+        _host.Dispose();
+        ProgramHost.Delete(_root);
+    }
+}
