@@ -18,6 +18,7 @@ using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Request;
 using ZALBERIO.Abstractions.UI;
 using ZALBERIO.Guard;
+using ZALBERIO.Core;
 
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
