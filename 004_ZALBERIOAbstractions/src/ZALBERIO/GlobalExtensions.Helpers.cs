@@ -39,4 +39,14 @@ public static partial class GlobalExtensions
 		}
 		return sb.ToString();
 	}
+
+	/// <summary>
+	/// The second item, or the default when there is none (ScreenNavigator compares routes by it).
+	/// </summary>
+	public static TSource? SecondOrDefault<TSource>(this IEnumerable<TSource?> source)
+	{
+		ArgumentNullException.ThrowIfNull(source);
+
+		return source.Skip(1).FirstOrDefault();
+	}
 }
