@@ -31,15 +31,15 @@ public class CardLoginTests
         string? setupDir = Environment.GetEnvironmentVariable("CARD_SETUP_DIR");
         using var issuer = await IssuerAsync(setupDir);
         using var host = CardHost(issuer, setupDir);
-        var (_, pkcs10) = SoftCards.InsertCard(SoftCards.OPERATOR_READER, CARD, "CN=Jan Operator, OID.1.3.6.1.4.1.32473.1.1=RAOP-1, C=CZ");
-        var operatorCert = await SoftCards.IssueOntoCardAsync(issuer, host, SoftCards.OPERATOR_READER, CARD, pkcs10);
+        var (qualified, operatorCert) = await SoftCards.IssueTwinsOntoCardAsync(issuer, host, SoftCards.OPERATOR_READER, CARD,
+            "CN=Jan Operator, OID.1.3.6.1.4.1.32473.1.1=RAOP-1, C=CZ");
 
-        // As the login screen and Settings > certificate management do: the CA's issuers, then the card's certificates.
+        // As the login screen and Settings > certificate management do: the CA's issuers, then the card's certificates, paired.
         var certificates = host.Get<ICertificateService>();
         await host.Get<IDatabaseService>().TryMigrateDatabaseAsync();
         await certificates.DownloadCertificateProvidersListAsync();
         var pair = Assert.Single(await certificates.GetCertificatesForAuthAsync());
-        Assert.Equal(operatorCert.Thumbprint, pair.CommercialCertificate.Thumbprint);
+        Assert.Equal((operatorCert.Thumbprint, qualified.Thumbprint), (pair.CommercialCertificate.Thumbprint, pair.QualifiedCertificate?.Thumbprint));
         var auth = host.Get<IAuthService>();
         await auth.LoginAsync(await auth.GetLoginInformationAsync(pair), new CodeRA(RA_CODE));
 
@@ -122,9 +122,8 @@ public class CardLoginTests
         if (setupDir is not null && Directory.Exists(Path.Combine(store, SoftCards.OPERATOR_READER)))
             Directory.Delete(Path.Combine(store, SoftCards.OPERATOR_READER), true);
         DalneVo.CardStore.Root = store;
-        // The test's CertificateService reports no key-provider name (006 reads the Windows one): allow that.
-        return new CoreHost(settings, s => SoftCards.AddProgramCardServices(
-            s.Configure<SecurityAndCertificatesOptions>(o => o.AllowedCertificateProviders = [""])));
+        settings["Security:AllowedCertificateProviders:0"] = "Microsoft Smart Card Key Storage Provider";
+        return new CoreHost(settings, SoftCards.AddProgramCardServices);
     }
 
     private static Dictionary<string, string?> Urls(string ca) => new()

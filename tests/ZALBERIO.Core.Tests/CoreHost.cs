@@ -85,7 +85,7 @@ internal sealed class CoreHost : IDisposable
             .AddSingleton<IAuthService, AuthService>()
             .AddSingleton(TimeProvider.System)
             .AddSingleton<ICertificateProvider, CertificateProvider>()
-            .AddSingleton<ICertificateService, TestCertificateService>()
+            .AddSingleton<ICertificateService, global::ZALBERIO.Models.Security.CertificateService>()
             .AddSingleton(NoCardReaders.Create())
             .AddSingleton<DorteLorForRaService, ZALBERIO.Models.CaForRa>()
             .AddSingleton<DatabaseCacheService>()
@@ -155,14 +155,6 @@ internal sealed class TestRequestService(ILogger<RequestService> log, ZALBERIO.I
     public override string GetNextRoute(ZALBERIO.Abstractions.Models.Request.RequestModel request) => "";
     public override string GetPreviousRoute(ZALBERIO.Abstractions.Models.Request.RequestModel request) => "";
     public override string GetStepRoute(ZALBERIO.Abstractions.Models.Request.RequestModel request, ZALBERIO.Abstractions.Models.Request.RequestStep desiredStep) => "";
-}
-
-/// <summary>006's CertificateService adds only the Windows key-provider name.</summary>
-internal sealed class TestCertificateService(ILogger<CertificateService> logger, DorteLorService ca, ICertificateRepository certificateRepository,
-    ICertificateProvider certificateProvider, ISmartCardProvider cardProvider, TimeProvider timeProvider, IOptionsMonitor<SecurityAndCertificatesOptions> securityOptions)
-    : CertificateService(logger, ca, certificateRepository, certificateProvider, cardProvider, timeProvider, securityOptions)
-{
-    protected override string GetCertificateProvider(X509Certificate2 certificate) => "";
 }
 
 /// <summary>No card reader: the tests log in with a software certificate, so no card call is expected.</summary>

@@ -40,9 +40,9 @@ internal static class SoftCards
     /// Puts a card in the reader with one container holding an RSA key and the card's certificate request for it
     /// (AtSignature.key, AtSignature.req); returns the container folder and the request.
     /// </summary>
-    public static (string Container, string Pkcs10) InsertCard(string reader, string cardNumber, string subject)
+    public static (string Container, string Pkcs10) InsertCard(string reader, string cardNumber, string subject, string containerName = "container-1")
     {
-        string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, reader, cardNumber, "container-1")).FullName;
+        string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, reader, cardNumber, containerName)).FullName;
         using var key = RSA.Create(2048);
         string pkcs10 = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1).CreateSigningRequestPem();
         File.WriteAllText(Path.Combine(container, "AtSignature.key"), key.ExportPkcs8PrivateKeyPem());
@@ -71,6 +71,34 @@ internal static class SoftCards
         requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First());
         await ca.SendRequestOnCaAsync(request);
         return request;
+    }
+
+    /// <summary>
+    /// An operator's card: the qualified (QICA, master) and the commercial (SICA, slave) certificate for two keys on the card, sent as one
+    /// request and so issued interconnected; both imported onto the card by the program's card provider.
+    /// </summary>
+    public static async Task<(X509Certificate2 Qc, X509Certificate2 Kc)> IssueTwinsOntoCardAsync(CoreHost issuer, CoreHost cardHost, string reader, string cardNumber, string subject)
+    {
+        var (_, qcPkcs10) = InsertCard(reader, cardNumber, subject);
+        var (_, kcPkcs10) = InsertCard(reader, cardNumber, subject, "container-2");
+        var requests = issuer.Get<IRequestService>();
+        var ca = issuer.Get<DorteLorService>();
+        var model = CaServiceTests.NewRequest(qcPkcs10);
+        model.MasterRequest = model.MasterRequest with { BillingType = CertificateBillingType.Q_TW_CZ };
+        model.SlaveRequests.Add(model.MasterRequest with { Pkcs10 = kcPkcs10, BillingType = CertificateBillingType.S_TW });
+        var request = await requests.CreateRequestAsync(model);
+        await ca.ObtainRequestIdAsync(request);
+        requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First());
+        await ca.SendRequestOnCaAsync(request);
+        var issued = new List<X509Certificate2>();
+        foreach (var sent in new[] { request.MasterRequest, request.SlaveRequests[0] })
+        {
+            var cert = Assert.IsType<IssuedCaRequest>((await ca.CheckRequestStateAsync(sent)).RequestInfo).IssuedCertificate;
+            Assert.True(await cardHost.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(cardNumber, reader), cert.RawData, null!));
+            issued.Add(cert);
+        }
+
+        return (issued[0], issued[1]);
     }
 
     /// <summary>The CA (stand-in) issues the card's request, and the certificate is imported onto the card by the program's card provider.</summary>

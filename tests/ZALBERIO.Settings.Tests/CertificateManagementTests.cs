@@ -23,7 +23,6 @@ using ZALBERIO.Infrastructure.Repositories.Certificates;
 using ZALBERIO.ViewModels;
 using ZALBERIO.ViewModels.Settings.CertificateManagement;
 using ZALBERIO.ViewModels.Tests;
-using CoreCertificateService = ZALBERIO.Core.Services.Security.CertificateService;
 
 namespace ZALBERIO.Settings.Tests;
 
@@ -109,7 +108,7 @@ public class CertificateManagementTests
 
     /// <summary>
     /// The program with the operator's card (laid out as Core.Tests' SoftCards) holding a CA-issued certificate, after a restart
-    /// (the program keeps a card it read for an hour). 006's CertificateService needs crypt32: the test's is used.
+    /// (the program keeps a card it read for an hour).
     /// </summary>
     private static async Task<ProgramHost> CardHostAsync(string root)
     {
@@ -117,9 +116,7 @@ public class CertificateManagementTests
         ProgramHost Start()
         {
             var started = new ProgramHost(root,
-                new() { ["Security:AllowSoftwareCertificateProvider"] = "false", ["Security:OperatorReaderName"] = "Operator Reader" },
-                s => s.AddSingleton<ICertificateService, TestCertificateService>()
-                    .Configure<SecurityAndCertificatesOptions>(o => o.AllowedCertificateProviders = [""]));
+                new() { ["Security:AllowSoftwareCertificateProvider"] = "false", ["Security:OperatorReaderName"] = "Operator Reader" });
             started.Dialogs.On(nameof(ITalnevoDialogManager.ShowDisposableWaitDialogAsync), _ => Fake<IWaitDialog>.Create().Object);
             return started;
         }
@@ -158,12 +155,4 @@ public class CertificateManagementTests
         Assert.True(await host.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(CARD, "Operator Reader"), issued.RawData, null!));
         return Start();
     }
-}
-
-/// <summary>006's CertificateService without the Windows key-provider name.</summary>
-internal sealed class TestCertificateService(ILogger<CoreCertificateService> logger, DorteLorService ca, ICertificateRepository certificateRepository,
-    ICertificateProvider certificateProvider, ISmartCardProvider cardProvider, TimeProvider timeProvider, IOptionsMonitor<SecurityAndCertificatesOptions> securityOptions)
-    : CoreCertificateService(logger, ca, certificateRepository, certificateProvider, cardProvider, timeProvider, securityOptions)
-{
-    protected override string GetCertificateProvider(X509Certificate2 certificate) => "";
 }

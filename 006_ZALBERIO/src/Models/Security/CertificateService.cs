@@ -14,6 +14,8 @@ namespace ZALBERIO.Models.Security;
 
 public class CertificateService : Core.Services.Security.CertificateService
 {
+    private readonly IOptionsMonitor<SecurityAndCertificatesOptions> _securityOptions;
+
     public CertificateService(
         ILogger<Core.Services.Security.CertificateService> logger,
         DorteLorService ca,
@@ -24,13 +26,18 @@ public class CertificateService : Core.Services.Security.CertificateService
         IOptionsMonitor<SecurityAndCertificatesOptions> securityOptions)
         : base(logger, ca, certificateRepository, certificateProvider, cardProvider, timeProvider, securityOptions)
     {
+        _securityOptions = securityOptions;
     }
 
     /// <summary>
-    /// Reads the key provider name from the certificate's CERT_KEY_PROV_INFO property.
+    /// Reads the key provider name from the certificate's CERT_KEY_PROV_INFO property. Where the Windows
+    /// certificate API isn't there, a card certificate's key provider is the card provider the settings name.
     /// </summary>
     protected override unsafe string GetCertificateProvider(X509Certificate2 certificate)
     {
+        if (!OperatingSystem.IsWindows())
+            return _securityOptions.CurrentValue.Icapki2CardProviderName;
+
         const uint CERT_KEY_PROV_INFO_PROP_ID = 2;
 
         var ctx = (CERT_CONTEXT*)certificate.Handle;

@@ -56,17 +56,23 @@ internal sealed partial class ServerFolder
     // The CA's state codes: being processed, issued, rejected, ended with an error.
     private const string InProcess = "40200120", Issued = "40200190", Rejected = "40200111", EndedWithError = "40200191";
 
-    /// <summary>Request ids are the RA's numeric code followed by a seven-digit sequence per RA.</summary>
+    /// <summary>
+    /// Request ids are the RA's numeric code followed by a seven-digit sequence per RA, one sequence for the CA's servers
+    /// (SICA and QICA, sibling folders), so that a master and its slaves on the two servers get different ids.
+    /// </summary>
     private GetReqIdResp GetReqId(int raCode)
     {
         BigInteger next = LastReqId(raCode) + 1;
-        File.WriteAllText(PathOf($"reqid-{raCode}.txt"), next.ToString());
+        File.WriteAllText(ReqIdPath(raCode), next.ToString());
         return new GetReqIdResp { ReqId = next.ToString() };
     }
 
+    private string ReqIdPath(int raCode)
+        => Path.Combine(Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(Root))!, $"reqid-{raCode}.txt");
+
     private BigInteger LastReqId(int raCode)
     {
-        string path = PathOf($"reqid-{raCode}.txt");
+        string path = ReqIdPath(raCode);
         return File.Exists(path) ? BigInteger.Parse(File.ReadAllText(path)) : raCode * BigInteger.Pow(10, 7);
     }
 
@@ -75,7 +81,10 @@ internal sealed partial class ServerFolder
         var data = request.KeyAndRequestData ?? throw new RAConnectionException("PutReq: no key and request data.");
         var stored = NewRequest(data.ReqID, raCode, signer);
         stored.Request = request;
-        Process(stored, data.Request?.RequestData, request.CertProps?.CertType, request.BillingData?.PayParentId, request.CertProps?.CertChallengePassword);
+        // A request sent with its master and slaves is issued with their interconnection: the master's id and its own role.
+        var own = data.ReqIDInterconnections?.FirstOrDefault(x => x.PairReqId == data.ReqID);
+        var interconnection = own is null ? default : (data.ReqIDInterconnections!.First(x => x.Role == "master").PairReqId, own.Role);
+        Process(stored, data.Request?.RequestData, request.CertProps?.CertType, request.BillingData?.PayParentId, request.CertProps?.CertChallengePassword, interconnection);
         return null;
     }
 
@@ -103,16 +112,17 @@ internal sealed partial class ServerFolder
         if (File.Exists(PathOf("requests", reqId + ".json")))
             throw new RAConnectionException($"Request {reqId} already exists.", "REQ_EXISTS");
         if (id > LastReqId(raCode))
-            File.WriteAllText(PathOf($"reqid-{raCode}.txt"), id.ToString());
+            File.WriteAllText(ReqIdPath(raCode), id.ToString());
         return new StoredRequest { ReqId = reqId, RaCode = raCode, Operator = signer.Subject, Received = DateTime.UtcNow };
     }
 
     /// <summary>The test CA issues at once; a request it cannot read or whose signature is wrong is rejected.</summary>
-    private void Process(StoredRequest stored, string? pkcs10, string? certType, string? payParentId, string? challengePassword)
+    private void Process(StoredRequest stored, string? pkcs10, string? certType, string? payParentId, string? challengePassword,
+        (string? MasterReqId, string? Role) interconnection = default)
     {
         try
         {
-            var cert = Issue(stored.ReqId, pkcs10, certType ?? "", payParentId ?? "", challengePassword);
+            var cert = Issue(stored.ReqId, pkcs10, certType ?? "", payParentId ?? "", challengePassword, interconnection);
             stored.State = "certissued";
             stored.StateCode = Issued;
             stored.CertSN = cert.SerialNumber;
@@ -134,13 +144,16 @@ internal sealed partial class ServerFolder
     }
 
     /// <summary>Subject, key and requested extensions come from the PKCS#10 request; the key ids tie it to the test CA.</summary>
-    private StoredCert Issue(string reqId, string? pkcs10, string certType, string payParentId, string? challengePassword)
+    private StoredCert Issue(string reqId, string? pkcs10, string certType, string payParentId, string? challengePassword,
+        (string? MasterReqId, string? Role) interconnection)
     {
         var csr = CertificateRequest.LoadSigningRequest(Der(pkcs10 ?? ""), HashAlgorithmName.SHA256, CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions);
         foreach (var ext in csr.CertificateExtensions.Where(x => x.Oid?.Value is "2.5.29.14" or "2.5.29.35").ToList())
             csr.CertificateExtensions.Remove(ext);
         var skid = new X509SubjectKeyIdentifierExtension(csr.PublicKey, false);
         csr.CertificateExtensions.Add(skid);
+        if (interconnection.Role is not null)
+            csr.CertificateExtensions.Add(Interconnection(interconnection.MasterReqId ?? "", interconnection.Role));
 
         using var ca = TestCa();
         csr.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromCertificate(ca, true, false));
@@ -166,6 +179,19 @@ internal sealed partial class ServerFolder
         };
         Write(stored, "certs", stored.SerialNumber + ".json");
         return stored;
+    }
+
+    /// <summary>The interconnection extension (OID 1.3.6.1.4.1.32473.1.4): a SEQUENCE of the master request id and the role.</summary>
+    private static X509Extension Interconnection(string masterReqId, string role)
+    {
+        var writer = new System.Formats.Asn1.AsnWriter(System.Formats.Asn1.AsnEncodingRules.DER);
+        using (writer.PushSequence())
+        {
+            writer.WriteCharacterString(System.Formats.Asn1.UniversalTagNumber.UTF8String, masterReqId);
+            writer.WriteCharacterString(System.Formats.Asn1.UniversalTagNumber.UTF8String, role);
+        }
+
+        return new X509Extension("1.3.6.1.4.1.32473.1.4", writer.Encode(), false);
     }
 
     /// <summary>PEM or Base64 DER of a request.</summary>
