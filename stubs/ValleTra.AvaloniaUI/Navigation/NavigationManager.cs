@@ -58,6 +58,13 @@ public class NavigationManager : Router, INavigator, INotifyPropertyChanged
                 return;
             }
 
+            // A view that leaves for good (not kept on the back stack) lets go of its data context, so that its bindings
+            // to a navigator that outlives it (a screen's to the shared view navigator) don't take the views shown later.
+            if (_currentControl is { } left && !_backStack.Any(x => ReferenceEquals(x.Control, left)))
+            {
+                OnUiThread(() => (left.DataContext = null) is null);
+            }
+
             _currentControl = value;
             OnPropertyChanged();
         }
