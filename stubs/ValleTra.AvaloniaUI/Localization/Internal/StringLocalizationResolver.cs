@@ -57,8 +57,10 @@ public class StringLocalizationResolver
     private static IStringLocalizer? Create(string assemblyName, string dictionaryName)
     {
         // Plug-ins are loaded at run time, so the loaded assemblies are searched before loading by name.
+        // Callers pass the full name (Assembly.FullName) or the short one.
         var assembly = AppDomain.CurrentDomain.GetAssemblies()
-            .FirstOrDefault(a => string.Equals(a.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
+            .FirstOrDefault(a => string.Equals(a.FullName, assemblyName, StringComparison.OrdinalIgnoreCase)
+                                 || string.Equals(a.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
         try
         {
             assembly ??= Assembly.Load(assemblyName);
