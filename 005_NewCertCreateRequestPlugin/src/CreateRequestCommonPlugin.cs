@@ -77,7 +77,7 @@ namespace NewCertCreateRequestPlugin
             // category.
             BaseRequestGenerator baseGenerator = new(_baseLogger, _fileProvider, _stringLocalizer, _newCertGeneratorService);
 
-            WaitDialogContainer wdc = new();
+            using WaitDialogContainer wdc = new();
             var cardInfo = await _pluginsHelper.SelectCardAsync(wdc);
 
             // Without a card the run ends with a null result and no generator process starts.

@@ -18,13 +18,20 @@ public static class CardStore
 
     private static string? _root;
 
-    /// <summary>The store folder: set by the program, else the environment variable, else LocalApplicationData/SoftCardStore.</summary>
+    /// <summary>
+    /// The store folder: set by the program, else the environment variable, else LocalApplicationData/SoftCardStore.
+    /// A folder set is handed on in the environment variable, so the programs it starts (NewCert) see the same cards.
+    /// </summary>
     public static string Root
     {
         get => _root ??= Environment.GetEnvironmentVariable(EnvironmentVariable) is { Length: > 0 } path
             ? path
             : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SoftCardStore");
-        set => _root = value;
+        set
+        {
+            _root = value;
+            Environment.SetEnvironmentVariable(EnvironmentVariable, value);
+        }
     }
 
     public static string[] ListReaders()

@@ -9,11 +9,11 @@ using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Models.Configuration;
+using ZALBERIO.Abstractions.Models.Plugins;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Models.SmartCards;
 using ZALBERIO.Abstractions.Services.CA;
-using ZALBERIO.Abstractions.Services.NewCertGenerator;
 using ZALBERIO.Abstractions.Services.Plugins;
 using ZALBERIO.Abstractions.Services.Request;
 using ZALBERIO.Abstractions.Services.Security;
@@ -75,35 +75,53 @@ public class CertificateManagementTests
         }
     }
 
-    /// <summary>The renewal plug-in runs NewCert, which has no stand-in: the program shows that it is not found.</summary>
+    /// <summary>
+    /// The renewal plug-in runs NewCert (stubs/NewCert beside the program), which makes a new key on the operator's card; the
+    /// facade turns its renewal JSON into the request for the login certificate.
+    /// </summary>
     [Fact]
-    public async Task Operator_certificate_renewal_reports_that_NewCert_is_not_found()
+    public async Task Operator_certificate_renewal_makes_a_new_key_on_the_card_and_a_renewal_request_for_the_login_certificate()
     {
         string root = ProgramHost.NewRoot();
         try
         {
-            string installed = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "ZALBERIO.Settings.Tests"), "006_ZALBERIO"), "plugins");
-            string plugin = Directory.GetDirectories(installed, "NewCertCreateRequestPlugin.*").Single();
-            foreach (string file in Directory.GetFiles(plugin, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(root, "plugins", Path.GetRelativePath(installed, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target)!);
-                File.Copy(file, target);
-            }
+            InstallPlugin(root, "NewCertCreateRequestPlugin");
             using var host = await CardHostAsync(root);
             var vm = host.Get<CertificateManagementViewModel>();
             await vm.LoadCertificatesAsync();
-            await ((IAsyncRelayCommand)vm.LoginCommand).ExecuteAsync(vm.Certificates.Single());
+            var login = vm.Certificates.Single();
+            await ((IAsyncRelayCommand)vm.LoginCommand).ExecuteAsync(login);
+            var renewed = login.Certificate.Certificate;
 
             var renewal = host.Get<IPluginService>().RaInPlugins.Single(x => x.Id == "OperatorCertificateRenewalPlugin");
-            Assert.Null(await renewal.ExecuteAsync());
+            var data = await renewal.ExecuteAsync();
+            Assert.Empty(host.Dialogs.CallsTo(nameof(ITalnevoDialogManager.ShowErrorDetailDialogAsync)));
+            var request = await host.Get<IRequestService>().CreateRequestFromDataAsync(Assert.IsType<RaInData>(data));
 
-            var shown = host.Dialogs.CallsTo(nameof(ITalnevoDialogManager.ShowErrorDetailDialogAsync)).Single()[0];
-            Assert.Equal(NewCertResultStatus.FileNotFound, Assert.IsType<NewCertGeneratorException>(shown).ErrorCode);
+            var card = DalneVo.CardStore.GetCard("Operator Reader")!;
+            string container = card.GetContainers().Single(x => x != "container-1");
+            var pkcs10 = CertificateRequest.LoadSigningRequestPem(request.MasterRequest.Pkcs10, HashAlgorithmName.SHA256);
+            Assert.Equal(card.GetKeys(container).Single().Key.ExportSubjectPublicKeyInfo(), pkcs10.PublicKey.ExportSubjectPublicKeyInfo());
+            Assert.Equal(renewed.SubjectName.RawData, pkcs10.SubjectName.RawData);
+            Assert.Equal((renewed.SerialNumberDec, CARD, "Operator"),
+                (request.CertificateRenewal?.RenewingCertificateSerialNumber, request.DortelorCardNumber, data!.AdditionalProperties["Renewal"]));
         }
         finally
         {
             ProgramHost.Delete(root);
+        }
+    }
+
+    /// <summary>Installs the built plug-in (006's output) into the host's plugins folder.</summary>
+    internal static void InstallPlugin(string root, string name)
+    {
+        string installed = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "ZALBERIO.Settings.Tests"), "006_ZALBERIO"), "plugins");
+        string plugin = Directory.GetDirectories(installed, name + ".*").Single();
+        foreach (string file in Directory.GetFiles(plugin, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(root, "plugins", Path.GetRelativePath(installed, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+            File.Copy(file, target);
         }
     }
 

@@ -144,7 +144,8 @@ internal sealed partial class ServerFolder
 
         using var ca = TestCa();
         csr.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromCertificate(ca, true, false));
-        byte[] serial = RandomNumberGenerator.GetBytes(16);
+        // Positive and within 64 bits: the program reads serial numbers as ulong.
+        byte[] serial = RandomNumberGenerator.GetBytes(8);
         serial[0] = (byte)((serial[0] & 0x7F) | 0x40);
         var notBefore = DateTimeOffset.UtcNow.AddMinutes(-1);
         var notAfter = notBefore.AddDays(Seeded<CaSettings>("ca.json").ValidityDays);
