@@ -9,9 +9,9 @@
 //     gets the request as PEM.
 //   renewal: --use-named-args --renewal --environment ENV --renewal-reader READER [--renewal-operator]
 //            [--renewal-change-card] --renewal-request-file FILE [--renewal-cert-sn DECIMAL] --card-restrictions-file FILE
-//     refuses a card whose number starts with a prefix listed in the restrictions file; the new request has the
-//     subject of the certificate renewed (with a card change it may be on another card of the store), and FILE
-//     gets the renewal JSON that 004's Newcert3RenewalRequest reads (caType 1: the certificate is qualified).
+//     refuses a card whose number starts with a prefix listed in the restrictions file; a new request has the
+//     subject of the certificate renewed (with a card change it may be on another card of the store) and of its
+//     twin, and FILE gets the renewal JSON that 004's Newcert3RenewalRequest reads (caType 1: qualified).
 // Exit code 0 when the request is written; otherwise the reason goes to stderr.
 using System.Formats.Asn1;
 using System.Numerics;
@@ -70,22 +70,28 @@ static int Renew(Dictionary<string, string> a)
     var cards = a.ContainsKey("--renewal-change-card")
         ? CardStore.ListReaders().Select(CardStore.GetCard).OfType<SoftCard>().Prepend(card)
         : [card];
+    var certificates = cards.SelectMany(c => c.GetContainers().SelectMany(c.GetContainerCertificates)).ToList();
     string? serial = a.GetValueOrDefault("--renewal-cert-sn");
-    var old = cards.SelectMany(c => c.GetContainers().SelectMany(c.GetContainerCertificates))
-                  .Where(x => serial is null || new BigInteger(x.GetSerialNumber(), isUnsigned: true) == BigInteger.Parse(serial))
+    var old = certificates.Where(x => serial is null || new BigInteger(x.GetSerialNumber(), isUnsigned: true) == BigInteger.Parse(serial))
                   .MaxBy(x => x.NotAfter)
               ?? throw new InvalidOperationException($"The certificate {serial} to renew is not on card {card.Number}.");
 
-    var qc = old.Extensions[QC_STATEMENTS];
+    // Twins (issued for a master request and its slave, tied by the interconnection extension) are renewed together;
+    // the master's certificate is the qualified one.
+    var tie = Interconnection(old);
+    var twins = tie is null ? [old] : certificates.Where(x => Interconnection(x)?.MasterRequestId == tie.Value.MasterRequestId).ToList();
+    var master = twins.FirstOrDefault(x => Interconnection(x)?.IsMaster == true) ?? old;
+    JsonObject Renewal(X509Certificate2 certificate) => new()
+    {
+        ["pkcs10"] = MakeKeyAndRequest(card, certificate.SubjectName, certificate.Extensions[QC_STATEMENTS]) + "\n",
+        ["previousCertSn"] = certificate.SerialNumber,
+        ["caType"] = certificate.Extensions[QC_STATEMENTS] is not null || Interconnection(certificate)?.IsMaster == true ? 1 : 0
+    };
+
     var renewal = new JsonObject
     {
-        ["master"] = new JsonObject
-        {
-            ["pkcs10"] = MakeKeyAndRequest(card, old.SubjectName, qc) + "\n",
-            ["previousCertSn"] = old.SerialNumber,
-            ["caType"] = qc is null ? 0 : 1
-        },
-        ["slaves"] = new JsonArray(),
+        ["master"] = Renewal(master),
+        ["slaves"] = new JsonArray(twins.Where(x => x != master).Select(x => (JsonNode)Renewal(x)).ToArray()),
         ["cardNumber"] = card.Number,
         // The revocation password of the new certificate; the operator sees it on the renewal info screen.
         ["challengePassword"] = RandomNumberGenerator.GetString("abcdefghijkmnpqrstuvwxyz23456789", 10)
@@ -119,6 +125,16 @@ static X509Extension QcCompliance()
     using (writer.PushSequence())
         writer.WriteObjectIdentifier("0.4.0.1862.1.1");
     return new X509Extension(QC_STATEMENTS, writer.Encode(), false);
+}
+
+/// <summary>The interconnection extension (1.3.6.1.4.1.32473.1.4): SEQUENCE { master request id, "master" | "slave" }.</summary>
+static (string MasterRequestId, bool IsMaster)? Interconnection(X509Certificate2 certificate)
+{
+    if (certificate.Extensions["1.3.6.1.4.1.32473.1.4"] is not { } extension)
+        return null;
+    var sequence = new AsnReader(extension.RawData, AsnEncodingRules.BER).ReadSequence();
+    string Text() => sequence.ReadCharacterString((UniversalTagNumber)sequence.PeekTag().TagValue);
+    return (Text(), Text() == "master");
 }
 
 /// <summary>Key="value" arguments (the quotes are gone once the command line is split).</summary>
