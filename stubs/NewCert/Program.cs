@@ -1,7 +1,8 @@
 // Stand-in for NewCert, the outside key-and-request generator program that the RaIn plug-ins start through
 // NewCert:ApplicationExecutablePath (001 NewCertGeneratorService). It makes an RSA key in a new key container on
 // the card in a reader of the software card store (DalneVo.CardStore, the store that the program set, handed on
-// in SOFTCARD_STORE), keeps key and request there (<container>/AtSignature.key and .req) and writes the request:
+// in SOFTCARD_STORE), keeps key and request there (<container>/AtSignature.key and .req) and writes the request
+// (with the key usage of a signature key, digitalSignature and nonRepudiation):
 //   new request: SpecificConfigPath="config.json" [DefaultConfigPath="config.json"] reqfile="out.req"
 //                cardreader="reader" (or reader="reader" mandates="ID;Name|")
 //     config: { "subject": { "O": "...", ... }, "qualified": true }; where the subject has no CN, the card's name
@@ -107,6 +108,8 @@ static string MakeKeyAndRequest(SoftCard card, X500DistinguishedName subject, X5
 {
     using var key = RSA.Create(2048);
     var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+    // The usage of a signature key (AtSignature); the program reads it from every request.
+    request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
     if (qc is not null)
         request.CertificateExtensions.Add(qc);
     string pem = request.CreateSigningRequestPem();

@@ -95,7 +95,9 @@ public class CertificateManagementTests
             var renewal = host.Get<IPluginService>().RaInPlugins.Single(x => x.Id == "OperatorCertificateRenewalPlugin");
             var data = await renewal.ExecuteAsync();
             Assert.Empty(host.Dialogs.CallsTo(nameof(ITalnevoDialogManager.ShowErrorDetailDialogAsync)));
-            var request = await host.Get<IRequestService>().CreateRequestFromDataAsync(Assert.IsType<RaInData>(data));
+            var requests = host.Get<IRequestService>();
+            var request = await requests.CreateRequestFromDataAsync(Assert.IsType<RaInData>(data));
+            Assert.NotNull(requests.SplitPkcs10(request.MasterRequest).KeyUsage);
 
             var card = DalneVo.CardStore.GetCard("Operator Reader")!;
             string container = card.GetContainers().Single(x => x != "container-1");

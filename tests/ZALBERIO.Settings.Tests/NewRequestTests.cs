@@ -29,7 +29,8 @@ public class NewRequestTests
             await host.LoginAsync(operatorCertificate);
 
             var plugin = host.Get<IPluginService>().RaInPlugins.Single(x => x.Id == "CreateRequestCommonPlugin");
-            var request = await host.Get<IRequestService>().CreateRequestFromDataAsync(Assert.IsType<RaInData>(await plugin.ExecuteAsync()));
+            var requests = host.Get<IRequestService>();
+            var request = await requests.CreateRequestFromDataAsync(Assert.IsType<RaInData>(await plugin.ExecuteAsync()));
 
             // The key and the request are kept in a new container of the card (README's card layout).
             string container = Assert.Single(Directory.GetDirectories(card));
@@ -40,6 +41,8 @@ public class NewRequestTests
             Assert.Equal(File.ReadAllText(Path.Combine(container, "AtSignature.req")).Trim(), request.MasterRequest.Pkcs10.Trim());
             // ClientGeneralCzech.json gives the country; the card's name is the common name.
             Assert.Equal(("Anna Lee", "CN=Anna Lee, C=CZ"), (request.CommonName, pkcs10.SubjectName.Name));
+            // As the validation screen reads it.
+            Assert.NotNull(requests.SplitPkcs10(request.MasterRequest).KeyUsage);
         }
         finally
         {
