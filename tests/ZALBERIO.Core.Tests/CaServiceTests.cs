@@ -1,6 +1,9 @@
 using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using RAConnection.Exceptions;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Services.CA;
@@ -50,9 +53,30 @@ public class CaServiceTests
         Assert.Equal("REQ_NOT_FOUND", error.ErrorCode);
     }
 
-    internal static async Task<CoreHost> LoggedInHostAsync()
+    [Fact]
+    public async Task Email_verification_stays_pending_until_the_link_in_the_mail_is_opened()
     {
-        var host = new CoreHost();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using var host = await LoggedInHostAsync(new() { ["AppOptions:Urls:Test:Otp4ev"] = $"http://127.0.0.1:{port}/" });
+        string sica = Path.Combine(host.Root, "ca", "sica");
+        using var otp4ev = Otp4evServer.Program.Start(port, sica);
+        var ca = host.Get<DorteLorService>();
+
+        await ca.CreateEmailVerificationRequestAsync("anna.lee@example.com", "Anna Lee");
+        Assert.Equal(EmailVerificationStatus.VerificationRequired, await ca.CheckEmailVerificationStatusAsync("anna.lee@example.com", "Anna Lee"));
+
+        string mail = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(sica, "mail"))));
+        using var browser = new HttpClient();
+        (await browser.GetAsync(Regex.Match(mail, @"http://\S+").Value)).EnsureSuccessStatusCode();
+        Assert.Equal(EmailVerificationStatus.Verified, await ca.CheckEmailVerificationStatusAsync("anna.lee@example.com", "Anna Lee"));
+    }
+
+    internal static async Task<CoreHost> LoggedInHostAsync(Dictionary<string, string?>? settings = null)
+    {
+        var host = new CoreHost(settings);
         using var operatorKey = RSA.Create(2048);
         using var operatorCert = new CertificateRequest("CN=RA Operator", operatorKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
             .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));

@@ -1,4 +1,5 @@
 // Stand-in for the RAConnection CA client: the e-mail verification (OTP) requests to SICA, in XML.
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
@@ -7,8 +8,9 @@ using RAConnection.Exceptions;
 namespace RAConnection.Server;
 
 /// <summary>
-/// An e-mail verification (otp.json). A request sets Status "not_checked"; when the applicant has
-/// confirmed the e-mail, Status is "checked" and CheckTimeTo the end of that confirmation.
+/// An e-mail verification (otp.json). A request sets Status "not_checked" and mails the Token in a
+/// confirmation link; when the applicant has opened it, Status is "checked" and CheckTimeTo the end of
+/// that confirmation.
 /// </summary>
 internal sealed class OtpRecord
 {
@@ -17,10 +19,17 @@ internal sealed class OtpRecord
     public string Status { get; set; } = "";
     public DateTime? CheckTimeTo { get; set; }
     public DateTime Sent { get; set; }
+    public string Token { get; set; } = "";
 }
 
 internal sealed partial class ServerFolder
 {
+    /// <summary>How long a confirmed e-mail stays confirmed.</summary>
+    private static readonly TimeSpan OtpConfirmationValidity = TimeSpan.FromDays(30);
+
+    /// <summary>The address of the HTTP side (stubs/Otp4evServer) that serves this folder, for the links in the mails.</summary>
+    public void OtpListening(string url) => File.WriteAllText(PathOf("otp4ev.url"), url);
+
     /// <summary>Answers &lt;OK&gt; with the result, or &lt;Error&gt; with Code and Message.</summary>
     public byte[] HandleXml(byte[] content)
     {
@@ -50,17 +59,39 @@ internal sealed partial class ServerFolder
     {
         if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(commonName))
             throw new RAConnectionException("E-mail and common name are needed.", "OTP");
+        string url = File.Exists(PathOf("otp4ev.url"))
+            ? File.ReadAllText(PathOf("otp4ev.url"))
+            : throw new RAConnectionException($"No e-mail verification server serves {Root}: start stubs/Otp4evServer on it.", "OTP");
         var all = Read<List<OtpRecord>>("otp.json") ?? new();
         all.RemoveAll(x => Same(x.Email, email) && x.CommonName == commonName);
-        all.Add(new OtpRecord { Email = email, CommonName = commonName, Status = "not_checked", Sent = DateTime.UtcNow });
+        var record = new OtpRecord { Email = email, CommonName = commonName, Status = "not_checked", Sent = DateTime.UtcNow, Token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)) };
+        all.Add(record);
         Write(all, "otp.json");
+        // The e-mail to the applicant: a file in mail/.
+        Directory.CreateDirectory(PathOf("mail"));
+        File.WriteAllText(PathOf("mail", record.Token + ".txt"),
+            $"To: {email}\nSubject: Confirm your e-mail address for the certificate of {commonName}\n\nOpen this link to confirm it:\n{url}confirm?token={record.Token}\n");
         return new XElement("OK");
+    }
+
+    /// <summary>The confirmation link of a mail: its e-mail is confirmed from now on; null for an unknown link.</summary>
+    public string? OtpConfirm(string? token)
+    {
+        var all = Read<List<OtpRecord>>("otp.json") ?? new();
+        if (string.IsNullOrEmpty(token) || all.FirstOrDefault(x => x.Token == token) is not { } record)
+            return null;
+        record.Status = "checked";
+        record.CheckTimeTo = DateTime.UtcNow + OtpConfirmationValidity;
+        Write(all, "otp.json");
+        return $"{record.Email} is confirmed for the certificate of {record.CommonName} until {record.CheckTimeTo:u}.";
     }
 
     private XElement OtpIsChecked(string? email, string? commonName)
     {
         var record = (Read<List<OtpRecord>>("otp.json") ?? new()).FirstOrDefault(x => Same(x.Email, email) && x.CommonName == commonName);
-        var answer = new XElement("OK", new XElement("Status", record?.Status ?? "not_found"));
+        // A confirmation past its CheckTimeTo has to be confirmed again.
+        string status = record is null ? "not_found" : record.Status == "checked" && record.CheckTimeTo < DateTime.UtcNow ? "not_checked" : record.Status;
+        var answer = new XElement("OK", new XElement("Status", status));
         if (record?.CheckTimeTo is { } until)
             answer.Add(new XElement("CheckTimeTo", XmlConvert.ToString(until, XmlDateTimeSerializationMode.RoundtripKind)));
         return answer;
