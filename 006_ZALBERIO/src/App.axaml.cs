@@ -70,8 +70,8 @@ public class App : Application
 				DalneVo.CardStore.Root = System.IO.Path.GetFullPath(devices["SoftwareCardStore"] ?? DalneVo.CardStore.Root);
 				System.Drawing.Printing.PrinterSettings.OutputFolder = System.IO.Path.GetFullPath(devices["PrintOutputFolder"] ?? System.Drawing.Printing.PrinterSettings.OutputFolder);
 				WIA.DeviceManager.Root = System.IO.Path.GetFullPath(devices["ScannerStore"] ?? WIA.DeviceManager.Root);
-				// The CA servers' folders that the Urls name relatively are beside the program too: the connectors
-				// read their Urls as absolute addresses.
+				// The CA servers' folders that the Urls name relatively are beside the program too, as absolute
+				// paths: SicaConnector reads the SICA URL as an absolute Uri.
 				foreach (var url in builder.Configuration.GetSection("AppOptions:Urls").GetChildren().SelectMany(x => x.GetChildren()))
 					if (url.Value is { Length: > 0 } value && !Uri.IsWellFormedUriString(value, UriKind.Absolute))
 						url.Value = System.IO.Path.GetFullPath(value);
