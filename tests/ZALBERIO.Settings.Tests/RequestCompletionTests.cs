@@ -148,6 +148,8 @@ public sealed class RequestCompletionTests : IDisposable
         Assert.Equal(2, Printed().Count(x => File.ReadAllBytes(x).SequenceEqual(agreement)));
         Assert.True(completion.IsSigned);
         Assert.Equal(RequestStep.Finished, (await Requests.GetRequestAsync(request.Id)).State);
+        await Run(completion.ShowAgreementPreviewCommand); // the printed agreement is previewed and kept as seen
+        Assert.True((await Requests.GetRequestAsync(request.Id)).Attachments.Single(x => x.Type == AttachmentType.CompletionAgreement).IsSeen);
 
         await Run(completion.SaveInvoiceCommand);
         Assert.Equal(invoice, File.ReadAllBytes(Path.Combine(_root, "invoice.pdf")));

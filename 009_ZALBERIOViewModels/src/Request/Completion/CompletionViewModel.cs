@@ -568,10 +568,9 @@ public class CompletionViewModel : ObservableObject
 
   private async Task GetOrDownloadAgreementAsync()
   {
-    if (Agreement == null)
-    {
-      Agreement = FindAttachment(AttachmentType.CompletionAgreement);
-    }
+    // Each save of the request (UpdateRequestAsync, AdvanceRequestAsync) replaces its attachments with new
+    // instances, so the agreement is taken from the request again; a stale copy would not be removed from it.
+    Agreement = FindAttachment(AttachmentType.CompletionAgreement) ?? Agreement;
 
     // Any non-empty data counts as a usable agreement. Empty data, for example after a language
     // reset, triggers a download.
