@@ -286,9 +286,8 @@ public class CompletionViewModel : ObservableObject
 
       if (!Agreement.IsSeen)
       {
-        // Attachments are records copied with `with`, so the old instance is removed first.
-        // UpdateAgreementAsync then adds the new one, which keeps a single agreement in the list.
-        Request.Attachments.Remove(Agreement);
+        // The agreement stays in the request while the preview may save it; UpdateAgreementAsync then
+        // puts the new copy in its place.
         Agreement = await ShowPreviewAsync(Agreement);
         await UpdateAgreementAsync();
         AgreementIsSeen = Agreement.IsSeen;
@@ -396,7 +395,6 @@ public class CompletionViewModel : ObservableObject
       await _talnevoDialogManager.ShowErrorDialogAsync(_stringLocalizer["Error"], _stringLocalizer["CompletionViewModel_AgreementNotFound_Error"] + Environment.NewLine, _stringLocalizer["OK"]);
       return;
     }
-    Request.Attachments.Remove(Agreement);
     Agreement = await ShowPreviewAsync(Agreement);
     await UpdateAgreementAsync();
   }
@@ -556,8 +554,9 @@ public class CompletionViewModel : ObservableObject
 
   private async Task UpdateAgreementAsync()
   {
-    // The caller must already have removed the previous agreement instance, or the list ends up
-    // with two.
+    // Each save of the request gives it new attachment instances, so the agreement it holds is
+    // replaced by type, not by instance; otherwise the list ends up with two.
+    Request.Attachments.RemoveAll(x => x.Type == AttachmentType.CompletionAgreement);
     Request.Attachments.Add(Agreement);
     await _requestService.UpdateRequestAsync(Request);
     // This reads back the stored agreement in case the service replaced it, and falls back to the
@@ -568,9 +567,10 @@ public class CompletionViewModel : ObservableObject
 
   private async Task GetOrDownloadAgreementAsync()
   {
-    // Each save of the request (UpdateRequestAsync, AdvanceRequestAsync) replaces its attachments with new
-    // instances, so the agreement is taken from the request again; a stale copy would not be removed from it.
-    Agreement = FindAttachment(AttachmentType.CompletionAgreement) ?? Agreement;
+    if (Agreement == null)
+    {
+      Agreement = FindAttachment(AttachmentType.CompletionAgreement);
+    }
 
     // Any non-empty data counts as a usable agreement. Empty data, for example after a language
     // reset, triggers a download.
