@@ -62,7 +62,11 @@ public class NavigationManager : Router, INavigator, INotifyPropertyChanged
             // to a navigator that outlives it (a screen's to the shared view navigator) don't take the views shown later.
             if (_currentControl is { } left && !_backStack.Any(x => ReferenceEquals(x.Control, left)))
             {
-                OnUiThread(() => (left.DataContext = null) is null);
+                OnUiThread(() =>
+                {
+                    left.DataContext = null;
+                    return true;
+                });
             }
 
             _currentControl = value;
