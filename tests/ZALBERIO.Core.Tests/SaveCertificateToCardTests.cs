@@ -9,6 +9,7 @@ using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Services.CA;
 using ZALBERIO.Abstractions.Services.Plugins;
 using ZALBERIO.Abstractions.Services.Security;
+using ZALBERIO.Abstractions.Services.SmartCards;
 using ZALBERIO.Abstractions.UI;
 
 namespace ZALBERIO.Core.Tests;
@@ -68,6 +69,19 @@ public class SaveCertificateToCardTests
 
         Assert.Equal(["SaveCertificateToCardPlugin_HadnleErrorResultAsync_CouldNotSaveCertificate"], Dialogs.Of(host).Questions);
         Assert.Empty(Directory.GetFiles(container, "*.crt"));
+    }
+
+    [Fact]
+    public async Task An_empty_reader_beside_the_applicants_card_is_not_listed_as_a_card()
+    {
+        using var host = new CoreHost(null, SoftCards.AddProgramCardServices);
+        DalneVo.CardStore.Root = Path.Combine(host.Root, "cards");
+        SoftCards.InsertCard(APPLICANT_READER, APPLICANT_CARD, "CN=Anna Lee, C=CZ");
+        Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, "Empty Reader"));
+
+        var card = Assert.Single(await host.Get<ISmartCardProvider>().GetPresentSmartCardsAsync());
+
+        Assert.Equal((APPLICANT_READER, APPLICANT_CARD), (card.ReaderName, card.CardNumber));
     }
 
     private static RaOutPlugin SaveCertificateToCard(CoreHost host)

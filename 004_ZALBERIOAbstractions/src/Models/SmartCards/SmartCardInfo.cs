@@ -38,8 +38,8 @@ public class SmartCardInfo
 
     public static bool operator ==(SmartCardInfo? left, SmartCardInfo? right)
     {
-        // A null on either side, even both, compares unequal.
-        if (left is null || right is null) return false;
+        // A null on one side only compares unequal; two nulls are equal.
+        if (left is null || right is null) return left is null && right is null;
 
         return left.CardNumber == right.CardNumber
                && left.ReaderName == right.ReaderName;
