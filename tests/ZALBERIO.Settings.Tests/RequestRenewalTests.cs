@@ -59,8 +59,8 @@ public class RequestRenewalTests
     }
 
     [Theory]
-    [InlineData("3000", "Renewal request cannot be issued on pay parent with id: 3000 Employer CERT_TYPE Employer does not pay for S-PE.")]
-    [InlineData("", "Could not find pay parent with id: 0")]
+    [InlineData("3000", "A renewal request can't be issued with payer 3000 (Employer): CERT_TYPE Employer does not pay for S-PE.")]
+    [InlineData("", "The payer 0 was not found.")]
     public async Task Renewal_without_a_pay_parent_for_it_shows_why_and_selects_none(string previousPayParent, string error)
     {
         string root = ProgramHost.NewRoot();
