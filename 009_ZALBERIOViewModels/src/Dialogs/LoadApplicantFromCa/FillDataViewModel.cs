@@ -65,9 +65,9 @@ namespace ZALBERIO.ViewModels.Dialogs.LoadApplicantFromCa
             DocumentTypes = LocalizableValue.FromEnum<PersonalIdentificationDocumentType>();
             _documentType = DocumentTypes[0];
 
-            // The file is decoded as UTF-8 and split on the running platform's line ending, with
-            // blank lines dropped. A file with other line endings stays one entry.
-            string[] countries = Encoding.UTF8.GetString(_fileProvider.ReadFile(KnownDataFile.Countries)).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries); //load Countries from the file.
+            // The file is decoded as UTF-8 and split into lines, whatever their line endings, with
+            // blank lines dropped.
+            string[] countries = Encoding.UTF8.GetString(_fileProvider.ReadFile(KnownDataFile.Countries)).ReplaceLineEndings().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries); //load Countries from the file.
             Countries = LocalizableValue.FromStrings(countries, "Country_");
         }
 
