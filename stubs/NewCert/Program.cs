@@ -2,7 +2,8 @@
 // NewCert:ApplicationExecutablePath (001 NewCertGeneratorService). It makes an RSA key in a new key container on
 // the card in a reader of the software card store (DalneVo.CardStore, the store that the program set, handed on
 // in SOFTCARD_STORE), keeps key and request there (<container>/AtSignature.key and .req) and writes the request
-// (with the key usage of a signature key, digitalSignature and nonRepudiation):
+// (with the key usage of a signature key, digitalSignature and nonRepudiation; a new request also with the card's
+// number in its card-number attribute):
 //   new request: SpecificConfigPath="config.json" [DefaultConfigPath="config.json"] reqfile="out.req"
 //                cardreader="reader" (or reader="reader" mandates="ID;Name|")
 //     config: { "subject": { "O": "...", ... }, "qualified": true }; where the subject has no CN, the card's name
@@ -53,7 +54,7 @@ static int NewRequest(Dictionary<string, string> a)
 
     // The string form names the last RDN first: the request's subject keeps the config's order.
     var name = new X500DistinguishedName(string.Join(", ", subject.Reverse().Select(x => $"{x.Key}=\"{x.Value.Replace("\"", "\"\"")}\"")));
-    File.WriteAllText(a["reqfile"], MakeKeyAndRequest(card, name, qualified ? QcCompliance() : null));
+    File.WriteAllText(a["reqfile"], MakeKeyAndRequest(card, name, qualified ? QcCompliance() : null, CardNumber(card)));
     return 0;
 }
 
@@ -104,7 +105,7 @@ static int Renew(Dictionary<string, string> a)
 static SoftCard Card(string reader)
     => CardStore.GetCard(reader) ?? throw new InvalidOperationException($"No card is present in reader \"{reader}\".");
 
-static string MakeKeyAndRequest(SoftCard card, X500DistinguishedName subject, X509Extension? qc)
+static string MakeKeyAndRequest(SoftCard card, X500DistinguishedName subject, X509Extension? qc, AsnEncodedData? cardNumber = null)
 {
     using var key = RSA.Create(2048);
     var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -112,6 +113,8 @@ static string MakeKeyAndRequest(SoftCard card, X500DistinguishedName subject, X5
     request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
     if (qc is not null)
         request.CertificateExtensions.Add(qc);
+    if (cardNumber is not null)
+        request.OtherRequestAttributes.Add(cardNumber);
     string pem = request.CreateSigningRequestPem();
 
     string container = Directory.CreateDirectory(card.ContainerPath(Guid.NewGuid().ToString())).FullName;
@@ -128,6 +131,14 @@ static X509Extension QcCompliance()
     using (writer.PushSequence())
         writer.WriteObjectIdentifier("0.4.0.1862.1.1");
     return new X509Extension(QC_STATEMENTS, writer.Encode(), false);
+}
+
+/// <summary>The card's number as the request's card-number attribute (CARD_NUMBER_OID of stubs/dortelor_caforra), where the program reads it.</summary>
+static AsnEncodedData CardNumber(SoftCard card)
+{
+    var writer = new AsnWriter(AsnEncodingRules.DER);
+    writer.WriteCharacterString(UniversalTagNumber.UTF8String, card.Number);
+    return new AsnEncodedData("2.25.202487928745911954302793874274301680014", writer.Encode());
 }
 
 /// <summary>The interconnection extension (1.3.6.1.4.1.32473.1.4): SEQUENCE { master request id, "master" | "slave" }.</summary>

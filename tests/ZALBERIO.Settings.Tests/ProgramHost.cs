@@ -106,8 +106,10 @@ internal sealed class ProgramHost : IDisposable
     public static X509Certificate2 OperatorCertificate()
     {
         using var key = RSA.Create(2048);
-        return new CertificateRequest("CN=RA Operator", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
-            .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+        var request = new CertificateRequest("CN=RA Operator", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        // As an issued certificate, it names its issuer's key (the storage of agreements sends it).
+        request.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromSubjectKeyIdentifier(new X509SubjectKeyIdentifierExtension(request.PublicKey, false)));
+        return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
     }
 
     public void Dispose()

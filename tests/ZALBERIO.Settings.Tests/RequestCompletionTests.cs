@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using CommunityToolkit.Mvvm.Input;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using ValleTra.Abstractions.Dialogs;
 using ValleTra.Abstractions.Localization;
@@ -13,6 +14,7 @@ using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Models.SmartCards;
 using ZALBERIO.Abstractions.Services.CA;
+using ZALBERIO.Abstractions.Services.DocumentSigning;
 using ZALBERIO.Abstractions.Services.Request;
 using ZALBERIO.Abstractions.Services.Security;
 using ZALBERIO.Abstractions.Services.SmartCards;
@@ -45,7 +47,7 @@ public sealed class RequestCompletionTests : IDisposable
             .On(nameof(ITalnevoDialogManager.ShowDocumentPreviewDialogAsync), a =>
             {
                 _previewed.Add(File.ReadAllBytes(((FileInfo)a[^1]!).FullName));
-                return a.Length == 3 ? Task.CompletedTask : (Seen: true, Confirm: false);
+                return a.Length == 3 ? Task.CompletedTask : (Print: false, Confirm: true);
             });
     }
 
@@ -119,18 +121,7 @@ public sealed class RequestCompletionTests : IDisposable
     [Fact]
     public async Task Completion_stops_signing_at_the_refused_signer_prints_the_agreement_saves_the_invoice_and_closes()
     {
-        // The card holds the request's key and, saved by job 11, the issued certificate.
-        string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, READER, CARD, "container-1")).FullName;
-        using var key = RSA.Create(2048);
-        File.WriteAllText(Path.Combine(container, "AtSignature.key"), key.ExportPkcs8PrivateKeyPem());
-        var request = await SentAsync(Csr(key), CARD);
-        await ProcessRequestsUntilAsync(() => Requests.GetRequestAsync(request.Id).Result.State == RequestStep.CertIssued);
-        request = await Requests.GetRequestAsync(request.Id);
-        var issued = ((IssuedCaRequest)request.MasterRequest.RequestInfo).IssuedCertificate;
-        Assert.True(await _host.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(CARD, READER), issued.RawData, null!));
-        request.State = request.ActualState = RequestStep.EmailsSent;
-        await Requests.UpdateRequestAsync(request);
-
+        var (request, issued) = await IssuedOnCardAsync();
         var completion = _host.Get<CompletionViewModel>();
         await completion.InitAsync(request.Id);
         byte[] agreement = completion.Agreement.File.Data.ToArray();
@@ -161,6 +152,42 @@ public sealed class RequestCompletionTests : IDisposable
         Assert.Equal(Routes.Request.GetInputRequest(), _host.Navigator.CallsTo(nameof(IViewNavigator.NavigateTo)).Last()[0]);
     }
 
+    [Fact]
+    public async Task Completion_of_an_electronic_payer_signs_the_agreement_confirmed_in_the_preview_and_stores_it()
+    {
+        var (request, issued) = await IssuedOnCardAsync("2000");
+        // In place of the licensed signer (its licence can't be had here): it appends the signing certificate to what it signs.
+        var signer = Fake<IDocumentSigner>.Create().On(nameof(IDocumentSigner.SignPadesBBAndAddTimestampAsync), a => ((byte[])a[0]!).Concat(((X509Certificate2)a[1]!).RawData).ToArray());
+        var completion = ActivatorUtilities.CreateInstance<CompletionViewModel>(_host.Host.Services, signer.Object);
+        await completion.InitAsync(request.Id);
+        byte[] agreement = completion.Agreement.File.Data.ToArray();
+
+        await Run(completion.SignAgreementCommand); // Yes in the preview, without Print
+        _host.Get<ICertificateProvider>().TryRemoveCertficateFromUserMyStore(issued);
+        var operatorCertificate = _host.Get<IAuthenticationStateProvider>().GetAuthenticationState().CertificatePair!.QualifiedCertificate!;
+        byte[] signed = [.. agreement, .. issued.RawData, .. operatorCertificate.RawData]; // the client's card certificate, then the operator's
+        Assert.Equal(agreement, _previewed.Single());
+        Assert.True(completion.IsSigned && completion.Agreement.IsSigned && completion.Agreement.SignedData.SequenceEqual(signed));
+        Assert.Equal(signed, File.ReadAllBytes(Path.Combine(_root, "ca", "storage", "requests", request.MasterRequestCaId, "agreement.pdf")));
+        Assert.Equal(RequestStep.Finished, (await Requests.GetRequestAsync(request.Id)).State);
+    }
+
+    /// <summary>The card holds the request's key and, saved by job 11, the issued certificate; the request is at completion.</summary>
+    private async Task<(RequestModel, TalnevoCertificate)> IssuedOnCardAsync(string payParent = "1000")
+    {
+        string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, READER, CARD, "container-1")).FullName;
+        using var key = RSA.Create(2048);
+        File.WriteAllText(Path.Combine(container, "AtSignature.key"), key.ExportPkcs8PrivateKeyPem());
+        var request = await SentAsync(Csr(key), CARD, payParent);
+        await ProcessRequestsUntilAsync(() => Requests.GetRequestAsync(request.Id).Result.State == RequestStep.CertIssued);
+        request = await Requests.GetRequestAsync(request.Id);
+        var issued = ((IssuedCaRequest)request.MasterRequest.RequestInfo).IssuedCertificate;
+        Assert.True(await _host.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(CARD, READER), issued.RawData, null!));
+        request.State = request.ActualState = RequestStep.EmailsSent;
+        await Requests.UpdateRequestAsync(request);
+        return (request, issued);
+    }
+
     private static string Csr(RSA key)
     {
         var csr = new CertificateRequest("CN=Anna Lee, C=CZ", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -169,7 +196,7 @@ public sealed class RequestCompletionTests : IDisposable
     }
 
     /// <summary>The operator logs in (qualified and commercial certificate); the request waits for its protocol.</summary>
-    private async Task<RequestModel> NewRequestAsync(string pkcs10, string? card = null)
+    private async Task<RequestModel> NewRequestAsync(string pkcs10, string? card = null, string payParent = "1000")
     {
         var auth = _host.Get<IAuthService>();
         var pair = new CertificatePair(new TalnevoCertificate(ProgramHost.OperatorCertificate()), new TalnevoCertificate(ProgramHost.OperatorCertificate()));
@@ -189,16 +216,16 @@ public sealed class RequestCompletionTests : IDisposable
             }
         });
         await ca.ObtainRequestIdAsync(request);
-        Requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First()); // paper protocol
+        Requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.Single(x => x.PayParentId == payParent)); // 1000: paper protocol
         request.State = request.ActualState = RequestStep.PrintSignProtocol;
         await Requests.UpdateRequestAsync(request);
         return request;
     }
 
     /// <summary>Sent to the CA, waiting for it.</summary>
-    private async Task<RequestModel> SentAsync(string pkcs10, string? card = null)
+    private async Task<RequestModel> SentAsync(string pkcs10, string? card = null, string payParent = "1000")
     {
-        var request = await NewRequestAsync(pkcs10, card);
+        var request = await NewRequestAsync(pkcs10, card, payParent);
         await _host.Get<DorteLorService>().SendRequestOnCaAsync(request);
         request.State = request.ActualState = RequestStep.WaitForCa;
         await Requests.UpdateRequestAsync(request);

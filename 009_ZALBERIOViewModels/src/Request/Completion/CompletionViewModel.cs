@@ -494,19 +494,13 @@ public class CompletionViewModel : ObservableObject
     // The preview dialog takes a file, so the bytes are written to a temporary file with the
     // attachment's extension.
     FileInfo fileInfo = _fileProvider.WriteTemporaryFile(attachment.File.Extension, attachment.File.Data.ToArray());
-    var (isSeenByUser, isConfirmed) = await _talnevoDialogManager.ShowDocumentPreviewDialogAsync(
+    var (_, isConfirmed) = await _talnevoDialogManager.ShowDocumentPreviewDialogAsync(
       _stringLocalizer["DocPreviewDialog_Title"], _stringLocalizer["DocPreviewDialog_ConfirmInfoMessage"],
       _stringLocalizer["DocPreviewDialog_PrintBtnText"], _stringLocalizer["Dialog_Yes"], _stringLocalizer["Dialog_No"],
       fileInfo);
-    // Confirmation advances only from EmailsSent, so confirming again later does not advance
-    // further.
-    if (isConfirmed && Request.State == requestStep.EmailsSent)
-    {
-      await _requestService.AdvanceRequestAsync(Request);
-    }
     // This returns a copy whose IsSeen reflects only this viewing, so a later preview that is not
-    // read through clears it. The caller must persist the copy.
-    return attachment with { IsSeen = isSeenByUser };
+    // confirmed clears it. The caller must persist the copy.
+    return attachment with { IsSeen = isConfirmed };
   }
 
   public async Task InitAsync(int requestId)
