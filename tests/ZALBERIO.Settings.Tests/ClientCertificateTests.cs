@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json.Nodes;
@@ -76,26 +75,8 @@ public class ClientCertificateTests
         using var key = RSA.Create(2048);
         var requests = host.Get<IRequestService>();
         var ca = host.Get<DorteLorService>();
-        var request = await requests.CreateRequestAsync(new RequestModel
-        {
-            MasterRequest = new CertificateRequestModel(new CertificateRequest("CN=Anna Lee, C=CZ", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
-                .CreateSigningRequestPem(), CertificateBillingType.S_PE)
-            {
-                KeyInfo = PrivateKeyInfo.Rsa(2048, "1.2.840.113549.1.1.11"),
-                RequestInfo = new UnsentCaRequest(),
-                Validity = 365
-            },
-            CommonName = "Anna Lee",
-            Payment = PaymentType.PayParent,
-            DocumentantionLanguage = CultureInfo.GetCultureInfo("cs"),
-            AdditionalCertificateInfo = new AdditionalCertificateInfo { CertSendType = CertSend.Dont, RevocationPassword = PASSWORD },
-            ApplicantInfo = new Applicant
-            {
-                FirstName = "Anna", LastName = "Lee", Email = "anna.lee@example.com", BirthNumber = "8551011234", Sex = Gender.F,
-                Address = new Address { Street = "Main", HouseNumber = "1", City = "Praha", PostalCode = "11000", Country = "CZ" },
-                PrimaryIdentificationDocument = new PersonalIdentificationDocument { Type = PersonalIdentificationDocumentType.IDCard, Value = "123456789", IssuingCountry = "CZ" }
-            }
-        });
+        var request = await requests.CreateRequestAsync(ProgramHost.NewRequest(new CertificateRequest("CN=Anna Lee, C=CZ", key, HashAlgorithmName.SHA256,
+            RSASignaturePadding.Pkcs1).CreateSigningRequestPem(), PASSWORD));
         await ca.ObtainRequestIdAsync(request);
         requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First());
         await ca.SendRequestOnCaAsync(request);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Data.Sqlite;
@@ -9,6 +10,7 @@ using NLog;
 using NLog.Extensions.Logging;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Models.Configuration;
+using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Services.Database;
 using ZALBERIO.Abstractions.Services.Security;
@@ -111,6 +113,21 @@ internal sealed class ProgramHost : IDisposable
         request.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromSubjectKeyIdentifier(new X509SubjectKeyIdentifierExtension(request.PublicKey, false)));
         return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
     }
+
+    /// <summary>An unsent request of the applicant Anna Lee, paid by a payer, with the revocation password.</summary>
+    public static RequestModel NewRequest(string pkcs10, string revocationPassword) => new()
+    {
+        MasterRequest = new CertificateRequestModel(pkcs10, CertificateBillingType.S_PE)
+            { KeyInfo = PrivateKeyInfo.Rsa(2048, "1.2.840.113549.1.1.11"), RequestInfo = new UnsentCaRequest(), Validity = 365 },
+        CommonName = "Anna Lee", Payment = PaymentType.PayParent, DocumentantionLanguage = CultureInfo.GetCultureInfo("cs"),
+        AdditionalCertificateInfo = new AdditionalCertificateInfo { CertSendType = CertSend.Dont, RevocationPassword = revocationPassword },
+        ApplicantInfo = new Applicant
+        {
+            FirstName = "Anna", LastName = "Lee", Email = "anna.lee@example.com", BirthNumber = "8551011234", Sex = Gender.F,
+            Address = new Address { Street = "Main", HouseNumber = "1", City = "Praha", PostalCode = "11000", Country = "CZ" },
+            PrimaryIdentificationDocument = new PersonalIdentificationDocument { Type = PersonalIdentificationDocumentType.IDCard, Value = "123456789", IssuingCountry = "CZ" }
+        }
+    };
 
     public void Dispose()
     {

@@ -1,5 +1,4 @@
 using System.Drawing.Printing;
-using System.Globalization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -202,19 +201,9 @@ public sealed class RequestCompletionTests : IDisposable
         var pair = new CertificatePair(new TalnevoCertificate(ProgramHost.OperatorCertificate()), new TalnevoCertificate(ProgramHost.OperatorCertificate()));
         await auth.LoginAsync(await auth.GetLoginInformationAsync(pair), new CodeRA(ProgramHost.RA_CODE));
         var ca = _host.Get<DorteLorService>();
-        var request = await Requests.CreateRequestAsync(new RequestModel
-        {
-            MasterRequest = new CertificateRequestModel(pkcs10, CertificateBillingType.S_PE)
-                { KeyInfo = PrivateKeyInfo.Rsa(2048, "1.2.840.113549.1.1.11"), RequestInfo = new UnsentCaRequest(), Validity = 365 },
-            CommonName = "Anna Lee", DortelorCardNumber = card, Payment = PaymentType.PayParent, DocumentantionLanguage = CultureInfo.GetCultureInfo("cs"),
-            AdditionalCertificateInfo = new AdditionalCertificateInfo { CertSendType = CertSend.Dont, RevocationPassword = "revocation-secret" },
-            ApplicantInfo = new Applicant
-            {
-                FirstName = "Anna", LastName = "Lee", Email = "anna.lee@example.com", BirthNumber = "8551011234", Sex = Gender.F,
-                Address = new Address { Street = "Main", HouseNumber = "1", City = "Praha", PostalCode = "11000", Country = "CZ" },
-                PrimaryIdentificationDocument = new PersonalIdentificationDocument { Type = PersonalIdentificationDocumentType.IDCard, Value = "123456789", IssuingCountry = "CZ" }
-            }
-        });
+        var model = ProgramHost.NewRequest(pkcs10, "revocation-secret");
+        model.DortelorCardNumber = card;
+        var request = await Requests.CreateRequestAsync(model);
         await ca.ObtainRequestIdAsync(request);
         Requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.Single(x => x.PayParentId == payParent)); // 1000: paper protocol
         request.State = request.ActualState = RequestStep.PrintSignProtocol;
