@@ -2,6 +2,8 @@ using System.Drawing.Printing;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -126,6 +128,7 @@ public sealed class RequestCompletionTests : IDisposable
         byte[] agreement = completion.Agreement.File.Data.ToArray();
         byte[] invoice = completion.Invoice.File.Data.ToArray();
         Assert.True(agreement.Length > 0 && invoice.Length > 0);
+        Assert.Equal(2, Regex.Matches(Encoding.ASCII.GetString(agreement), @"CertDateTime(From|To): \d\d\.\d\d\.\d{4} \d\d:\d\d:\d\d GMT").Count);
 
         await Run(completion.SignAgreementCommand); // finds the certificate on the card
         _host.Get<ICertificateProvider>().TryRemoveCertficateFromUserMyStore(issued);
@@ -168,6 +171,8 @@ public sealed class RequestCompletionTests : IDisposable
         Assert.Equal(agreement, _previewed.Single());
         Assert.True(completion.IsSigned && completion.Agreement.IsSigned && completion.Agreement.SignedData.SequenceEqual(signed));
         Assert.Equal(signed, File.ReadAllBytes(Path.Combine(_root, "ca", "storage", "requests", request.MasterRequestCaId, "agreement.pdf")));
+        using var stored = JsonDocument.Parse(File.ReadAllText(Path.Combine(_root, "ca", "storage", "requests", request.MasterRequestCaId, "agreement.json")));
+        Assert.Equal("S-PE", stored.RootElement.GetProperty("certType").GetString());
         Assert.Equal(RequestStep.Finished, (await Requests.GetRequestAsync(request.Id)).State);
     }
 

@@ -932,7 +932,7 @@ public class CaService : DorteLorService
             .SetAgreement(agreement.SignedDataToBase64String(), StorageFileFormats.Pdf)
             .SetApplicantCertificate(certInfo.IssuedCertificate.SerialNumberDec, certInfo.IssuedCertificate.AuthorityKeyIdentifier.OrThrow())
             .SetIssuedCertificate(certInfo.IssuedCertificate.SerialNumberDec, certInfo.IssuedCertificate.AuthorityKeyIdentifier.OrThrow())
-            .SetCertType(request.MasterRequest.BillingType.ToXmlString())
+            .SetCertType(request.MasterRequest.BillingType.ToBillingTypeString())
             .SetOperatorCertificate(opraInfo.SerialNumberDec, opraInfo.AuthorityKeyIdentifier.OrThrow());
 
         // Only the first attachment of each optional type is sent.

@@ -278,8 +278,8 @@ internal static class RequestBuilderExtensions
 
         var cert = new TalnevoCertificate(issuedCaReq.IssuedCertificate);
         return builder
-            .SetCertDateTimeFrom(cert.NotBefore.ToString("dd.MM.yyyy HH:mm:ss GMT"))
-            .SetCertDateTimeTo(cert.NotAfter.ToString("dd.MM.yyyy HH:mm:ss GMT"))
+            .SetCertDateTimeFrom(cert.NotBefore.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
+            .SetCertDateTimeTo(cert.NotAfter.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
             .SetDnIssuer(new Dictionary<string, List<string>>(cert.IssuerNameParsed.ToProtocolDictionary()))
             .SetSerialNumber(cert.SerialNumberDec)
             .SetSnDortelor(cert.SubjectDortelorSerialNumber ?? "");
@@ -325,8 +325,8 @@ internal static class RequestBuilderExtensions
 
         var cert = new TalnevoCertificate(issuedCaReq.IssuedCertificate);
         return builder
-            .SetCertDateTimeFrom2(cert.NotBefore.ToString("dd.MM.yyyy HH:mm:ss GMT"))
-            .SetCertDateTimeTo2(cert.NotAfter.ToString("dd.MM.yyyy HH:mm:ss GMT"))
+            .SetCertDateTimeFrom2(cert.NotBefore.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
+            .SetCertDateTimeTo2(cert.NotAfter.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
             .SetDnIssuer2(new Dictionary<string, List<string>>())
             .SetSerialNumber2(cert.SerialNumberDec);
     }
