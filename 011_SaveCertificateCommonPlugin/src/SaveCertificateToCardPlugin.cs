@@ -161,7 +161,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                 "Request {CaRequestId} | DortelorCardNumber is not set in the request data, prompting operator to select smart card from connected cards",
                 req.MasterRequest.RequestInfo.CaRequestId);
 
-            var cards = await GetConnectedCardsAsync();
+            var cards = await GetConnectedCardsAsync(req.IsOperatorRenewal);
             if (cards.Count == 0)
             {
                 _logger.LogError("Request {CaRequestId} | No smart cards found in connected readers",
@@ -192,7 +192,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
             _logger.LogInformation("Request {CaRequestId} | Searching for smart card with number {CardNumber}",
                 req.MasterRequest.RequestInfo.CaRequestId, req.DortelorCardNumber);
 
-            var connectedCard = await GetConnectedCardsAsync();
+            var connectedCard = await GetConnectedCardsAsync(req.IsOperatorRenewal);
             // The number must match exactly. If several connected cards share it, the first one
             // found wins.
             card = connectedCard.FirstOrDefault(x => x.CardNumber == req.DortelorCardNumber);
@@ -234,8 +234,8 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
             return oper is not null ? new[] { oper } : Array.Empty<NamedSmartCard>();
         }
 
-        // The operator's own reader is always excluded, so the operator card can never be offered
-        // or chosen as the target.
+        // Otherwise the operator's own reader is excluded, so the operator card is offered or chosen
+        // as the target only for an operator renewal.
         return (await _smartCardProvider.GetPresentSmartCardsAsync(false))
                                         .Where(x => x.ReaderName != _smartCardProvider.OperatorReaderName).ToList();
     }

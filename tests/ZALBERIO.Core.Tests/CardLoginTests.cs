@@ -113,7 +113,7 @@ public class CardLoginTests
         => SoftCards.LoggedInAsync(new CoreHost(setupDir is null ? null : Urls(Path.Combine(setupDir, "ca"))));
 
     /// <summary>The program as it runs with a card reader: no software certificates, the operator reader in the card store.</summary>
-    private static CoreHost CardHost(CoreHost issuer, string? setupDir)
+    internal static CoreHost CardHost(CoreHost issuer, string? setupDir)
     {
         var settings = Urls(Path.Combine(setupDir ?? issuer.Root, "ca"));
         settings["Security:AllowSoftwareCertificateProvider"] = "false";

@@ -6,7 +6,9 @@ using ValleTra.Abstractions.Localization;
 using ZALBERIO.Abstractions;
 using ZALBERIO.Abstractions.Models.Plugins;
 using ZALBERIO.Abstractions.Models.Request;
+using ZALBERIO.Abstractions.Models.Security;
 using ZALBERIO.Abstractions.Services.CA;
+using ZALBERIO.Abstractions.Services.Database;
 using ZALBERIO.Abstractions.Services.Plugins;
 using ZALBERIO.Abstractions.Services.Security;
 using ZALBERIO.Abstractions.Services.SmartCards;
@@ -84,6 +86,30 @@ public class SaveCertificateToCardTests
         Assert.Equal((APPLICANT_READER, APPLICANT_CARD), (card.ReaderName, card.CardNumber));
     }
 
+    [Fact]
+    public async Task An_operator_renewal_without_a_card_change_is_saved_on_the_card_in_the_operator_reader_and_the_renewed_pair_pairs()
+    {
+        using var host = await PluginHostAsync();
+        const string card = "1000200030004000", subject = "CN=Jan Operator, OID.1.3.6.1.4.1.32473.1.1=RAOP-1, C=CZ";
+        var (qc, kc) = await SoftCards.IssueTwinsOntoCardAsync(host, host, SoftCards.OPERATOR_READER, card, subject);
+        var request = await SoftCards.SendTwinsAsync(host, SoftCards.OPERATOR_READER, card, subject, 3, x =>
+        {
+            // As the operator renewal plug-in gives it, "Change card?" answered No.
+            (x.AdditionalData["Renewal"], x.AdditionalData["Renewal:ChangeCard"], x.DortelorCardNumber) = ("Operator", "False", card);
+            x.CertificateRenewal = new Renewal { RenewingCertificateSerialNumber = new TalnevoCertificate(qc).SerialNumberDec,
+                RenewingCertificateSerialNumber2 = new TalnevoCertificate(kc).SerialNumberDec, SigningCertificateSerialNumber = new TalnevoCertificate(kc).SerialNumberDec };
+        });
+
+        Assert.Equal(RaOutResult.Ok, await SaveCertificateToCard(host).ExecuteAsync(request));
+
+        using var cardHost = CardLoginTests.CardHost(host, null);
+        await cardHost.Get<IDatabaseService>().TryMigrateDatabaseAsync();
+        await cardHost.Get<ICertificateService>().DownloadCertificateProvidersListAsync();
+        var pair = Assert.Single(await cardHost.Get<ICertificateService>().GetCertificatesForAuthAsync());
+        Assert.Equal((((IssuedCaRequest)request.SlaveRequests[0].RequestInfo).IssuedCertificate.Thumbprint, ((IssuedCaRequest)request.MasterRequest.RequestInfo).IssuedCertificate.Thumbprint),
+            (pair.CommercialCertificate.Thumbprint, pair.QualifiedCertificate?.Thumbprint));
+    }
+
     private static RaOutPlugin SaveCertificateToCard(CoreHost host)
         => host.Get<IPluginService>().RaOutPlugins.Single(x => x.Id == "SaveCertificateToCardPlugin");
 
@@ -93,7 +119,7 @@ public class SaveCertificateToCardTests
     /// </summary>
     private static async Task<CoreHost> PluginHostAsync()
     {
-        var host = new CoreHost(new() { ["Plugins:LoadUnlistedPlugins"] = "true" }, s => SoftCards.AddProgramCardServices(s
+        var host = new CoreHost(new() { ["Plugins:LoadUnlistedPlugins"] = "true", ["Security:OperatorReaderName"] = SoftCards.OPERATOR_READER }, s => SoftCards.AddProgramCardServices(s
             .AddSingleton(DispatchProxy.Create<ITalnevoDialogManager, Dialogs>())
             .AddSingleton<IStringLocalizerFactory, KeyLocalizerFactory>()
             .AddSingleton(DispatchProxy.Create<ISmartCardRequestingService, NoCardReaders>())));

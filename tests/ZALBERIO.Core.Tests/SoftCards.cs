@@ -79,26 +79,36 @@ internal static class SoftCards
     /// </summary>
     public static async Task<(X509Certificate2 Qc, X509Certificate2 Kc)> IssueTwinsOntoCardAsync(CoreHost issuer, CoreHost cardHost, string reader, string cardNumber, string subject)
     {
-        var (_, qcPkcs10) = InsertCard(reader, cardNumber, subject);
-        var (_, kcPkcs10) = InsertCard(reader, cardNumber, subject, "container-2");
-        var requests = issuer.Get<IRequestService>();
-        var ca = issuer.Get<DorteLorService>();
-        var model = CaServiceTests.NewRequest(qcPkcs10);
-        model.MasterRequest = model.MasterRequest with { BillingType = CertificateBillingType.Q_TW_CZ };
-        model.SlaveRequests.Add(model.MasterRequest with { Pkcs10 = kcPkcs10, BillingType = CertificateBillingType.S_TW });
-        var request = await requests.CreateRequestAsync(model);
-        await ca.ObtainRequestIdAsync(request);
-        requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First());
-        await ca.SendRequestOnCaAsync(request);
+        var request = await SendTwinsAsync(issuer, reader, cardNumber, subject);
         var issued = new List<X509Certificate2>();
         foreach (var sent in new[] { request.MasterRequest, request.SlaveRequests[0] })
         {
-            var cert = Assert.IsType<IssuedCaRequest>((await ca.CheckRequestStateAsync(sent)).RequestInfo).IssuedCertificate;
+            var cert = Assert.IsType<IssuedCaRequest>(sent.RequestInfo).IssuedCertificate;
             Assert.True(await cardHost.Get<ISmartCardProvider>().ImportCertificateAsync(new SmartCardInfo(cardNumber, reader), cert.RawData, null!));
             issued.Add(cert);
         }
 
         return (issued[0], issued[1]);
+    }
+
+    /// <summary>The twins' requests for two new keys on the card (in the containers from the given number on), sent as one request and checked.</summary>
+    public static async Task<RequestModel> SendTwinsAsync(CoreHost issuer, string reader, string cardNumber, string subject, int container = 1, Action<RequestModel>? renewal = null)
+    {
+        var (_, qcPkcs10) = InsertCard(reader, cardNumber, subject, $"container-{container}");
+        var (_, kcPkcs10) = InsertCard(reader, cardNumber, subject, $"container-{container + 1}");
+        var requests = issuer.Get<IRequestService>();
+        var ca = issuer.Get<DorteLorService>();
+        var model = CaServiceTests.NewRequest(qcPkcs10);
+        model.MasterRequest = model.MasterRequest with { BillingType = CertificateBillingType.Q_TW_CZ };
+        model.SlaveRequests.Add(model.MasterRequest with { Pkcs10 = kcPkcs10, BillingType = CertificateBillingType.S_TW });
+        renewal?.Invoke(model);
+        var request = await requests.CreateRequestAsync(model);
+        await ca.ObtainRequestIdAsync(request);
+        requests.SelectPayParent(request, (await ca.GetPayParentsAsync(request)).AvailablePayParents.First());
+        await ca.SendRequestOnCaAsync(request);
+        request.MasterRequest = await ca.CheckRequestStateAsync(request.MasterRequest);
+        request.SlaveRequests[0] = await ca.CheckRequestStateAsync(request.SlaveRequests[0]);
+        return request;
     }
 
     /// <summary>The CA (stand-in) issues the card's request, and the certificate is imported onto the card by the program's card provider.</summary>

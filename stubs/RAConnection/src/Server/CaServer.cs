@@ -81,14 +81,16 @@ internal sealed partial class ServerFolder
         var data = request.KeyAndRequestData ?? throw new RAConnectionException("PutReq: no key and request data.");
         var stored = NewRequest(data.ReqID, raCode, signer);
         stored.Request = request;
-        // A request sent with its master and slaves is issued with their interconnection: the master's id and its own role.
-        var own = data.ReqIDInterconnections?.FirstOrDefault(x => x.PairReqId == data.ReqID);
-        var interconnection = own is null ? default : (data.ReqIDInterconnections!.First(x => x.Role == "master").PairReqId, own.Role);
-        Process(stored, data.Request?.RequestData, request.CertProps?.CertType, request.BillingData?.PayParentId, request.CertProps?.CertChallengePassword, interconnection);
+        Process(stored, data.Request?.RequestData, request.CertProps?.CertType, request.BillingData?.PayParentId, request.CertProps?.CertChallengePassword, InterconnectionOf(data));
         return null;
     }
 
-    /// <summary>A renewal takes type and pay parent of the certificate it renews, which must be valid.</summary>
+    /// <summary>A request sent with its master and slaves is issued with their interconnection: the master's id and its own role.</summary>
+    private static (string? MasterReqId, string? Role) InterconnectionOf(KeyAndRequestDataObject data)
+        => data.ReqIDInterconnections?.FirstOrDefault(x => x.PairReqId == data.ReqID) is { } own
+            ? (data.ReqIDInterconnections.First(x => x.Role == "master").PairReqId, own.Role) : default;
+
+    /// <summary>A renewal takes type and pay parent of the certificate it renews, which must be valid, and is issued with its interconnection as PutReq is.</summary>
     private object? PutRenReq(PutRenReqReq request, int raCode, X509Certificate2 signer)
     {
         var data = request.KeyAndReqData ?? throw new RAConnectionException("PutRenReq: no key and request data.");
@@ -101,7 +103,7 @@ internal sealed partial class ServerFolder
             return null;
         }
 
-        Process(stored, data.Request?.RequestData, old.BillingType, old.PayParentId, request.CertProps?.CertChallengePassword ?? old.ChallengePassword);
+        Process(stored, data.Request?.RequestData, old.BillingType, old.PayParentId, request.CertProps?.CertChallengePassword ?? old.ChallengePassword, InterconnectionOf(data));
         return null;
     }
 
