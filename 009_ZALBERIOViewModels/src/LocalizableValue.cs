@@ -22,6 +22,7 @@ public static class LocalizableValue
         Enum
             .GetValues(typeof(TEnum))
             .Cast<TEnum>()
+            .Distinct()
             .Select(x => new LocalizableValue<TEnum>(x, $"{typeof(TEnum).Name}_{x}"))
             .ToArray();
     public static LocalizableValue<string>[] FromStrings(IEnumerable<string> values, string keyPrefix)

@@ -54,6 +54,17 @@ public class CaServiceTests
     }
 
     [Fact]
+    public async Task Applicant_from_the_CA_has_the_holders_house_number_and_postal_code()
+    {
+        using var host = await LoggedInHostAsync();
+
+        var applicant = Assert.Single(await host.Get<DorteLorService>().GetApplicantInfoFromCaAsync(
+            new PersonalIdentificationDocument { Type = PersonalIdentificationDocumentType.IdCard, Value = "123456789", IssuingCountry = "CZ" }));
+
+        Assert.Equal(("12", "11000"), (applicant.Address.HouseNumber, applicant.Address.PostalCode));
+    }
+
+    [Fact]
     public async Task Email_verification_stays_pending_until_the_link_in_the_mail_is_opened()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

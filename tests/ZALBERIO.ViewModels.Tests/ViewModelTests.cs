@@ -87,6 +87,7 @@ public class ViewModelTests
     {
         var form = _host.Get<ApplicantDataViewModel>();
         Assert.Equal(new[] { "CZ", "SK", "" }, form.Countries.Select(x => x.Value));
+        Assert.Equal(new[] { PersonalIdentificationDocumentType.IdCard, PersonalIdentificationDocumentType.Passport }, form.PrimaryDocumentTypes.Select(x => x.Value));
         form.ValidationsEnabled = true;
 
         form.Email = "not an e-mail";

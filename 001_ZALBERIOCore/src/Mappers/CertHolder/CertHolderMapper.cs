@@ -68,7 +68,7 @@ public static partial class CertHolderMapper
     /// <summary>
     /// A null address maps to null rather than to an empty Address.
     /// </summary>
-    private static Address? ToAddress(this AddressObject address)
+    private static Address ToAddress(this AddressObject address)
     {
         if (address is null)
         {
