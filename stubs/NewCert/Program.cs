@@ -70,7 +70,7 @@ static int Renew(Dictionary<string, string> a)
     }
 
     var cards = a.ContainsKey("--renewal-change-card")
-        ? CardStore.ListReaders().Select(CardStore.GetCard).OfType<SoftCard>().Prepend(card)
+        ? CardStore.ListReaders().Select(CardStore.GetCard).OfType<SoftCard>().Prepend(card).DistinctBy(c => c.Directory)
         : [card];
     var certificates = cards.SelectMany(c => c.GetContainers().SelectMany(c.GetContainerCertificates)).ToList();
     string? serial = a.GetValueOrDefault("--renewal-cert-sn");

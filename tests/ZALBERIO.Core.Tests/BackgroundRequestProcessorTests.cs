@@ -37,4 +37,28 @@ public class BackgroundRequestProcessorTests
         Assert.Equal(RequestStep.ProformaInvoiceReceived, saved.State);
         Assert.Equal(1u, saved.ProformaInvoiceRequestCounter);
     }
+
+    [Fact]
+    public async Task A_request_with_an_acting_on_behalf_person_is_read_back_and_listed_as_pending()
+    {
+        using var host = await CaServiceTests.LoggedInHostAsync();
+        var requests = host.Get<IRequestService>();
+        var request = CaServiceTests.NewRequest(Csr.Pem());
+        request.ActingOnBehalf = new ActingOnBehalfPerson
+        {
+            FirstName = "Eva", LastName = "Dvorak", CompleteAddress = "Dlouha 12, Praha",
+            PrimaryIdentificationDocument = new() { Type = PersonalIdentificationDocumentType.IdCard, Value = "111222333" }
+        };
+        request = await requests.CreateRequestAsync(request);
+        request.State = request.ActualState = RequestStep.WaitForCa;
+        await requests.UpdateRequestAsync(request);
+
+        // The background processor maps every pending request at once.
+        var pending = Assert.Single(await requests.GetPendingRequestsAsync());
+        foreach (var read in new[] { pending, await requests.GetRequestAsync(request.Id) })
+        {
+            Assert.Equal(PersonalIdentificationDocumentType.IdCard, read.ActingOnBehalf!.PrimaryIdentificationDocument!.Type);
+            Assert.Equal("111222333", read.ActingOnBehalf.PrimaryIdentificationDocument.Value);
+        }
+    }
 }

@@ -41,6 +41,7 @@ internal sealed class TestHost
         {
             o.NameMax = o.SurnameMax = o.EmailMax = o.StreetMax = o.StreetNumberMax = o.CityMax = o.ZipCodeMax = o.CountryMax = 50;
             o.CompanyNameMax = o.CompanyCinNumberMax = o.CompanyVatNumberMax = 12;
+            o.ChallengePasswordMax = 32;
         });
         _services.AddTransient<IOperatorEnteredValuesValidator, OperatorEnteredValuesValidator>();
         foreach (var type in new[] { typeof(ITalnevoDialogManager), typeof(IViewNavigator), typeof(IRequestService), typeof(DorteLorService),

@@ -92,11 +92,14 @@ public class ViewModelTests
 
         form.Email = "not an e-mail";
         form.FirstName = "";
+        form.ChallengePassword = "";
         Assert.Equal("EmailAttribute_InvalidValue", form.GetErrors(nameof(form.Email)).Cast<string>().Single());
         Assert.Equal("FirstNameAttribute_FieldIsRequired", form.GetErrors(nameof(form.FirstName)).Cast<string>().Single());
+        Assert.Equal("ChallengePasswordAttribute_FieldIsRequired", form.GetErrors(nameof(form.ChallengePassword)).Cast<string>().Single());
 
         form.Email = "jan.novak@example.cz";
         form.FirstName = "Jan";
+        form.ChallengePassword = "heslo123";
         form.AobName = "";
         Assert.False(form.HasErrors);
     }

@@ -15,5 +15,5 @@ public class ActingOnBehalfPerson
     /// </summary>
     public string CompleteAddress { get; set; }
 
-    public PersonalIdentificationDocument PrimaryIdentificationDocument { get; set; }
+    public PersonalIdentificationDocument? PrimaryIdentificationDocument { get; set; }
 }

@@ -161,13 +161,13 @@ public class TalnevoDialogManager : DialogManager, ITalnevoDialogManager
         content.Vm.CancelCommand = new RelayCommand(() =>
         {
             // Continue in creating request without autocomplete
-            content.Close(( (Applicant?)null, true ));
+            content.Close(( (Applicant?)null, false ));
         });
 
         content.Vm.BackToSearchCommand = new RelayCommand(() =>
         {
             // Back to search for change PID
-            content.Close(( (Applicant?)null, false ));
+            content.Close(( (Applicant?)null, true ));
         });
 
         // FOCUS

@@ -70,7 +70,7 @@ public partial class ApplicantDataViewModel
                 error = _v.ValidatePhone(value as string);
                 break;
             case nameof(ChallengePassword):
-                error = _v.ValidateChallengePassword(value as string, false);
+                error = _v.ValidateChallengePassword(value as string);
                 break;
             case nameof(AobName):
                 error = _v.ValidateFirstName(value as string, AobDataAreExpanded);
