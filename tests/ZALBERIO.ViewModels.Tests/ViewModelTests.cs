@@ -96,6 +96,10 @@ public class ViewModelTests
         Assert.Equal("EmailAttribute_InvalidValue", form.GetErrors(nameof(form.Email)).Cast<string>().Single());
         Assert.Equal("FirstNameAttribute_FieldIsRequired", form.GetErrors(nameof(form.FirstName)).Cast<string>().Single());
         Assert.Equal("ChallengePasswordAttribute_FieldIsRequired", form.GetErrors(nameof(form.ChallengePassword)).Cast<string>().Single());
+        // Showing the acting-on-behalf section keeps the errors found so far.
+        form.AobDataAreExpanded = true;
+        Assert.Single(form.GetErrors(nameof(form.ChallengePassword)));
+        form.AobDataAreExpanded = false;
 
         form.Email = "jan.novak@example.cz";
         form.FirstName = "Jan";

@@ -934,10 +934,10 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
 
     private void RefreshAobValidation()
     {
-        // disable all validations
+        // disable all validations, keeping the errors found so far
         if (AobDataAreExpanded)
         {
-            ValidationsEnabled = false;
+            _validationsEnabled = false;
         }
 
         // manually validate all properties - if there are some invalid ones, there is no way to quit from AOB expander,
@@ -950,7 +950,7 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
 
         if (AobDataAreExpanded)
         {
-            ValidationsEnabled = true;
+            _validationsEnabled = true;
         }
     }
 
@@ -960,7 +960,7 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
         // NiaDataAreVisible, even when the value is unchanged.
         if (NiaDataAreVisible)
         {
-            ValidationsEnabled = false;
+            _validationsEnabled = false;
         }
 
         SelectedNiaDocument = SelectedNiaDocument;
@@ -969,7 +969,7 @@ public partial class ApplicantDataViewModel : ObservableObject, INotifyDataError
 
         if (NiaDataAreVisible)
         {
-            ValidationsEnabled = true;
+            _validationsEnabled = true;
         }
     }
 
