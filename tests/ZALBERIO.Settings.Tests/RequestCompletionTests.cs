@@ -78,6 +78,7 @@ public sealed class RequestCompletionTests : IDisposable
         Assert.Equal(2, Printed().Length);
         Assert.Contains(Printed(), x => File.ReadAllBytes(x).SequenceEqual(document));
 
+        await print.InitAsync(request.Id); // the operator leaves the screen and opens it again before Send
         await Run(print.SendCommand);
         var stored = await Requests.GetRequestAsync(request.Id);
         Assert.Equal((RequestStep.WaitForCa, true), (stored.State, stored.MasterRequest.RequestInfo is InProcessCaRequest));

@@ -250,8 +250,8 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 					{
 						case PrintResult.Success:
 							// The request advances only when it was opened at or before the print
-							// step. A request reopened from a later state has ActualState QesOrFullPowerReceived
-							// and is not advanced by printing.
+							// step. A request reopened from a later state keeps that state (at most
+							// QesOrFullPowerReceived) and is not advanced by printing.
 							if (Request.ActualState == RequestStep.PrintFinished)
 							{
 								await _requestService.AdvanceRequestAsync(Request);
@@ -390,16 +390,16 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing
 				// the language file has no lines.
 				ProtocolLanguage = Request.DocumentantionLanguage ?? Languages.First().Value;
 
-				// States after PrintFinished are clamped to QesOrFullPowerReceived, as on the sign and
-				// send screen, so returning to this step neither moves an advanced request back nor
-				// raises it to a later step.
+				// States after PrintFinished are kept, and those at or beyond QesOrFullPowerReceived are
+				// clamped to it, as on the sign and send screen, so returning to this step neither
+				// moves an advanced request back nor raises it to a later step.
 				if (Request.State <= RequestStep.PrintFinished)
 				{
 					Request.ActualState = RequestStep.PrintFinished;
 				}
 				else
 				{
-					Request.ActualState = RequestStep.QesOrFullPowerReceived;
+					Request.ActualState = Request.State >= RequestStep.QesOrFullPowerReceived ? RequestStep.QesOrFullPowerReceived : Request.State;
 				}
 				await _requestService.UpdateRequestAsync(Request);
 
