@@ -92,6 +92,7 @@ public class SaveCertificateToCardTests
         using var host = await PluginHostAsync();
         const string card = "1000200030004000", subject = "CN=Jan Operator, OID.1.3.6.1.4.1.32473.1.1=RAOP-1, C=CZ";
         var (qc, kc) = await SoftCards.IssueTwinsOntoCardAsync(host, host, SoftCards.OPERATOR_READER, card, subject);
+        await Task.Delay(1100); // the newest pair is chosen by NotAfter, which a certificate holds in whole seconds
         var request = await SoftCards.SendTwinsAsync(host, SoftCards.OPERATOR_READER, card, subject, 3, x =>
         {
             // As the operator renewal plug-in gives it, "Change card?" answered No.
