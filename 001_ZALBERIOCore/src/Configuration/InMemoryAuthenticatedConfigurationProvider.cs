@@ -64,6 +64,7 @@ public class InMemoryAuthenticatedConfigurationProvider : ConfigurationProvider,
             CodesRa = codes
         }.ToConfiguration();
 
+        ClearRaCodes();
         var codesRaKey = "CodesRa";
         foreach (var item in config.Where(x => x.Key.StartsWith(codesRaKey)))
         {
@@ -90,6 +91,16 @@ public class InMemoryAuthenticatedConfigurationProvider : ConfigurationProvider,
         var smartCardRestrictionsKey = "Restrictions:SmartCardRestrictions";
         var usesConsignmentStockKey = "Restrictions:UsesConsignmentStock";
         var allowedCertKey = "Restrictions:AllowedCertificateTypes";
+        var sectionPrefix = _raSettingsSection + ":";
+        var oldKeys = Data.Keys
+            .Where(k => k.StartsWith(sectionPrefix + smartCardRestrictionsKey) ||
+                k.StartsWith(sectionPrefix + usesConsignmentStockKey) ||
+                k.StartsWith(sectionPrefix + allowedCertKey))
+            .ToArray();
+        foreach (var oldKey in oldKeys)
+        {
+            Data.Remove(oldKey);
+        }
         // Only keys under these three prefixes are written, so other RaOptions members are not
         // touched.
         foreach (var item in config.Where(x =>
