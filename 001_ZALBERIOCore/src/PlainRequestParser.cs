@@ -121,9 +121,9 @@ public class PlainRequestParser : IPlainRequestParser
                 searchFrom = endPemIndex + 1;
                 // Skips the rest of the block, so its base64 lines are not read as keys. The for
                 // loop's increment then moves past the END line.
-                while (!line.StartsWith(END_CERT))
+                while (!line.StartsWith(END_CERT) && i + 1 < lines.Length)
                 {
-                    line = lines[++i];
+                    line = lines[++i].Trim();
                 }
             }
             else if (!line.Equals(""))
