@@ -69,7 +69,7 @@ public class DatabaseCacheService : IPkcs7Cache, IGetCertCache, IGetReqIdCache, 
     void IPkcs7Cache.Clear(string key)
     {
         key = PrefixKeyWithOpraCertSn(key, "PKCS7");
-        Cache.ClearAsync(key);
+        Task.Run(() => Cache.ClearAsync(key)).GetAwaiter().GetResult();
     }
 
     void IPkcs7Cache.ClearAll()
