@@ -315,7 +315,7 @@ internal static class RequestMappingExtensions
     {
         // The BICA reject text is appended on a new line only when it is non-empty. Otherwise the
         // message is the CA message alone.
-        return new CaRequestError(obj.CaRejectInfo.Code, obj.CaRejectInfo?.Message + (obj.BicaRejectInfo.IsNullOrEmpty() ? "" : Environment.NewLine + obj.BicaRejectInfo), obj.CaOpraRejectInfo);
+        return new CaRequestError(obj.CaRejectInfo?.Code!, obj.CaRejectInfo?.Message + (obj.BicaRejectInfo.IsNullOrEmpty() ? "" : Environment.NewLine + obj.BicaRejectInfo), obj.CaOpraRejectInfo);
     }
 
     public static string GetPrice(this RAConnection.BICA.GetProofOfPayment.GetProofOfPaymentResp i)
