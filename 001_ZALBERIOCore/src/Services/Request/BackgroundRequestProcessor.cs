@@ -154,7 +154,14 @@ public class BackgroundRequestProcessor : IHostedService
 
             // Re-armed even after a failed pass. The interval counts from the end of a pass, not
             // its start.
-            _timer!.Change(_options.CurrentValue.RequestCheckInterval, Timeout.InfiniteTimeSpan);
+            try
+            {
+                _timer?.Change(_options.CurrentValue.RequestCheckInterval, Timeout.InfiniteTimeSpan);
+            }
+            catch (ObjectDisposedException)
+            {
+                // The processor was stopped during the pass, so nothing is re-armed.
+            }
         }).GetAwaiter().GetResult();
     }
     
