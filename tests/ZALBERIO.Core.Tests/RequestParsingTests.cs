@@ -1,3 +1,5 @@
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using ZALBERIO.Abstractions.Models.Request;
 using ZALBERIO.Core.Services.Request;
@@ -15,6 +17,13 @@ public class RequestParsingTests
 
         Assert.Equal("Anna Lee", parser.ParsePEM(Csr.Pem()).CommonName);
         Assert.ThrowsAny<Exception>(() => parser.ParsePEM("-----BEGIN CERTIFICATE REQUEST-----\nMIIBAA==\n-----END CERTIFICATE REQUEST-----"));
+
+        // An extended key usage marked critical still reaches the protocol.
+        using var key = RSA.Create(2048);
+        var request = new CertificateRequest("CN=Anna Lee, C=CZ", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature, true));
+        request.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension([new Oid("1.3.6.1.5.5.7.3.4")], true));
+        Assert.Equal("1.3.6.1.5.5.7.3.4", Assert.Single(parser.GetPropertiesPEM(request.CreateSigningRequestPem()).ExtendedKeyUsage).Value);
     }
 
     [Fact]

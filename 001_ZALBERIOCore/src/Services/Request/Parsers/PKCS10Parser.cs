@@ -283,13 +283,14 @@ public class PKCS10Parser : IPKCS10Parser
             // 2.5.29.37 je kód pro EKU v CSR
             if (oid.Equals("2.5.29.37"))
             {
-                if (extension[1].Children.Count < 1)
+                var extnValue = extension[extension.Children.Count - 1];
+                if (extnValue.Children.Count < 1)
                 {
                     _logger.LogWarning("Found EKU tag has no value");
                 }
                 else
                 {
-                    return extension[1][0];
+                    return extnValue[0];
                 }
             }
         }
