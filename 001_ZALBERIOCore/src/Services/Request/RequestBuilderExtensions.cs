@@ -327,7 +327,7 @@ internal static class RequestBuilderExtensions
         return builder
             .SetCertDateTimeFrom2(cert.NotBefore.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
             .SetCertDateTimeTo2(cert.NotAfter.ToString("dd.MM.yyyy HH:mm:ss 'GMT'"))
-            .SetDnIssuer2(new Dictionary<string, List<string>>())
+            .SetDnIssuer2(new Dictionary<string, List<string>>(cert.IssuerNameParsed.ToProtocolDictionary()))
             .SetSerialNumber2(cert.SerialNumberDec);
     }
 
