@@ -590,7 +590,7 @@ public abstract class RequestService : IRequestService
         
         if (isRenewal)
         {
-            request.AdditionalData.Add("Renewal", "client");
+            request.AdditionalData["Renewal"] = "client";
         }
         
         // Only State is set here. UpdateRequestAsync raises it to ActualState if ActualState is
