@@ -154,7 +154,7 @@ public static class CaForRa
         {
             // validation failed
             var errors = "[" + PrintErrors(pem, DORTELOR_CP_X509_CHECK.DORTELOR_CP_X509_CHECK_EXTENSIONS, wrongentry) + "]";
-            if (!string.IsNullOrEmpty(errors))
+            if (!string.IsNullOrEmpty(errors) && errors != "[no error]")
             {
                 result.AddRange(JsonSerializer.Deserialize<List<InvalidItem>>(errors, _jsonOptions) ?? []);
             }
