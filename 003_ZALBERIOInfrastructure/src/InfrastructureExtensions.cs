@@ -67,8 +67,9 @@ public static class InfrastructureExtensions
                 await dbContext.Database.MigrateAsync();
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            throw new InvalidOperationException("Database migration failed.", ex);
         }
     }
 }
