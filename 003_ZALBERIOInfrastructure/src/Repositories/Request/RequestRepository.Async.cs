@@ -243,7 +243,7 @@ public partial class RequestRepository
         _logger.LogDebug("Getting request informations for request with ID: {Id}", id);
         await using TalnevoDbContext talnevoDbContext = _talnevoDbContextFactory.CreateDbContext();
 
-        // FirstAsync throws InvalidOperationException when no request has this id.
+        // FirstOrDefaultAsync returns null when no request has this id.
         var result = await talnevoDbContext.Requests //
             .AsNoTracking()
             .AsQueryable()
@@ -255,7 +255,12 @@ public partial class RequestRepository
                 x.State,
                 x.ErrorsJson
             })
-            .FirstAsync(x => x.Id == id);
+            .FirstOrDefaultAsync(x => x.Id == id);
+
+        if (result is null)
+        {
+            return null;
+        }
 
         var requestInformations =
             new BasicRequestInfo(result.Id, result.CaRequestId, result.CommonName, result.State,
