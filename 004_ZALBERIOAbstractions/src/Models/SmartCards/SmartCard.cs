@@ -30,14 +30,14 @@ public class SmartCard : SmartCardInfo
 
 
     /// <summary>
-    /// Compares only card number and reader name, not containers or roots; a null on either side
-    /// gives false, even when both are null.
+    /// Compares only card number and reader name, not containers or roots; a null on one side
+    /// only gives false, and two nulls are equal.
     /// </summary>
     public static bool operator ==(SmartCard left,SmartCardInfo right)
     {
         if (left is null || right is null)
         {
-            return false;
+            return left is null && right is null;
         }
 
         return left.CardNumber == right.CardNumber && left.ReaderName == right.ReaderName;
