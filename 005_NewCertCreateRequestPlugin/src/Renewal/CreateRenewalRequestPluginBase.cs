@@ -130,9 +130,9 @@ public abstract class CreateRenewalRequestPluginBase : RaInPlugin
         // hook. The wait dialog is then reopened, since the hook may have closed it.
         RaInData result = await _helper.CreateRenewalRequestAsync(
             wdc, OperatorCertificateSerialNumber, card, 
-            operatorMode, ChangeCard, async _ =>
+            operatorMode, ChangeCard, async requestFile =>
             {
-                await OnGettingRequestAsync((FileInfo)reqFile);
+                await OnGettingRequestAsync(requestFile);
                 await wdc.ReopenIfClosedAsync();
             });
 
