@@ -31,6 +31,7 @@ namespace ZALBERIO.CustomControls
             var totalHeight = 0.0;
             var currentLineMaxHeight = 0.0;
             var currentLineWidth = 0.0;
+            var maxLineWidth = 0.0;
             var itemCount = 0;
             foreach (var child in Children)
             {
@@ -49,13 +50,14 @@ namespace ZALBERIO.CustomControls
                 }
 
                 currentLineWidth += childSize.Width;
+                maxLineWidth = Math.Max(maxLineWidth, currentLineWidth);
                 currentLineMaxHeight = Math.Max(currentLineMaxHeight, childSize.Height);
                 itemCount++;
             }
 
             totalHeight += currentLineMaxHeight;
 
-            return new Size(availableSize.Width, totalHeight);
+            return new Size(double.IsInfinity(availableSize.Width) ? maxLineWidth : availableSize.Width, totalHeight);
         }
 
         /// <summary>
