@@ -238,10 +238,10 @@ public class PrintingService : NativeControlHost, IPrintingService
         _hiddenForm.Controls.Add(_webView);
 
         var webViewCachePath = Path.Combine(_fileProvider.GetTempPath(create: true), "WebView2_Cache");
-        var environment = CoreWebView2Environment.CreateAsync(null, webViewCachePath);
+        var environment = await CoreWebView2Environment.CreateAsync(null, webViewCachePath);
 
 
-        await _webView.EnsureCoreWebView2Async(null);
+        await _webView.EnsureCoreWebView2Async(environment);
         _hiddenForm.Show();
     }
 
