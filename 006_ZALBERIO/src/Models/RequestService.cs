@@ -248,7 +248,7 @@ namespace ZALBERIO.Models
                 return Routes.Request.WaitForCA(r.Id);
             }
 
-            if (r.ActualState == RequestStep.PrintSignAgreement || r.ActualState == RequestStep.PrintSignAgreement_PrintedOrSignedAgreement || r.ActualState == RequestStep.Finish)
+            if (r.ActualState == RequestStep.PrintSignAgreement || r.ActualState == RequestStep.PrintSignAgreement_PrintedOrSignedAgreement || r.ActualState == RequestStep.PrintSignAgreement_UploadedScansToCa || r.ActualState == RequestStep.Finish)
             {
                 _logger.LogDebug("Request {CaRequestId} | Request is in PrintSignAgreement/PrintSignAgreement_PrintedOrSignedAgreement/Finish state. Can go back to save cert...", r.MasterRequestCaId);
                 return Routes.Request.SaveCert(r.Id);
