@@ -45,20 +45,26 @@ public class CertificateService : Core.Services.Security.CertificateService
         // The first call passes a null buffer, so it only writes the size the property needs into
         // dataSize.
         var dataSize = 0u;
-        PInvoke.CertGetCertificateContextProperty(
+        if (!PInvoke.CertGetCertificateContextProperty(
             ctx,
             CERT_KEY_PROV_INFO_PROP_ID,
             null,
-            &dataSize);
+            &dataSize) || dataSize == 0)
+        {
+            return string.Empty;
+        }
 
         // This buffer holds the CRYPT_KEY_PROV_INFO and the data it points to. It is freed when
         // the method exits, which is after ToString has copied the name into a managed string.
         using var memory = new HGlobalMemory((int)dataSize);
-        PInvoke.CertGetCertificateContextProperty(
+        if (!PInvoke.CertGetCertificateContextProperty(
             ctx,
             CERT_KEY_PROV_INFO_PROP_ID,
             memory,
-            &dataSize);
+            &dataSize))
+        {
+            return string.Empty;
+        }
 
         var keyProvInfo = (CRYPT_KEY_PROV_INFO*)memory.Value;
         return keyProvInfo->pwszProvName.ToString();
