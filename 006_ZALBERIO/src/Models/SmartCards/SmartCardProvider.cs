@@ -149,9 +149,9 @@ public class SmartCardProvider : ISmartCardProvider
         _logger.LogInformation("Getting smart card by card number {CardNumber}", cardNumber);
 
         var readers = await GetSmartCardReadersAsync();
-        var sc = SCard();
         foreach (var reader in readers)
         {
+            var sc = SCard(reader);
             // A failed read yields null. Null never equals cardNumber, because the guard above
             // rejects a null or empty one.
             string? cardNum = await GetCardNumberAsync(sc, reader);
@@ -331,7 +331,7 @@ public class SmartCardProvider : ISmartCardProvider
 
         bool result = MinidriverUtils.SetExtendedPinCache(readerName);
 
-        if (result)
+        if (!result)
         {
             _logger.LogDebug("Could not set extended PIN cache for reader");
             return Task.FromResult(false);
