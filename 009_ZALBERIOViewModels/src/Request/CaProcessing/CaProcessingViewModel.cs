@@ -275,7 +275,7 @@ public class CaProcessingViewModel : ObservableObject
         }
     }
 
-    public void OnRequestChanged(object? sender, RequestChangedEventArgs e)
+    public async void OnRequestChanged(object? sender, RequestChangedEventArgs e)
     {
         // Creation events and events for other requests are ignored, so only this request is
         // reloaded.
@@ -289,7 +289,17 @@ public class CaProcessingViewModel : ObservableObject
             return;
         }
 
-        Request = _requestService.GetRequestAsync(Request.Id).Result;
+        try
+        {
+            Request = await _requestService.GetRequestAsync(Request.Id);
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(
+                ex, "Request {CaRequestId} | Error while reloading request after change",
+                Request.MasterRequestCaId);
+            return;
+        }
         // The master is checked with isMaster true. Slaves only report rejections, so an
         // in-process or issued slave never shows the cancel button or advances the step.
         CheckState(Request.MasterRequest.RequestInfo);
