@@ -275,7 +275,21 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
             // moves on to the next step.
             if (_request.IsSent)
             {
-                await GoNextAsync();
+                try
+                {
+                    await GoNextAsync();
+                }
+                catch (Exception ex)
+                {
+                    _logger.LogError(ex, "Request {CaRequestId} | Error occured while navigating on next step", _request.MasterRequestCaId);
+                    await _dialogManager.ShowErrorDialogAsync(
+                        _stringLocalizer["Error"],
+                        _stringLocalizer["DialogBtn_Understand"],
+                        _stringLocalizer.Get(_stringLocalizer["SignSendRequestViewModel_SignAndSendAsync_Err"],
+                            Environment.NewLine),
+                        _stringLocalizer["SignSendRequestViewModel_ErrDetail"],
+                        new StyleableString(ex.Message, StyleableString.FontWeight.Bold));
+                }
                 return;
             }
 
@@ -1261,6 +1275,10 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
                     IsSeen = false,
                     IsSigned = false,
                 };
+                if (_request.State > RequestStep.AttachmentsSigned)
+                {
+                    _request.State = RequestStep.AttachmentsSigned;
+                }
                 await AddOrUpdateAttachmentAsync(updatedProtocol, protocol);
 
                 var protocolVM = Protocols.FirstOrDefault(x => x.Attachment.Id == protocol.Id);
