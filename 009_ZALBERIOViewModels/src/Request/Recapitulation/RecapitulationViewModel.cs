@@ -142,7 +142,7 @@ namespace ZALBERIO.ViewModels.Request.Recapitulation
 		{
 			GoBackCommand = new AsyncRelayCommand(GoBackAsync);
 			GoNextCommand = new AsyncRelayCommand(GoNextAsync);
-			RepeateIdpVerificationCommand = new AsyncRelayCommand(ProcessIdpVerificationAsync);
+			RepeateIdpVerificationCommand = new AsyncRelayCommand(RepeatIdpVerificationAsync);
         }
 		private async Task GoBackAsync()
 		{
@@ -544,6 +544,17 @@ namespace ZALBERIO.ViewModels.Request.Recapitulation
 			// This saves the IdpVerified flag set by the success or failure handler. The
 			// already-verified branch above returns before this point and saves nothing.
 			await _requestService.UpdateRequestAsync(Request);
+		}
+		private async Task RepeatIdpVerificationAsync()
+		{
+			try
+			{
+				await ProcessIdpVerificationAsync();
+			}
+			catch (Exception ex)
+			{
+				IdpVerificationFailure(ex, ex.Message);
+			}
 		}
 		private async Task GoNextStandardRequestAsync()
 		{
