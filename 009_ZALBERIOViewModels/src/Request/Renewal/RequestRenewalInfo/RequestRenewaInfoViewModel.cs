@@ -81,8 +81,8 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
         GoNextCommand = new AsyncRelayCommand(GoNextAsync);
         GoBackCommand = new RelayCommand(GoBack);
 
-        // Pelvitec starts at the first entry of PelvitecValues; InitUnsafeAsync does not load it
-        // from the request.
+        // Pelvitec starts at the first entry of PelvitecValues; InitUnsafeAsync replaces it with
+        // the stored choice when the request has one.
         PelvitecValues = LocalizableValue.FromNullableBool("Pelvitec_");
         _requestIkPelvitec = PelvitecValues[0];
     }
@@ -254,6 +254,10 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
             RequestAcceptanceTime_mm = RequestAcceptanceTime.Minute;
             RequestAcceptanceTime_ss = RequestAcceptanceTime.Second;
             PhoneNumber = Request.ApplicantInfo?.Phone;
+            if (Request.AdditionalCertificateInfo is { } storedInfo)
+            {
+                RequestIkPelvitec = PelvitecValues.First(x => x.Value == storedInfo.ActualRequestMpsv);
+            }
 
             // With no send type stored, zip delivery is the default; an encrypted zip also counts
             // as zip.
@@ -318,9 +322,10 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
                 var eInfo = Request.AdditionalCertificateInfo ?? (Request.AdditionalCertificateInfo = new AdditionalCertificateInfo());
                 eInfo.RevocationPassword = ChallengePassword;
                 eInfo.ActualRequestMpsv = RequestIkPelvitec?.Value;
-                // Only AsZip or AsPlain are written, so an AsZipEncrypted value loaded at init is
-                // saved as AsZip.
-                eInfo.CertSendType = SendZip ? CertSend.AsZip : CertSend.AsPlain;
+                // A stored AsZipEncrypted value is kept while zip delivery stays selected.
+                eInfo.CertSendType = SendZip
+                    ? (eInfo.CertSendType == CertSend.AsZipEncrypted ? CertSend.AsZipEncrypted : CertSend.AsZip)
+                    : CertSend.AsPlain;
                 Request.ActualState = RequestStep.Step208_RenewalInfo_Checked;
 
                 nextRoute = await _requestService.AdvanceRequestAsync(Request);
