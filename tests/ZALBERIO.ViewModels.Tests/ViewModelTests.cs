@@ -80,6 +80,13 @@ public class ViewModelTests
         tree.SetCurrentActiveStep();
         Assert.False(tree.SubStepFillDataSelectPayParentIsVisible || tree.SubStepFillDataFillApplicantDataIsVisible || tree.StepFinishIsVisible);
         Assert.True(tree.StepProcessCaIsVisible);
+
+        // A paper payer's request is finished once its agreement is sent on storage.
+        tree.CurrentRequest = NewRequest(RequestStep.MoveCertMoveFinished);
+        tree.CurrentRequest.SelectedPayParent = new AvailablePayParent("1000", "Paper", "", new PriceInfo("CZK", "Kč", "100", "121", true),
+            null!, new PayParentOptionals(null, null, false, false, false, false), new SaleHardwareList([]));
+        tree.SetCurrentActiveStep();
+        Assert.True(tree.StepFinishIsCompleted);
     }
 
     [Fact]

@@ -528,10 +528,9 @@ public class RequestProcessTreeViewModel : ObservableObject
     #region Methods
 
     /// <summary>
-    /// DeselectAllSteps runs after SetStepsVisiblity and also clears
-    /// SubStepFillDataSelectAdditionalHardwareIsVisible, so swapping these calls changes whether
-    /// the hardware substep shows. Clickable, completed and active flags are then built up from
-    /// all-false.
+    /// DeselectAllSteps runs after SetStepsVisiblity and clears
+    /// SubStepFillDataSelectAdditionalHardwareIsVisible unless hardware selling is on. Clickable,
+    /// completed and active flags are then built up from all-false.
     /// </summary>
     public void SetCurrentActiveStep()
     {
@@ -679,9 +678,9 @@ public class RequestProcessTreeViewModel : ObservableObject
         SubStepFillDataSelectAdditionalHardwareIsActive = false;
         SubStepFillDataSelectAdditionalHardwareIsClickable = false;
         SubStepFillDataSelectAdditionalHardwareIsCompleted = false;
-        // This is the only visibility flag reset here. SetStepsVisiblity has already run by the
-        // time this executes in SetCurrentActiveStep.
-        SubStepFillDataSelectAdditionalHardwareIsVisible = false;
+        // This is the only visibility flag touched here. It is cleared unless hardware selling is
+        // enabled, in which case the value set by SetStepsVisiblity is kept.
+        SubStepFillDataSelectAdditionalHardwareIsVisible = _features.CurrentValue.SellHardware && SubStepFillDataSelectAdditionalHardwareIsVisible;
 
         // Substep fill data fill applicant data
         SubStepFillDataFillApplicantDataIsActive = false;
@@ -803,8 +802,8 @@ public class RequestProcessTreeViewModel : ObservableObject
         if (current >= RequestStep.DownloadCertFinished)
             StepSaveCertIsCompleted = true;
 
-        // Finish is marked completed only when a pay parent is selected and
-        // IsElectronicPayParent() is true. With no pay parent, or a non-electronic one, it stays
+        // Finish is marked completed only when a pay parent is selected: an electronic one at
+        // MoveCertRenameFinished, any other at MoveCertMoveFinished. With no pay parent it stays
         // incomplete whatever the state.
         if (CurrentRequest.SelectedPayParent is { } payParent)
         {
@@ -812,7 +811,7 @@ public class RequestProcessTreeViewModel : ObservableObject
             {
                 StepFinishIsCompleted = true;
             }
-            else if (payParent.IsElectronicPayParent() && current >= RequestStep.MoveCertMoveFinished)
+            else if (!payParent.IsElectronicPayParent() && current >= RequestStep.MoveCertMoveFinished)
             {
                 StepFinishIsCompleted = true;
             }
