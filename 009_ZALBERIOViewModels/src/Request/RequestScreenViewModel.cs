@@ -377,42 +377,49 @@ public class RequestScreenViewModel : ObservableObject, IDisposable
     
     private async void OnRequestChanged(object? sender, RequestChangedEventArgs e)
     {
-        switch (e.ChangeType)
+        try
         {
-            case RequestChangedType.Created:
-                var info = await _requestService.GetRequestInfoAsync(e.RequestId);
-                var requestListItem = new RequestListItemViewModel(info);
-                AddRequestListItem(requestListItem);
-                // A newly created request becomes the selection right away.
-                SelectedRequest = requestListItem;
-                break;
-            case RequestChangedType.Deleted:
-                // The selection and the tree are cleared before the item leaves the list.
-                if (e.RequestId == SelectedRequest?.Id)
-                {
-                    SelectedRequest = null;
-                    RequestProcessTreeViewModel.CurrentRequest = null;
-                }
-
-                RemoveRequestListItem(e.RequestId);
-                break;
-            case RequestChangedType.Updated:
-                var updatedInfo = await _requestService.GetRequestInfoAsync(e.RequestId);
-                // An update for an id that is not in the list is ignored. Its info has already
-                // been fetched at this point.
-                if (!_requestDict.TryGetValue(e.RequestId, out var requestItem))
+            switch (e.ChangeType)
+            {
+                case RequestChangedType.Created:
+                    var info = await _requestService.GetRequestInfoAsync(e.RequestId);
+                    var requestListItem = new RequestListItemViewModel(info);
+                    AddRequestListItem(requestListItem);
+                    // A newly created request becomes the selection right away.
+                    SelectedRequest = requestListItem;
                     break;
+                case RequestChangedType.Deleted:
+                    // The selection and the tree are cleared before the item leaves the list.
+                    if (e.RequestId == SelectedRequest?.Id)
+                    {
+                        SelectedRequest = null;
+                        RequestProcessTreeViewModel.CurrentRequest = null;
+                    }
 
-                requestItem.Update(updatedInfo);
+                    RemoveRequestListItem(e.RequestId);
+                    break;
+                case RequestChangedType.Updated:
+                    var updatedInfo = await _requestService.GetRequestInfoAsync(e.RequestId);
+                    // An update for an id that is not in the list is ignored. Its info has already
+                    // been fetched at this point.
+                    if (!_requestDict.TryGetValue(e.RequestId, out var requestItem))
+                        break;
 
-                // The full request is reloaded only when the updated request is the selected one.
-                if (requestItem.Id == SelectedRequest?.Id)
-                {
-                    RequestProcessTreeViewModel.CurrentRequest = await _requestService.GetRequestAsync(updatedInfo.Id);
-                    RequestProcessTreeViewModel.SetCurrentActiveStep();
-                }
+                    requestItem.Update(updatedInfo);
 
-                break;
+                    // The full request is reloaded only when the updated request is the selected one.
+                    if (requestItem.Id == SelectedRequest?.Id)
+                    {
+                        RequestProcessTreeViewModel.CurrentRequest = await _requestService.GetRequestAsync(updatedInfo.Id);
+                        RequestProcessTreeViewModel.SetCurrentActiveStep();
+                    }
+
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(ex, "Error while handling change of request {RequestId}", e.RequestId);
         }
     }
 
