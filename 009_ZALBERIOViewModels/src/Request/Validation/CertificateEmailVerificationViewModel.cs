@@ -204,7 +204,7 @@ public partial class CertificateEmailVerificationViewModel : ObservableObject, I
             }
 
             // In manual mode the operator must trigger the first send. Resend is enabled at once,
-            // and no countdown or polling timer is started.
+            // and no countdown is started, but statuses are still polled.
             if (!_features.CurrentValue.QoL.AutoSendVerificationEmail)
             {
                 CanResendVerificationEmails = true;
@@ -212,13 +212,14 @@ public partial class CertificateEmailVerificationViewModel : ObservableObject, I
                 EmailsVerificationWarningText = Emails.Count > 1
                     ? _stringLocalizer["CertificateEmailVerificationViewModel_VerifyEmailsAsync_CertificateRequestValidationView_UnverifiedEmailsWarning_Special"]
                 : _stringLocalizer["CertificateEmailVerificationViewModel_VerifyEmailsAsync_CertificateRequestValidationView_UnverifiedEmailWarning_Special"];
-                return;
             }
+            else
+            {
+                await SendEmailVerificationsAsync(false);
 
-            await SendEmailVerificationsAsync(false);
-
-            // Nastavím čas, kdy jsou emaily naposledy odeslány
-            _emailVerificationTimer = CreateVerificationBlockedCountdown(_appOptions.CurrentValue.RepeatEmailVerificationInterval, Stopwatch.GetTimestamp());
+                // Nastavím čas, kdy jsou emaily naposledy odeslány
+                _emailVerificationTimer = CreateVerificationBlockedCountdown(_appOptions.CurrentValue.RepeatEmailVerificationInterval, Stopwatch.GetTimestamp());
+            }
 
             // Nastavím timer na kontrolu zda jsou emaily ověřeny
             var time = _appOptions.CurrentValue.EmailVerificationCheckInterval;
