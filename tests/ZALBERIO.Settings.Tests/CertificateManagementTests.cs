@@ -45,6 +45,10 @@ public class CertificateManagementTests
             await ((IAsyncRelayCommand)vm.RefreshCommand).ExecuteAsync(null);
             var certificate = Assert.Single(vm.Certificates);
             Assert.False(vm.NoCertificatesAlertIsVisible || vm.IsLoading);
+            // Checking another sort option unchecks the one before, and the new one stays the order.
+            vm.OrderByNotAfterChecked = true;
+            vm.OrderByCommonNameChecked = false;
+            Assert.Equal(CertificateManagementViewModel.OrderBy.NotAfter, vm.OrderedBy);
 
             await ((IAsyncRelayCommand)vm.LoginCommand).ExecuteAsync(certificate);
             Assert.True(vm.IsLoggedIn && certificate.IsLoggedIn);

@@ -137,7 +137,7 @@ public class CertificateManagementViewModel : ObservableObject, INotifyDataError
         set
         {
             SetProperty(ref _orderByCommonNameChecked, value);
-            OrderedBy = OrderBy.CommonName;
+            if (value) OrderedBy = OrderBy.CommonName;
         }
     }
 
@@ -147,7 +147,7 @@ public class CertificateManagementViewModel : ObservableObject, INotifyDataError
         set
         {
             SetProperty(ref _orderByNotBeforeChecked, value);
-            OrderedBy = OrderBy.NotBefore;
+            if (value) OrderedBy = OrderBy.NotBefore;
         }
     }
 
@@ -157,7 +157,7 @@ public class CertificateManagementViewModel : ObservableObject, INotifyDataError
         set
         {
             SetProperty(ref _orderByNotAfterChecked, value);
-            OrderedBy = OrderBy.NotAfter;
+            if (value) OrderedBy = OrderBy.NotAfter;
         }
     }
 
