@@ -95,7 +95,11 @@ public partial class LoginViewModel : ObservableObject
 	public CertificatePair? SelectedCertificate
 	{
 		get => _selectedCertificate;
-		set => SetProperty(ref _selectedCertificate, value);
+		set
+		{
+			if (SetProperty(ref _selectedCertificate, value))
+				_opraInfo = null;
+		}
 	}
 
 	public ObservableCollection<RaSettings> RaCodes
