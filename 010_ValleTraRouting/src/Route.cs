@@ -228,6 +228,15 @@ public class Route
     /// </returns>
     public override int GetHashCode()
     {
-        return Tokens.GetHashCode() + Length.GetHashCode();
+        unchecked
+        {
+            var hash = Length.GetHashCode();
+            for (var i = 0; i < Tokens.Count; i++)
+            {
+                hash = hash * 31 + (Tokens[i]?.GetHashCode() ?? 0);
+            }
+
+            return hash;
+        }
     }
 }
