@@ -156,7 +156,7 @@ public class RouteMatcher
             {
                 _logger.LogParsingTokenToType(routeToken.Token, paramType);
                 // A value out of range, such as "99999999999" for int, raises OverflowException,
-                // which is not caught below and escapes Match.
+                // which is caught below, so the template does not match.
                 paramValue = int.Parse(routeToken.Token);
             }
             else if (paramType == typeof(float))
@@ -181,6 +181,10 @@ public class RouteMatcher
             return true;
         }
         catch (FormatException)
+        {
+            return false;
+        }
+        catch (OverflowException)
         {
             return false;
         }
