@@ -216,113 +216,111 @@ public abstract class Router
             }
         }
 
-        // FromQuery properties are visited only when the route has at least one query parameter.
-        // Otherwise they keep their current values and their defaults are not applied.
-        if (queryParams != null && queryParams.Count > 0)
+        // FromQuery properties are visited for every route. Without a query string each of them
+        // takes its declared default.
+        queryParams ??= new Dictionary<string, string>();
+        _logger
+            .LogDebug("Populating properties from query parameters");
+        propertiesWithFromRouteAttr = properties.Where(x =>
+            x.CustomAttributes.Any(y => y.AttributeType == FromQueryAttrType));
+
+        foreach (var propWithAttr in propertiesWithFromRouteAttr)
         {
-            _logger
-                .LogDebug("Populating properties from query parameters");
-            propertiesWithFromRouteAttr = properties.Where(x =>
-                x.CustomAttributes.Any(y => y.AttributeType == FromQueryAttrType));
+            var attrData = propWithAttr.GetCustomAttributesData()
+                .First(x => x.AttributeType == FromQueryAttrType);
+            // The name and default are read by position from the FromQueryAttribute
+            // constructor arguments.
+            var name = (string) attrData.ConstructorArguments[0].Value;
+            var defaultValue = attrData.ConstructorArguments[1].Value;
+            // valueStr stays null for a missing key. A key given without '=' yields an empty
+            // string instead.
+            queryParams.TryGetValue(name, out var valueStr);
 
-            foreach (var propWithAttr in propertiesWithFromRouteAttr)
+            // Property types without a branch below are left unset, and nothing is logged for
+            // them.
+            if (propWithAttr.PropertyType == typeof(string))
             {
-                var attrData = propWithAttr.GetCustomAttributesData()
-                    .First(x => x.AttributeType == FromQueryAttrType);
-                // The name and default are read by position from the FromQueryAttribute
-                // constructor arguments.
-                var name = (string) attrData.ConstructorArguments[0].Value;
-                var defaultValue = attrData.ConstructorArguments[1].Value;
-                // valueStr stays null for a missing key. A key given without '=' yields an empty
-                // string instead.
-                queryParams.TryGetValue(name, out var valueStr);
-
-                // Property types without a branch below are left unset, and nothing is logged for
-                // them.
-                if (propWithAttr.PropertyType == typeof(string))
+                propWithAttr.SetValue(target, valueStr ?? defaultValue);
+            }
+            else if (propWithAttr.PropertyType == typeof(bool))
+            {
+                // Non-nullable types use the default only when the key is absent. A present
+                // value that does not parse, including an empty one, throws FormatException
+                // out of this method. When the key is missing and the default is null, Parse
+                // receives null and throws ArgumentNullException.
+                propWithAttr.SetValue(target, bool.Parse(valueStr ?? defaultValue?.ToString()));
+            }
+            else if (propWithAttr.PropertyType == typeof(int))
+            {
+                propWithAttr.SetValue(target, int.Parse(valueStr ?? defaultValue?.ToString()));
+            }
+            else if (propWithAttr.PropertyType == typeof(float))
+            {
+                propWithAttr.SetValue(target, float.Parse(valueStr ?? defaultValue?.ToString()));
+            }
+            else if (propWithAttr.PropertyType == typeof(double))
+            {
+                propWithAttr.SetValue(target, double.Parse(valueStr ?? defaultValue?.ToString()));
+            }
+            else if (propWithAttr.PropertyType == typeof(bool?))
+            {
+                // Nullable types fall back to the default both when the key is absent and when
+                // the value does not parse. For example, "?count=abc" leaves an int? at its
+                // default.
+                propWithAttr.SetValue(target, bool.TryParse(valueStr, out var boolValue)
+                    ? boolValue
+                    : defaultValue);
+            }
+            else if (propWithAttr.PropertyType == typeof(int?))
+            {
+                propWithAttr.SetValue(target, int.TryParse(valueStr, out var intValue)
+                    ? intValue
+                    : defaultValue);
+            }
+            else if (propWithAttr.PropertyType == typeof(float?))
+            {
+                propWithAttr.SetValue(target, float.TryParse(valueStr, out var floatValue)
+                    ? floatValue
+                    : defaultValue);
+            }
+            else if (propWithAttr.PropertyType == typeof(double?))
+            {
+                propWithAttr.SetValue(target, double.TryParse(valueStr, out var doubleValue)
+                    ? doubleValue
+                    : defaultValue);
+            }
+            else if (propWithAttr.PropertyType == typeof(Guid))
+            {
+                propWithAttr.SetValue(target, Guid.Parse(valueStr ?? defaultValue?.ToString()));
+            }
+            else if (propWithAttr.PropertyType == typeof(Guid?))
+            {
+                propWithAttr.SetValue(target, Guid.TryParse(valueStr, out var gudValue)
+                    ? gudValue
+                    : defaultValue);
+            }
+            else if (propWithAttr.PropertyType.IsEnum || propWithAttr.PropertyType.IsNullableEnum())
+            {
+                // Enum.Parse accepts a member name or a numeric string and matches names
+                // case-sensitively. A missing value makes it throw, which also falls through
+                // to the default.
+                try
                 {
-                    propWithAttr.SetValue(target, valueStr ?? defaultValue);
-                }
-                else if (propWithAttr.PropertyType == typeof(bool))
-                {
-                    // Non-nullable types use the default only when the key is absent. A present
-                    // value that does not parse, including an empty one, throws FormatException
-                    // out of this method. When the key is missing and the default is null, Parse
-                    // receives null and throws ArgumentNullException.
-                    propWithAttr.SetValue(target, bool.Parse(valueStr ?? defaultValue?.ToString()));
-                }
-                else if (propWithAttr.PropertyType == typeof(int))
-                {
-                    propWithAttr.SetValue(target, int.Parse(valueStr ?? defaultValue?.ToString()));
-                }
-                else if (propWithAttr.PropertyType == typeof(float))
-                {
-                    propWithAttr.SetValue(target, float.Parse(valueStr ?? defaultValue?.ToString()));
-                }
-                else if (propWithAttr.PropertyType == typeof(double))
-                {
-                    propWithAttr.SetValue(target, double.Parse(valueStr ?? defaultValue?.ToString()));
-                }
-                else if (propWithAttr.PropertyType == typeof(bool?))
-                {
-                    // Nullable types fall back to the default both when the key is absent and when
-                    // the value does not parse. For example, "?count=abc" leaves an int? at its
-                    // default.
-                    propWithAttr.SetValue(target, bool.TryParse(valueStr, out var boolValue)
-                        ? boolValue
-                        : defaultValue);
-                }
-                else if (propWithAttr.PropertyType == typeof(int?))
-                {
-                    propWithAttr.SetValue(target, int.TryParse(valueStr, out var intValue)
-                        ? intValue
-                        : defaultValue);
-                }
-                else if (propWithAttr.PropertyType == typeof(float?))
-                {
-                    propWithAttr.SetValue(target, float.TryParse(valueStr, out var floatValue)
-                        ? floatValue
-                        : defaultValue);
-                }
-                else if (propWithAttr.PropertyType == typeof(double?))
-                {
-                    propWithAttr.SetValue(target, double.TryParse(valueStr, out var doubleValue)
-                        ? doubleValue
-                        : defaultValue);
-                }
-                else if (propWithAttr.PropertyType == typeof(Guid))
-                {
-                    propWithAttr.SetValue(target, Guid.Parse(valueStr ?? defaultValue?.ToString()));
-                }
-                else if (propWithAttr.PropertyType == typeof(Guid?))
-                {
-                    propWithAttr.SetValue(target, Guid.TryParse(valueStr, out var gudValue)
-                        ? gudValue
-                        : defaultValue);
-                }
-                else if (propWithAttr.PropertyType.IsEnum || propWithAttr.PropertyType.IsNullableEnum())
-                {
-                    // Enum.Parse accepts a member name or a numeric string and matches names
-                    // case-sensitively. A missing value makes it throw, which also falls through
-                    // to the default.
-                    try
+                    if (propWithAttr.PropertyType.IsNullableEnum())
                     {
-                        if (propWithAttr.PropertyType.IsNullableEnum())
-                        {
-                            var underlyingType = Nullable.GetUnderlyingType(propWithAttr.PropertyType);
-                            propWithAttr.SetValue(target, Enum.Parse(underlyingType, valueStr));
-                        }
-                        else
-                        {
-                            propWithAttr.SetValue(target, Enum.Parse(propWithAttr.PropertyType, valueStr));
-                        }
+                        var underlyingType = Nullable.GetUnderlyingType(propWithAttr.PropertyType);
+                        propWithAttr.SetValue(target, Enum.Parse(underlyingType, valueStr));
                     }
-                    catch (Exception ex)
+                    else
                     {
-                        _logger.LogError(ex, "Failed to parse enum value for property '{prop}' of type '{type}'",
-                            propWithAttr.Name, propWithAttr.PropertyType);
-                        propWithAttr.SetValue(target, defaultValue);
+                        propWithAttr.SetValue(target, Enum.Parse(propWithAttr.PropertyType, valueStr));
                     }
+                }
+                catch (Exception ex)
+                {
+                    _logger.LogError(ex, "Failed to parse enum value for property '{prop}' of type '{type}'",
+                        propWithAttr.Name, propWithAttr.PropertyType);
+                    propWithAttr.SetValue(target, defaultValue);
                 }
             }
         }
