@@ -13,7 +13,7 @@ using ZALBERIO.Core.Services.Security;
 namespace ZALBERIO.Core.Tests;
 
 /// <summary>
-/// Issue 9: the operator logs in with a certificate on a card in the operator reader (software card store), the
+/// The operator logs in with a certificate on a card in the operator reader (software card store), the
 /// certificate issued by the CA stand-in to the card's key; then the rules the login rests on.
 /// </summary>
 public class CardLoginTests
@@ -23,7 +23,7 @@ public class CardLoginTests
 
     /// <summary>
     /// With CARD_SETUP_DIR set, the CA folders (DIR/ca/...) and the card store (DIR/devices/cards) are kept there, as
-    /// the program's appsettings.json names them relative to its working folder (see /tmp/team/card-setup.md).
+    /// the program's appsettings.json names them relative to its working folder (see the README).
     /// </summary>
     [Fact]
     public async Task Operator_logs_in_with_the_card_certificate_gets_the_RA_settings_and_logs_out()

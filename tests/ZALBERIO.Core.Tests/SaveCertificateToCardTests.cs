@@ -17,7 +17,7 @@ using ZALBERIO.Abstractions.UI;
 namespace ZALBERIO.Core.Tests;
 
 /// <summary>
-/// Issue 11: a request sent to the CA stand-in, its issued certificate fetched and saved to the applicant's card (software
+/// A request sent to the CA stand-in, its issued certificate fetched and saved to the applicant's card (software
 /// card store) by the RaOut plug-in SaveCertificateToCardPlugin, loaded from the plug-ins folder at login as the program does.
 /// </summary>
 public class SaveCertificateToCardTests

@@ -26,7 +26,7 @@ using ZALBERIO.ViewModels.Tests;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Issue 9: Settings > certificate management on the program's host, the operator's card in the software card store.</summary>
+/// <summary>Settings > certificate management on the program's host, the operator's card in the software card store.</summary>
 public class CertificateManagementTests
 {
     private const string CARD = "1000200030004000";

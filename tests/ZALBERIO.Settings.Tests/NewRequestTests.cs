@@ -10,7 +10,7 @@ using ZALBERIO.ViewModels.Tests;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Job 3: a new request through CreateRequestCommonPlugin, NewCert (stubs/NewCert beside the program) started by the program.</summary>
+/// <summary>A new request through CreateRequestCommonPlugin, NewCert (stubs/NewCert beside the program) started by the program.</summary>
 public class NewRequestTests
 {
     [Fact]

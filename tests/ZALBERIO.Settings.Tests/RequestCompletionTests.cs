@@ -28,7 +28,7 @@ using ZALBERIO.ViewModels.Tests;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Issue 11 (jobs 9, 10, 12) through the program's view models on its own host (ProgramHost): stand-ins for printer, CA, cards.</summary>
+/// <summary>Protocol print, CA processing and completion through the program's view models on its own host (ProgramHost): stand-ins for printer, CA, cards.</summary>
 public sealed class RequestCompletionTests : IDisposable
 {
     private const string READER = "Applicant Reader", CARD = "4711";
@@ -177,7 +177,7 @@ public sealed class RequestCompletionTests : IDisposable
         Assert.Equal(RequestStep.Finished, (await Requests.GetRequestAsync(request.Id)).State);
     }
 
-    /// <summary>The card holds the request's key and, saved by job 11, the issued certificate; the request is at completion.</summary>
+    /// <summary>The card holds the request's key and, saved by the save step, the issued certificate; the request is at completion.</summary>
     private async Task<(RequestModel, TalnevoCertificate)> IssuedOnCardAsync(string payParent = "1000")
     {
         string container = Directory.CreateDirectory(Path.Combine(DalneVo.CardStore.Root, READER, CARD, "container-1")).FullName;

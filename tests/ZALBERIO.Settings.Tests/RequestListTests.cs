@@ -12,7 +12,7 @@ using ZALBERIO.ViewModels.Request;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Job 14: the request list of the request screen and its process tree, on the program's host and database.</summary>
+/// <summary>The request list of the request screen and its process tree, on the program's host and database.</summary>
 public class RequestListTests
 {
     /// <summary>A request created as CreateRequestViewModel does with a plug-in's data; "TYPE" selects the request type.</summary>

@@ -9,7 +9,7 @@ using ZALBERIO.ViewModels.Tests;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Job 13: the renewal info step of a renewal request, on the program's host and the CA stand-in.</summary>
+/// <summary>The renewal info step of a renewal request, on the program's host and the CA stand-in.</summary>
 public class RequestRenewalTests
 {
     private const string RENEWAL = "RENEWAL=yes\nRENEWALSN=4711\nTYPE=S-PE\nCHALLENGEPASSWORD=Secret42\n";

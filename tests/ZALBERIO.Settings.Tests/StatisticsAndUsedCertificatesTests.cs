@@ -8,7 +8,7 @@ using ZALBERIO.ViewModels.Tests;
 
 namespace ZALBERIO.Settings.Tests;
 
-/// <summary>Issue 12: Settings > statistics and used certificates on the program's host.</summary>
+/// <summary>Settings > statistics and used certificates on the program's host.</summary>
 public class StatisticsAndUsedCertificatesTests
 {
     /// <summary>The page opens in a browser: a recording link helper stands in.</summary>

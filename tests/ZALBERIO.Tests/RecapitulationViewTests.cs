@@ -10,7 +10,7 @@ using ZALBERIO.Views.Request.Recapitulation;
 
 namespace ZALBERIO.Tests;
 
-/// <summary>Job 7: the recapitulation view as the program builds it for its route, in the program's App on a headless platform.</summary>
+/// <summary>The recapitulation view as the program builds it for its route, in the program's App on a headless platform.</summary>
 public class RecapitulationViewTests
 {
     public static AppBuilder BuildAvaloniaApp()

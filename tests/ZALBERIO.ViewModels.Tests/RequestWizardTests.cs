@@ -35,7 +35,7 @@ using ZALBERIO.ViewModels.Request.Validation;
 namespace ZALBERIO.ViewModels.Tests;
 
 /// <summary>
-/// Issue 10: a request loaded from a file walks the wizard's view models over the core services (CoreHost, CA stand-in),
+/// A request loaded from a file walks the wizard's view models over the core services (CoreHost, CA stand-in),
 /// with the program's routes (006 RequestService) and document signer; only the UI (dialogs, navigation) is faked.
 /// </summary>
 public sealed class RequestWizardTests : IDisposable
