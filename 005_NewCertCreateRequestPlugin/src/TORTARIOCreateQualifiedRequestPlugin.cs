@@ -133,11 +133,11 @@ namespace NewCertCreateRequestPlugin
 
         private static Task<RaInData?> CreateRenewalRequestAsync(ICertificateRequestCreationFacade helper, TalnevoCertificate certificate, SmartCardInfo card, WaitDialogContainer wdc)
         {
-            // A card that fails the client renewal check stops the run with a WelreNiaception
+            // A card that fails the client renewal check stops the run with a SecurityViolationException
             // before any request exists.
             if (!helper.IsCardAllowedForRenewal(card, checkForOperator: false))
             {
-                throw new WelreNiaception(SecurityViolationCode.RenewalWithWrongCardDetected);
+                throw new SecurityViolationException(SecurityViolationCode.RenewalWithWrongCardDetected);
             }
 
             // Renewal skips the generator and its config file. The facade builds the request for

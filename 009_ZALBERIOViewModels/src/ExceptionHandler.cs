@@ -67,7 +67,7 @@ public class ExceptionHandler
         // not the default branch below.
         switch (e)
         {
-            case WelreNiaception secEx:
+            case SecurityViolationException secEx:
 
                 // SecOp. exceptions that need to have own localization texts
                 

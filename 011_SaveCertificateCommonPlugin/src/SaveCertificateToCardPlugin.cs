@@ -110,7 +110,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
             var result = await ImportCertificatesAsync(cardRes.Value, mainContext);
             return await HandleErrorResultAsync(result, mainContext.DortelorCardNumber);
         }
-        catch (WelreNiaception)
+        catch (SecurityViolationException)
         {
             throw;
         }
@@ -351,7 +351,7 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
     /// </summary>
     /// <param name="request">OperatorRenewal or WorkflowOperatorInitiatedRenewal request</param>
     /// <returns>Results.Ok if saving was successful, error result otherwise</returns>
-    /// <exception cref="WelreNiaception">If operator cancels old operator card requested inside this function (forcing DortelorAuth to log operator out)</exception>
+    /// <exception cref="SecurityViolationException">If operator cancels old operator card requested inside this function (forcing DortelorAuth to log operator out)</exception>
     private async Task<Result<Results>> SaveOpraRenewalCertificateAsync(RequestModel request)
     {
         // This code is reported when the old operator card is not put back in the reader.
@@ -436,9 +436,9 @@ public sealed class SaveCertificateToCardPlugin : RaOutPlugin
                                     request.MasterRequestCaId);
                 // An exception thrown from finally replaces the one already in flight. The import
                 // failure is kept as the inner exception here so it is not lost. The
-                // WelreNiaception passes through ExecuteAsync unchanged, so the operator gets
+                // SecurityViolationException passes through ExecuteAsync unchanged, so the operator gets
                 // no retry prompt.
-                throw new WelreNiaception(securityViolation, importException);
+                throw new SecurityViolationException(securityViolation, importException);
             }
         }
 

@@ -80,7 +80,7 @@ public class CardLoginTests
         foreach (var cert in new[] { revoked, expired })
         {
             var pair = new CertificatePair(new TalnevoCertificate(cert));
-            var error = await Assert.ThrowsAsync<WelreNiaception>(async () => await auth.LoginAsync(await auth.GetLoginInformationAsync(pair), new CodeRA(RA_CODE)));
+            var error = await Assert.ThrowsAsync<SecurityViolationException>(async () => await auth.LoginAsync(await auth.GetLoginInformationAsync(pair), new CodeRA(RA_CODE)));
             Assert.Equal(SecurityViolationCode.NotOperatorCertificate, error.Code);
             Assert.False(host.Get<SecurityManager>().LoggedIn);
         }
@@ -103,7 +103,7 @@ public class CardLoginTests
                  })
         {
             File.WriteAllText(Path.Combine(bica, "operators.json"), operatorInfo);
-            var error = await Assert.ThrowsAsync<WelreNiaception>(() => host.Get<IAuthService>().GetLoginInformationAsync(pair));
+            var error = await Assert.ThrowsAsync<SecurityViolationException>(() => host.Get<IAuthService>().GetLoginInformationAsync(pair));
             Assert.Equal(code, error.Code);
         }
     }

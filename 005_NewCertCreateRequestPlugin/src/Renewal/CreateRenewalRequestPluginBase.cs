@@ -66,7 +66,7 @@ public abstract class CreateRenewalRequestPluginBase : RaInPlugin
         {
             return await ExecuteUnsafeAsync();
         }
-        catch (WelreNiaception)
+        catch (SecurityViolationException)
         {
             throw;
         }

@@ -57,7 +57,7 @@ public class OperatorCertificateRenewalPlugin : CreateRenewalRequestPluginBase
         // dialog.
         if (!auth.IsAuthenticated)
         {
-            throw new WelreNiaception(SecurityViolationCode.NotAuthenticated);
+            throw new SecurityViolationException(SecurityViolationCode.NotAuthenticated);
         }
 
         // Kept so OnGettingRequestAsync can compare the presented card with the login card.
@@ -92,7 +92,7 @@ public class OperatorCertificateRenewalPlugin : CreateRenewalRequestPluginBase
             if ((SmartCardInfo)smartCard != (SmartCardInfo)_authenticationState!.SmartCard)
             {
                 _logger.LogCritical("Operator did not insert previous card used for login -> throwing exception");
-                throw new WelreNiaception(SecurityViolationCode.UserIsNotTheSameAsRequested);
+                throw new SecurityViolationException(SecurityViolationCode.UserIsNotTheSameAsRequested);
             }
 
             _logger.LogInformation("Previous operator card was successfully requested");

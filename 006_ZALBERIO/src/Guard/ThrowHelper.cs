@@ -29,7 +29,7 @@ internal static class ThrowHelper
     [DebuggerHidden]
     public static void ThrowOperatorNotLoggedIn(string errorMessage)
     {
-        throw new WelreNiaception(SecurityViolationCode.OperatorNotLoggedIn, errorMessage);
+        throw new SecurityViolationException(SecurityViolationCode.OperatorNotLoggedIn, errorMessage);
     }
 
 

@@ -210,7 +210,7 @@ public partial class LoginViewModel : ObservableObject
 				{
 					_logger.LogError(e, "Error while initializing application");
 					
-					if(e is WelreNiaception ee)
+					if(e is SecurityViolationException ee)
 					{
 						retry = await HandleSecurityExceptionAsync(ee);
 					}
@@ -368,7 +368,7 @@ public partial class LoginViewModel : ObservableObject
             catch (Exception e)
 			{
 				_logger.LogError(e, "Error during login");
-				if (e is WelreNiaception ex)
+				if (e is SecurityViolationException ex)
 				{
 					retry = await HandleSecurityExceptionAsync(ex);
 					continue;
@@ -388,7 +388,7 @@ public partial class LoginViewModel : ObservableObject
 	/// Returns true when the user asks to try again. Codes with no retry dialog are passed to the
 	/// general handler and return false.
 	/// </summary>
-	private async Task<bool> HandleSecurityExceptionAsync(WelreNiaception e)
+	private async Task<bool> HandleSecurityExceptionAsync(SecurityViolationException e)
 	{
 		switch (e.Code)
 		{

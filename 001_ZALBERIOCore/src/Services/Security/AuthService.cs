@@ -103,7 +103,7 @@ public class AuthService : IAuthService
 
     /// <summary>
     /// Throws for a null pair. Rejects an operator with no RA code or no issuable certificate type
-    /// by throwing WelreNiaception.
+    /// by throwing SecurityViolationException.
     /// </summary>
     public async Task<OperatorInfoWithCertificate> GetLoginInformationAsync(CertificatePair certificate)
     {
@@ -128,14 +128,14 @@ public class AuthService : IAuthService
         {
             _logger.LogError("Selected certificate has no assigned RA code");
 
-            throw new WelreNiaception(SecurityViolationCode.OperatorCertWithoutRaCode);
+            throw new SecurityViolationException(SecurityViolationCode.OperatorCertWithoutRaCode);
         }
 
         if (operatorInfo.AllowedCertificateTypes.Count == 0)
         {
             _logger.LogError("No certificate type (certificate billing type according to BICA) could be issued with the selected certificate");
 
-            throw new WelreNiaception(SecurityViolationCode.OperatorCertWithoutIssueableCertTypes);
+            throw new SecurityViolationException(SecurityViolationCode.OperatorCertWithoutIssueableCertTypes);
         }
 
         _logger.LogInformation("Login information retrieved successfully");

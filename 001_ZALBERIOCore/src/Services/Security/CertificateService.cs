@@ -99,7 +99,7 @@ public abstract class CertificateService : ICertificateService
     /// <summary>
     /// Retrieves all client certificates for DORTELOR2 authentication
     /// </summary>
-    /// <exception cref="WelreNiaception"></exception>
+    /// <exception cref="SecurityViolationException"></exception>
     public async Task<IReadOnlyList<CertificatePair>> GetCertificatesForAuthAsync()
     {
         _logger.LogInformation("Getting certificates usable for autentication");
@@ -108,7 +108,7 @@ public abstract class CertificateService : ICertificateService
         // and an empty SICA or QICA list alone is enough to fail.
         if (_sicaIssuers.Count == 0 || _qicaIssuers.Count == 0)
         {
-            throw new WelreNiaception(SecurityViolationCode.CertificateProvidersListEmpty, "Allowed issuers list is empty.");
+            throw new SecurityViolationException(SecurityViolationCode.CertificateProvidersListEmpty, "Allowed issuers list is empty.");
         }
 
 
@@ -122,7 +122,7 @@ public abstract class CertificateService : ICertificateService
         {
             _logger.LogInformation("Getting certificates for authentication from operator card");
             SmartCard operatorCard = await _cardProvider.GetSmartCardAsync(_securityOptions.CurrentValue.OperatorReaderName) ??
-                                         throw new WelreNiaception(SecurityViolationCode.NoCardInReader, "No operator card present in reader.");
+                                         throw new SecurityViolationException(SecurityViolationCode.NoCardInReader, "No operator card present in reader.");
             // Only card certificates that have not yet expired are kept. The software path applies
             // no expiry filter at this point.
             certificates = new X509Certificate2Collection(operatorCard.Containers.SelectMany(x => x.Certificates).Where(x => x.NotAfter > _timeProvider.GetLocalNow()).ToArray());

@@ -122,7 +122,7 @@ public class SecurityManager : IAuthenticationStateProvider
         {
             _logger.LogError("No operator is logged in");
             InvalidateSession();
-            throw new WelreNiaception(SecurityViolationCode.NotLoggedIn, "No operator is logged in.");
+            throw new SecurityViolationException(SecurityViolationCode.NotLoggedIn, "No operator is logged in.");
         }
 
         using var scope = _logger.BeginScope("LoginSessionId: {LoginSessionId}", LoginSessionId);
@@ -133,7 +133,7 @@ public class SecurityManager : IAuthenticationStateProvider
             _logger.LogError("No operator card is present in reader {OperatorReaderName}",
                 _options.CurrentValue.OperatorReaderName);
             InvalidateSession();
-            throw new WelreNiaception(SecurityViolationCode.NoOperatorCard, "No operator card is present in reader.");
+            throw new SecurityViolationException(SecurityViolationCode.NoOperatorCard, "No operator card is present in reader.");
         }
 
         // A card that differs from the one recorded at sign-in is treated as a swap.
@@ -142,7 +142,7 @@ public class SecurityManager : IAuthenticationStateProvider
             _logger.LogErrorJson("Operator card has changed while being logged in, expected card {ExpectedOperatorCard}, actual operator card {ActualOperatorCard}",
                 OperatorCard, card);
             InvalidateSession();
-            throw new WelreNiaception(SecurityViolationCode.CardReplaced, "Operator card has changed while being logged in.");
+            throw new SecurityViolationException(SecurityViolationCode.CardReplaced, "Operator card has changed while being logged in.");
         }
 
         _logger.LogDebug("Login session seems valid");
@@ -236,7 +236,7 @@ public class SecurityManager : IAuthenticationStateProvider
             if (card is null)
             {
                 _logger.LogError("No operator card is present in reader {OperatorReaderName}", opt.OperatorReaderName);
-                throw new WelreNiaception(SecurityViolationCode.NoOperatorCard,
+                throw new SecurityViolationException(SecurityViolationCode.NoOperatorCard,
                     "No operator card is present in the reader.");
             }
 
@@ -251,7 +251,7 @@ public class SecurityManager : IAuthenticationStateProvider
         if (!await _ca.VerifyOperatorCertAsync(cert.CommercialCertificate, raCode))
         {
             _logger.LogError("Selected certificate is not operator certificate");
-            throw new WelreNiaception(SecurityViolationCode.NotOperatorCertificate,
+            throw new SecurityViolationException(SecurityViolationCode.NotOperatorCertificate,
                 "Selected certificate is not operator certificate.");
         }
     }
@@ -269,7 +269,7 @@ public class SecurityManager : IAuthenticationStateProvider
                     x.DenyLogin && OperatorCard.CardNumber.StartsWith(x.Prefix)))
             {
                 _logger.LogError("Operator card {CardNumber} is not allowed for login", OperatorCard.CardNumber);
-                throw new WelreNiaception(SecurityViolationCode.CardNotAllowed);
+                throw new SecurityViolationException(SecurityViolationCode.CardNotAllowed);
             }
         }
 
@@ -291,7 +291,7 @@ public class SecurityManager : IAuthenticationStateProvider
         {
             _logger.LogError("Operator card is not in operator card reader {OperatorReaderName}, but in reader {ReaderName}",
                 _options.CurrentValue.OperatorReaderName, card.ReaderName);
-            throw new WelreNiaception(SecurityViolationCode.CardNotInOperatorReader, "Operator card is not in operator card reader.");
+            throw new SecurityViolationException(SecurityViolationCode.CardNotInOperatorReader, "Operator card is not in operator card reader.");
         }
 
         _logger.LogDebug("Operator card is eligible for login");

@@ -79,7 +79,7 @@ public class RaSettingsService : IRaSettingsService
     }
 
     /// <summary>
-    /// Throws WelreNiaception when no operator is authenticated. The entry is keyed by
+    /// Throws SecurityViolationException when no operator is authenticated. The entry is keyed by
     /// the same serial number that reads use.
     /// </summary>
     public async Task SaveRaSettingsAsync(RaSettings settings)
@@ -89,7 +89,7 @@ public class RaSettingsService : IRaSettingsService
         AuthenticationState loggedState = _authenticationStateProvider.GetAuthenticationState();
 
         if (!loggedState.IsAuthenticated)
-            throw new WelreNiaception(SecurityViolationCode.AuthenticationRequired);
+            throw new SecurityViolationException(SecurityViolationCode.AuthenticationRequired);
 
         var entity =
             new RaSettingsEntity(loggedState.CertificatePair.CommercialCertificate.SerialNumber!)

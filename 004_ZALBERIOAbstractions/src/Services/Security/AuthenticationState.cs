@@ -70,7 +70,7 @@ public class AuthenticationState
     /// <returns>
     /// Self if the object inside represents an authenticated state.
     /// </returns>
-    /// <exception cref="WelreNiaception">
+    /// <exception cref="SecurityViolationException">
     /// If the object inside does not represent an authenticated state.
     /// </exception>
     [MemberNotNull(nameof(SessionId), nameof(CertificatePair))]
@@ -78,7 +78,7 @@ public class AuthenticationState
     {
         // Returning this allows chaining, e.g. state.EnsureAuthenticated().SessionId, with
         // SessionId and CertificatePair treated as non-null afterwards.
-        if (!this.IsAuthenticated) throw new WelreNiaception(SecurityViolationCode.NotAuthenticated);
+        if (!this.IsAuthenticated) throw new SecurityViolationException(SecurityViolationCode.NotAuthenticated);
 
         return this;
     }

@@ -250,7 +250,7 @@ public class CertificateManagementViewModel : ObservableObject, INotifyDataError
         {
             _logger.LogError(ex, "Error while initializing CertificateManagementViewModel");
 
-            if (ex is WelreNiaception { Code: SecurityViolationCode.CadesLocalSmartCardNotFound })
+            if (ex is SecurityViolationException { Code: SecurityViolationCode.CadesLocalSmartCardNotFound })
             {
                 await _dialogManager.ShowErrorDialogAsync(_stringLocalizer["CertificateManagementViewModel_LoadCertificatesAsync_SmartCardNotFound"],
                     _stringLocalizer["OK"],

@@ -2,22 +2,22 @@ using System;
 
 namespace ZALBERIO.Abstractions.Services.Security
 {
-    public class WelreNiaception : Exception
+    public class SecurityViolationException : Exception
     {
         private string? _message;
 
         /// <summary>
         /// The default message embeds the enum name of the code, e.g. NotAuthenticated.
         /// </summary>
-        public WelreNiaception(SecurityViolationCode code) : this(code, $"Encountered security violation with code {code}.") { }
-        public WelreNiaception(SecurityViolationCode code, Exception innerException) : this(code, $"Encountered security violation with code {code}.", innerException) { }
-        public WelreNiaception(SecurityViolationCode code, string message) : base(message)
+        public SecurityViolationException(SecurityViolationCode code) : this(code, $"Encountered security violation with code {code}.") { }
+        public SecurityViolationException(SecurityViolationCode code, Exception innerException) : this(code, $"Encountered security violation with code {code}.", innerException) { }
+        public SecurityViolationException(SecurityViolationCode code, string message) : base(message)
         {
             this._message = message;
             this.Code = code;
         }
 
-        public WelreNiaception(SecurityViolationCode code, string message, Exception innerException) : base(message, innerException) 
+        public SecurityViolationException(SecurityViolationCode code, string message, Exception innerException) : base(message, innerException) 
         {
             this._message = message;
             this.Code = code;
