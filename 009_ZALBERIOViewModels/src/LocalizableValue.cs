@@ -11,7 +11,7 @@ namespace ZALBERIO.ViewModels;
 public static class LocalizableValue
 {
     public const string RESX_PREFIX_LANGUAGE = "Language_";
-    public const string RESX_PREFIX_PELVITEC = "Pelvitec_";
+    public const string RESX_PREFIX_MPSV = "Mpsv_";
     public const string RESX_PREFIX_COUNTRY = "Country_";
 
     /// <summary>

@@ -46,7 +46,7 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
     private int _requestAcceptanceTime_mm;
     private int _requestAcceptanceTime_ss;
     private string? _phoneNumber;
-    private LocalizableValue<bool?>? _requestIkPelvitec;
+    private LocalizableValue<bool?>? _requestIkMpsv;
 
     private bool _sendZip;
 
@@ -81,10 +81,10 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
         GoNextCommand = new AsyncRelayCommand(GoNextAsync);
         GoBackCommand = new RelayCommand(GoBack);
 
-        // Pelvitec starts at the first entry of PelvitecValues; InitUnsafeAsync replaces it with
+        // The MPSV choice starts at the first entry of MpsvValues; InitUnsafeAsync replaces it with
         // the stored choice when the request has one.
-        PelvitecValues = LocalizableValue.FromNullableBool("Pelvitec_");
-        _requestIkPelvitec = PelvitecValues[0];
+        MpsvValues = LocalizableValue.FromNullableBool(LocalizableValue.RESX_PREFIX_MPSV);
+        _requestIkMpsv = MpsvValues[0];
     }
 
     public RequestModel? Request { get => _request; set => SetProperty(ref _request, value); }
@@ -99,8 +99,8 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
     public int RequestAcceptanceTime_mm { get => _requestAcceptanceTime_mm; set => SetProperty(ref _requestAcceptanceTime_mm, value); }
     public int RequestAcceptanceTime_ss { get => _requestAcceptanceTime_ss; set => SetProperty(ref _requestAcceptanceTime_ss, value); }
     public string? PhoneNumber { get => _phoneNumber; set => SetProperty(ref _phoneNumber, value); }
-    public LocalizableValue<bool?>[] PelvitecValues { get; set; }
-    public LocalizableValue<bool?>? RequestIkPelvitec { get => _requestIkPelvitec; set => SetProperty(ref _requestIkPelvitec, value); }
+    public LocalizableValue<bool?>[] MpsvValues { get; set; }
+    public LocalizableValue<bool?>? RequestIkMpsv { get => _requestIkMpsv; set => SetProperty(ref _requestIkMpsv, value); }
     public bool SendZip { get => _sendZip; set => SetProperty(ref _sendZip, value); }
     public bool PayParentNotFound { get => _payParentNotFound; set => SetProperty(ref _payParentNotFound, value); }
     public string? PayParentError { get => _payParentError; set => SetProperty(ref _payParentError, value); }
@@ -256,7 +256,7 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
             PhoneNumber = Request.ApplicantInfo?.Phone;
             if (Request.AdditionalCertificateInfo is { } storedInfo)
             {
-                RequestIkPelvitec = PelvitecValues.First(x => x.Value == storedInfo.ActualRequestMpsv);
+                RequestIkMpsv = MpsvValues.First(x => x.Value == storedInfo.ActualRequestMpsv);
             }
 
             // With no send type stored, zip delivery is the default; an encrypted zip also counts
@@ -321,7 +321,7 @@ public class RequestRenewaInfoViewModel : ObservableObject, INotifyDataErrorInfo
                 cr.RequestAcceptanceTime = new DateTime(RequestAcceptanceTime.Year, RequestAcceptanceTime.Month, RequestAcceptanceTime.Day, RequestAcceptanceTime_hh, RequestAcceptanceTime_mm, RequestAcceptanceTime_ss);
                 var eInfo = Request.AdditionalCertificateInfo ?? (Request.AdditionalCertificateInfo = new AdditionalCertificateInfo());
                 eInfo.RevocationPassword = ChallengePassword;
-                eInfo.ActualRequestMpsv = RequestIkPelvitec?.Value;
+                eInfo.ActualRequestMpsv = RequestIkMpsv?.Value;
                 // A stored AsZipEncrypted value is kept while zip delivery stays selected.
                 eInfo.CertSendType = SendZip
                     ? (eInfo.CertSendType == CertSend.AsZipEncrypted ? CertSend.AsZipEncrypted : CertSend.AsZip)
