@@ -275,21 +275,7 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
             // moves on to the next step.
             if (_request.IsSent)
             {
-                try
-                {
-                    await GoNextAsync();
-                }
-                catch (Exception ex)
-                {
-                    _logger.LogError(ex, "Request {CaRequestId} | Error occured while navigating on next step", _request.MasterRequestCaId);
-                    await _dialogManager.ShowErrorDialogAsync(
-                        _stringLocalizer["Error"],
-                        _stringLocalizer["DialogBtn_Understand"],
-                        _stringLocalizer.Get(_stringLocalizer["SignSendRequestViewModel_SignAndSendAsync_Err"],
-                            Environment.NewLine),
-                        _stringLocalizer["SignSendRequestViewModel_ErrDetail"],
-                        new StyleableString(ex.Message, StyleableString.FontWeight.Bold));
-                }
+                await GoNextAsync();
                 return;
             }
 
@@ -419,24 +405,10 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
                 return;
             }
 
-            try
-            {
-                // The wait dialog is closed before navigating, so it does not stay open over the
-                // next view.
-                waitDlg.Dispose();
-                await GoNextAsync();
-            }
-            catch (Exception ex)
-            {
-                _logger.LogError(ex, "Request {CaRequestId} | Error occured while navigating on next step", _request.MasterRequestCaId);
-                await _dialogManager.ShowErrorDialogAsync(
-                    _stringLocalizer["Error"],
-                    _stringLocalizer["DialogBtn_Understand"],
-                    _stringLocalizer.Get(_stringLocalizer["SignSendRequestViewModel_SignAndSendAsync_Err"],
-                        Environment.NewLine),
-                    _stringLocalizer["SignSendRequestViewModel_ErrDetail"],
-                    new StyleableString(ex.Message, StyleableString.FontWeight.Bold));
-            }
+            // The wait dialog is closed before navigating, so it does not stay open over the
+            // next view.
+            waitDlg.Dispose();
+            await GoNextAsync();
         }
 
         private async Task PreviewAttachmentOrProtocolAsync(AttachmentViewModel? attachmentVM)
@@ -733,10 +705,24 @@ namespace ZALBERIO.ViewModels.Request.CaProcessing;
 
         private async Task GoNextAsync()
         {
-            _logger.LogInformation("Request {CaRequestId} | Navigating to next step...", _request.MasterRequestCaId);
+            try
+            {
+                _logger.LogInformation("Request {CaRequestId} | Navigating to next step...", _request.MasterRequestCaId);
 
-            var nextRoute = await _requestService.AdvanceRequestAsync(_request);
-            _viewNavigator.NavigateTo(nextRoute);
+                var nextRoute = await _requestService.AdvanceRequestAsync(_request);
+                _viewNavigator.NavigateTo(nextRoute);
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "Request {CaRequestId} | Error occured while navigating on next step", _request.MasterRequestCaId);
+                await _dialogManager.ShowErrorDialogAsync(
+                    _stringLocalizer["Error"],
+                    _stringLocalizer["DialogBtn_Understand"],
+                    _stringLocalizer.Get(_stringLocalizer["SignSendRequestViewModel_SignAndSendAsync_Err"],
+                        Environment.NewLine),
+                    _stringLocalizer["SignSendRequestViewModel_ErrDetail"],
+                    new StyleableString(ex.Message, StyleableString.FontWeight.Bold));
+            }
         }
 
         private async Task InitRequestSpecificAttachment()
