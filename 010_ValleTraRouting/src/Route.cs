@@ -228,15 +228,13 @@ public class Route
     /// </returns>
     public override int GetHashCode()
     {
-        unchecked
+        // Built from the tokens that Equals compares, as RouteToken combines its own fields.
+        var hash = new HashCode();
+        foreach (var token in Tokens)
         {
-            var hash = Length.GetHashCode();
-            for (var i = 0; i < Tokens.Count; i++)
-            {
-                hash = hash * 31 + (Tokens[i]?.GetHashCode() ?? 0);
-            }
-
-            return hash;
+            hash.Add(token);
         }
+
+        return hash.ToHashCode();
     }
 }
