@@ -1,7 +1,6 @@
 using ZALBERIO.Guard;
 using JetBrains.Annotations;
 using System.Runtime.InteropServices;
-using System.Text.Json;
 
 namespace ELRIVO.CAforRA;
 
@@ -17,7 +16,11 @@ public record InvalidItem([UsedImplicitly] string Name, [UsedImplicitly] string 
 /// </summary>
 public static class CaForRa
 {
-    private static readonly JsonSerializerOptions _jsonOptions;
+    // PrintErrors writes each entry as its name and reason split by FieldSeparator, and joins the
+    // entries with EntrySeparator. The native text is taken as is, so no character in it needs
+    // escaping.
+    private const string FieldSeparator = "\u001F";
+    private const string EntrySeparator = "\u001E";
 
     /// <summary>
     /// Runs once, before the first use of CaForRa. If it throws, the runtime wraps the error in
@@ -25,9 +28,6 @@ public static class CaForRa
     /// </summary>
     static CaForRa()
     {
-        // PrintErrors joins entries with "," and a newline. Trailing commas are tolerated in case
-        // a separator follows the last entry.
-        _jsonOptions = new JsonSerializerOptions { AllowTrailingCommas = true };
         if (PInvoke.ICARACALIB_InitOpenSSL() != ReturnCode.CALIB_OK)
         {
             throw new CaForRaException("Failed to initialize OpenSSL");
@@ -123,13 +123,11 @@ public static class CaForRa
         if (rc != ReturnCode.CALIB_OK && (rc == ReturnCode.CALIB_CHECKREQ_WRONGENTRY_IN_REQ || rc == ReturnCode.CALIB_CHECKREQ_TOO_MANY_OCCURRENCES || rc == ReturnCode.CALIB_CHECKREQ_FAILED))
         {
             // validation failed
-            var errors = "[" + PrintErrors(pem, DORTELOR_CP_X509_CHECK.DORTELOR_CP_X509_CHECK_NAME, wrongentry) + "]";
-            // PrintErrors returns entries joined by ",\n", and the brackets make a JSON array. Two
-            // entries give "[{...},\n{...}]" and none gives "[]". The literal "[no error]" is not
-            // JSON and is skipped.
-            if (!string.IsNullOrEmpty(errors) && errors != "[no error]")
+            var errors = PrintErrors(pem, DORTELOR_CP_X509_CHECK.DORTELOR_CP_X509_CHECK_NAME, wrongentry);
+            // The literal "no error" holds no entry and is skipped.
+            if (!string.IsNullOrEmpty(errors) && errors != "no error")
             {
-                result.AddRange(JsonSerializer.Deserialize<List<InvalidItem>>(errors, _jsonOptions) ?? []);
+                result.AddRange(ToInvalidItems(errors));
             }
 
             if (logValidationTrace is not null)
@@ -153,10 +151,10 @@ public static class CaForRa
         if (rc != ReturnCode.CALIB_OK && (rc == ReturnCode.CALIB_CHECKREQ_WRONGENTRY_IN_REQ || rc == ReturnCode.CALIB_CHECKREQ_TOO_MANY_OCCURRENCES || rc == ReturnCode.CALIB_CHECKREQ_FAILED))
         {
             // validation failed
-            var errors = "[" + PrintErrors(pem, DORTELOR_CP_X509_CHECK.DORTELOR_CP_X509_CHECK_EXTENSIONS, wrongentry) + "]";
-            if (!string.IsNullOrEmpty(errors) && errors != "[no error]")
+            var errors = PrintErrors(pem, DORTELOR_CP_X509_CHECK.DORTELOR_CP_X509_CHECK_EXTENSIONS, wrongentry);
+            if (!string.IsNullOrEmpty(errors) && errors != "no error")
             {
-                result.AddRange(JsonSerializer.Deserialize<List<InvalidItem>>(errors, _jsonOptions) ?? []);
+                result.AddRange(ToInvalidItems(errors));
             }
 
             if (logValidationTrace is not null)
@@ -259,17 +257,15 @@ public static class CaForRa
     private static string PrintErrors(string pem, DORTELOR_CP_X509_CHECK type, nuint pWrongentry)
     {
         nint result = 0;
-        // Each %s is filled with Name first, then Reason, giving one JSON object per entry. If the
-        // call writes nothing, result stays 0 and an empty string comes back.
-        PInvoke.ICARACALIB_CP_X509_PrintErrors(pem, type, pWrongentry, """
-            {
-                "Name": "%s",
-                "Reason": "%s"
-            }
-            """, "," + Environment.NewLine, ref result);
+        // Each %s is filled with Name first, then Reason. If the call writes nothing, result stays 0
+        // and an empty string comes back.
+        PInvoke.ICARACALIB_CP_X509_PrintErrors(pem, type, pWrongentry, "%s" + FieldSeparator + "%s", EntrySeparator, ref result);
 
         return result.ToStringWithFree();
     }
+
+    private static IEnumerable<InvalidItem> ToInvalidItems(string errors)
+        => errors.Split(EntrySeparator).Select(entry => entry.Split(FieldSeparator, 2)).Select(fields => new InvalidItem(fields[0], fields[1]));
 
     /// <summary>
     /// Takes the pointer by ref so the caller's variable is zeroed after freeing. A later Free or
