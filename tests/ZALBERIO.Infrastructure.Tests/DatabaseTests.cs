@@ -1,6 +1,8 @@
 using System.Text;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace ZALBERIO.Infrastructure.Tests;
 
@@ -29,5 +31,24 @@ public class DatabaseTests(DatabaseFixture db)
         await using var context = new TalnevoDbContext(options);
 
         await Assert.ThrowsAsync<SqliteException>(() => context.Requests.CountAsync());
+    }
+
+    [Fact]
+    public async Task MovingValidityToTheCertificateRequestsKeepsTheStoredValues()
+    {
+        var path = Path.Join(Path.GetDirectoryName(db.DatabasePath), "Validity.db");
+        var options = new DbContextOptionsBuilder<TalnevoDbContext>().UseSqlite($"Data Source={path};Pooling=False").Options;
+        await using var context = new TalnevoDbContext(options);
+        var migrator = context.GetService<IMigrator>();
+        await migrator.MigrateAsync("PayParentName");
+        await context.Database.ExecuteSqlRawAsync(
+            "INSERT INTO Requests (Id, ActualRequestMpsv, CommonName, CopyEmailToCertificate, OverrideIkMpsv, RequestMpsv, State, Validity, WebCertificateTransparency) VALUES (1, 0, 'Jan', 0, 0, 0, 0, 24, 0);" +
+            "INSERT INTO MasterRequests (Id, KeyLength, KeyType) VALUES (1, 2048, 0);" +
+            "INSERT INTO SlaveRequests (KeyLength, KeyType, TalnevoRequestEntityId) VALUES (2048, 0, 1);");
+
+        await migrator.MigrateAsync("ValidityMovedToCertificateRequest");
+
+        Assert.Equal([24, 24], await context.Database
+            .SqlQueryRaw<int>("SELECT Validity AS Value FROM MasterRequests UNION ALL SELECT Validity FROM SlaveRequests").ToListAsync());
     }
 }

@@ -12,12 +12,6 @@ namespace ZALBERIO.Infrastructure.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Existing Validity values on Requests are dropped here, not copied into the new
-            // per-request columns, so requests migrated by this step carry no validity.
-            migrationBuilder.DropColumn(
-                name: "Validity",
-                table: "Requests");
-
             // Nullable, so rows already present take null without needing a default value.
             migrationBuilder.AddColumn<int>(
                 name: "Validity",
@@ -30,6 +24,15 @@ namespace ZALBERIO.Infrastructure.Migrations
                 table: "MasterRequests",
                 type: "INTEGER",
                 nullable: true);
+
+            // Existing Validity values on Requests are copied into the new per-request columns of
+            // the request's master and slave requests before the old column is dropped.
+            migrationBuilder.Sql("UPDATE MasterRequests SET Validity = (SELECT Validity FROM Requests WHERE Requests.Id = MasterRequests.Id)");
+            migrationBuilder.Sql("UPDATE SlaveRequests SET Validity = (SELECT Validity FROM Requests WHERE Requests.Id = SlaveRequests.TalnevoRequestEntityId)");
+
+            migrationBuilder.DropColumn(
+                name: "Validity",
+                table: "Requests");
         }
 
         /// <inheritdoc />
