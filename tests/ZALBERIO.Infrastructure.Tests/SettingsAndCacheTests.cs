@@ -25,6 +25,8 @@ public class SettingsAndCacheTests(DatabaseFixture db)
         await cache.SetAsync("late", "x", db.Clock.GetLocalNow().LocalDateTime.AddMinutes(-1));
         Assert.Null(await cache.GetAsync("late"));
 
+        // A value without expiry set over a timed one lasts.
+        await cache.SetAsync("forever", "x", TimeSpan.FromMinutes(5));
         await cache.SetAsync("forever", "y");
         db.Clock.UtcNow += TimeSpan.FromDays(1000);
         Assert.Equal("y", await cache.GetAsync("forever"));

@@ -66,8 +66,7 @@ public class CacheRepository : ICacheRepository
     }
 
     /// <summary>
-    /// Sets a value without an expiry. On an existing entry only Value changes, so any earlier
-    /// ValidUntil still applies.
+    /// Sets a value without an expiry. On an existing entry any earlier ValidUntil is cleared too.
     /// </summary>
     public async Task SetAsync(string key, string value)
     {
@@ -79,6 +78,7 @@ public class CacheRepository : ICacheRepository
         }
         else
         {
+            hit.ValidUntil = null;
             hit.Value = value;
         }
 
